@@ -1,0 +1,442 @@
+namespace PerseusLib
+{
+	using System;
+	using System.Collections.Generic;
+	using System.Drawing;
+	using System.Linq;
+	using System.Windows.Forms;
+
+	using BaseLib.Api;
+	using BaseLib.Util;
+
+	using PerseusApi.Generic;
+
+	using Utils;
+
+	public static class PerseusUtil
+	{
+		public static void AddStandardActivities(IList<IActivity> activities, ToolStripDropDownItem menuItem,
+			ToolStrip strip, EventHandler clickUpload, EventHandler clickProcessing, EventHandler clickAnalysis,
+			EventHandler clickMultiProcessing, EventHandler clickExport, string processingHeadingFile,
+			string analysisHeadingFile, string multiProcessingHeadingFile)
+		{
+			// With no activities the whole menu is hidden and no toolbar separators are added.
+			if (!activities.Any())
+			{
+				menuItem.Visible = false;
+				return;
+			}
+			var uploads = GetPluginsOfType<IUpload>(activities);
+			if (uploads.Any())
+			{
+				var txt = new ToolStripMenuItem
+				{
+					Size = new Size(164, 22),
+					Text = "&Load"
+				};
+				menuItem.DropDownItems.Add(txt);
+				foreach (var upload in uploads)
+				{
+					AddActivity(upload, clickUpload, strip, txt);
+				}
+				// Each group ends its toolbar buttons with a separator, added even when none of
+				// its activities has a button.
+				strip.Items.Add(new ToolStripSeparator());
+			}
+			var processings = GetPluginsOfType<IProcessing>(activities);
+			if (processings.Any())
+			{
+				var toolStripMenuItem = new ToolStripMenuItem
+				{
+					Size = new Size(164, 22),
+					Text = "&Processing"
+				};
+				menuItem.DropDownItems.Add(toolStripMenuItem);
+				// Headed activities go into ordered submenus first; those without a heading are
+				// appended directly under the group afterwards.
+				var headings = GetAllHeadings(processings, processingHeadingFile);
+				foreach (var heading in headings)
+				{
+					AddToSubMenu(heading, toolStripMenuItem, GetActivitiesByHeading(heading, processings),
+						clickProcessing, strip);
+				}
+				AddSubMenuRemaining(toolStripMenuItem, processings, clickProcessing, strip);
+				strip.Items.Add(new ToolStripSeparator());
+			}
+			var analysises = GetPluginsOfType<IAnalysis>(activities);
+			if (analysises.Any())
+			{
+				var toolStripMenuItem = new ToolStripMenuItem
+				{
+					Size = new Size(164, 22),
+					Text = "&Analysis"
+				};
+				menuItem.DropDownItems.Add(toolStripMenuItem);
+				var headings = GetAllHeadings(analysises, analysisHeadingFile);
+				foreach (var heading in headings)
+				{
+					AddToSubMenu(heading, toolStripMenuItem, GetActivitiesByHeading(heading, analysises),
+						clickAnalysis, strip);
+				}
+				AddSubMenuRemaining(toolStripMenuItem, analysises, clickAnalysis, strip);
+				strip.Items.Add(new ToolStripSeparator());
+			}
+			var multiProcessings = GetPluginsOfType<IMultiProcessing>(activities);
+			if (multiProcessings.Any())
+			{
+				var toolStripMenuItem = new ToolStripMenuItem
+				{
+					Size = new Size(164, 22),
+					Text = "&Multi-processing"
+				};
+				menuItem.DropDownItems.Add(toolStripMenuItem);
+				var headings = GetAllHeadings(multiProcessings, multiProcessingHeadingFile);
+				foreach (var heading in headings)
+				{
+					AddToSubMenu(heading, toolStripMenuItem, GetActivitiesByHeading(heading, multiProcessings),
+						clickMultiProcessing, strip);
+				}
+				AddSubMenuRemaining(toolStripMenuItem, multiProcessings, clickMultiProcessing, strip);
+				strip.Items.Add(new ToolStripSeparator());
+			}
+			var exports = GetPluginsOfType<IExport>(activities);
+			if (exports.Any())
+			{
+				var toolStripMenuItem = new ToolStripMenuItem
+				{
+					Size = new Size(164, 22),
+					Text = "&Export"
+				};
+				menuItem.DropDownItems.Add(toolStripMenuItem);
+				foreach (var export in exports)
+				{
+					AddActivity(export, clickExport, strip, toolStripMenuItem);
+				}
+				strip.Items.Add(new ToolStripSeparator());
+			}
+		}
+
+		public static void AddActivity(IActivity activity, EventHandler click, ToolStrip toolStrip1, ToolStripDropDownItem item)
+		{
+			var toolStripMenuItem = new ToolStripMenuItem
+			{
+				Name = activity.Name,
+				Size = new Size(152, 22),
+				Text = activity.Name
+			};
+			toolStripMenuItem.Click += click;
+			toolStripMenuItem.Enabled = activity.IsActive;
+			item.DropDownItems.Add(toolStripMenuItem);
+			if (activity.HasButton)
+			{
+				var toolStripButton = new ToolStripButton
+				{
+					DisplayStyle = ToolStripItemDisplayStyle.Image,
+					ImageTransparentColor = System.Drawing.Color.Magenta,
+					Name = activity.Name,
+					Size = new Size(23, 22),
+					Text = activity.Name
+				};
+				toolStripButton.Click += click;
+				toolStrip1.Items.Add(toolStripButton);
+			}
+		}
+
+		/// <summary>
+		/// Keeps the input order; plugins not implementing T are skipped.
+		/// </summary>
+		public static T[] GetPluginsOfType<T>(IList<IActivity> plugins) where T : IActivity
+		{
+			var list = new List<T>();
+			foreach (IActivity plugin in plugins)
+			{
+				if (plugin is T)
+				{
+					list.Add((T)plugin);
+				}
+			}
+			return list.ToArray();
+		}
+
+		public static IActivity[] GetActivePlugins() 
+		{
+			var plugins = new List<IActivity>();
+			var actions = GetPlugins<IActivity>();
+			foreach (var activity in actions)
+			{
+				// In the Zuil build every plugin is kept, inactive ones included.
+				if (BuildType.versionType.Equals(VersionType.Zuil) || activity.IsActive)
+				{
+					plugins.Add(activity);
+				}
+			}
+			return plugins.ToArray();
+		}
+
+		/// <summary>
+		/// Rescans and reloads the plugin files on every call; throws when no plugin has exactly
+		/// this name.
+		/// </summary>
+		public static T GetPluginByName<T>(string name) where T : IActivity
+		{
+			// Returns the first match in display-rank order.
+			foreach (var dataProc in from dataProc in GetPlugins<T>() where dataProc.Name.Equals(name) select dataProc)
+			{
+				return dataProc;
+			}
+			throw new System.Exception("Never get here.");
+		}
+
+		public static void PerseusMainFormDragEnter(object sender, System.Windows.DragEventArgs e)
+		{
+			if (e.Data.GetDataPresent(DataFormats.FileDrop))
+			{
+				string[] files = (string[])(e.Data.GetData(DataFormats.FileDrop, false));
+				files = GetValidFiles(files);
+				e.Effects = files.Length > 0 ? System.Windows.DragDropEffects.Copy : System.Windows.DragDropEffects.None;
+				return;
+			}
+			e.Effects = System.Windows.DragDropEffects.None;
+		}
+
+		/// <summary>
+		/// A single .sps file is accepted alone; otherwise only .csv and .txt files pass, so an
+		/// .sps among several files is dropped. Extension checks ignore case.
+		/// </summary>
+		public static string[] GetValidFiles(string[] files)
+		{
+			if (files.Count() == 1 && files[0].ToLower().EndsWith(".sps"))
+			{
+				return files;
+			}
+			var list = new List<string>();
+			foreach (string s in files)
+			{
+				string t = s.ToLower();
+				if (t.EndsWith(".csv") || t.EndsWith(".txt"))
+				{
+					list.Add(s);
+				}
+			}
+			return list.ToArray();
+		}
+
+		internal static void StartNewInstance()
+		{
+			var startInfo = new System.Diagnostics.ProcessStartInfo("Perseus.exe", "")
+			{
+				WindowStyle = System.Diagnostics.ProcessWindowStyle.Hidden
+			};
+			var p = new System.Diagnostics.Process
+			{
+				StartInfo = startInfo
+			};
+			startInfo.CreateNoWindow = true;
+			startInfo.UseShellExecute = false;
+			p.Start();
+		}
+
+		internal static string GetPluginPath()
+		{
+			var path = Application.ExecutablePath;
+			// Keeps everything up to and including the last backslash, giving the program's
+			// folder.
+			path = path.Substring(0, path.LastIndexOf("\\", System.StringComparison.InvariantCulture)) + "\\";
+			return path;
+		}
+
+		/// <summary>
+		/// Empty and null headings are left out; each heading appears once before sorting.
+		/// </summary>
+		public static string[] GetAllHeadings(IList<IActivityWithHeading> processings, string filename)
+		{
+			var set = new HashSet<string>();
+			foreach (var dataProc in processings)
+			{
+				string heading = dataProc.Heading;
+				if (!string.IsNullOrEmpty(heading))
+				{
+					set.Add(heading);
+				}
+			}
+			return SortHeading(set.ToArray(), filename);
+		}
+
+		/// <summary>
+		/// Each line is name, tab, id and the table maps id to name. A line without a tab makes
+		/// split[1] throw; for repeated ids the first line wins.
+		/// </summary>
+		public static System.Collections.Generic.Dictionary<string, string> GetOrganismTable()
+		{
+			string filename = FileUtils.GetConfigPath() + "\\perseus\\organisms.txt";
+			var sr = new System.IO.StreamReader(filename);
+			var dict = new System.Collections.Generic.Dictionary<string, string>();
+			string line;
+			while ((line = sr.ReadLine()) != null)
+			{
+				var split = line.Split('\t');
+				var name = split[0];
+				var id = split[1];
+				if (!dict.ContainsKey(id))
+				{
+					dict.Add(id, name);
+				}
+			}
+			sr.Close();
+			return dict;
+		}
+
+		public static void AddToSubMenu(string header, ToolStripDropDownItem parent, IEnumerable<IActivity> activities, EventHandler click,
+			ToolStrip strip)
+		{
+			var menuItem = new ToolStripMenuItem();
+			parent.DropDownItems.Add(menuItem);
+			menuItem.Size = new Size(70, 20);
+			menuItem.Text = header;
+			foreach (var activity in activities)
+			{
+				AddActivity(activity, click, strip, menuItem);
+			}
+		}
+
+		public static void AddSubMenuRemaining(ToolStripDropDownItem processingToolStripMenuItem, IEnumerable<IActivityWithHeading> activities,
+			EventHandler click, ToolStrip strip)
+		{
+			foreach (var activity in GetActivitiesWithoutHeading(activities))
+			{
+				AddActivity(activity, click, strip, processingToolStripMenuItem);
+			}
+		}
+
+		static IEnumerable<string> GetPluginFiles()
+		{
+			string path = GetPluginPath();
+			// Both patterns are applied to the same folder; a file matching both would be listed
+			// twice.
+			string[] files = System.IO.Directory.GetFiles(path, "PLUGIN*.DLL");
+			string[] files1 = System.IO.Directory.GetFiles(path, "PERSEUSPLUGIN*.DLL");
+			return files.Concat(files1);
+		}
+
+		static T[] GetPlugins<T>() where T : IActivity
+		{
+			var files = GetPluginFiles();
+			var plugins = new List<T>();
+			foreach (string f in files)
+			{
+				// Takes the text between the last backslash and ".dll" as the assembly name, e.g.
+				// "C:\app\PluginX.dll" gives "PluginX". The ".dll" search is case-sensitive, so an
+				// upper-case ".DLL" gives -1 and a wrong length.
+				string file = f.Substring(f.LastIndexOf("\\", System.StringComparison.InvariantCulture)+1, f.IndexOf(".dll", System.StringComparison.InvariantCulture) - f.LastIndexOf("\\", System.StringComparison.InvariantCulture)-1);
+				System.Reflection.Assembly assembly = System.Reflection.Assembly.Load(file);
+				Type[] types;
+				try
+				{
+					// An assembly whose types cannot be loaded is skipped entirely.
+					types = assembly.GetTypes();
+				}
+				catch (Exception)
+				{
+					continue;
+				}
+				foreach (var type in types)
+				{
+					try
+					{
+						// Every type gets a parameterless instance attempt; types that are
+						// abstract, lack such a constructor or throw while constructing are
+						// silently ignored.
+						var getInstance = Activator.CreateInstance(type);
+						if (getInstance is T)
+						{
+							plugins.Add((T)getInstance);
+						}
+					}
+					catch (Exception)
+					{
+					}
+				}
+			}
+			return Sort(plugins.ToArray());
+		}
+
+		/// <summary>
+		/// Orders by ascending DisplayRank.
+		/// </summary>
+		static T[] Sort<T>(IList<T> w) where T : IActivity
+		{
+			var ranks = new float[w.Count];
+			for (int i = 0; i < w.Count; i++)
+			{
+				ranks[i] = w[i].DisplayRank;
+			}
+			var order = ranks.Order();
+			return w.SubArray(order);
+		}
+
+		/// <summary>
+		/// Headings follow their line position in the config file; a line seen twice keeps its
+		/// first position. Headings not listed get int.MaxValue and so come after all listed ones.
+		/// With no file the order is unchanged.
+		/// </summary>
+		static string[] SortHeading(string[] h, string filename)
+		{
+			var file = FileUtils.GetConfigPath() + filename;
+			if (!System.IO.File.Exists(file))
+			{
+				return h;
+			}
+			var sr = new System.IO.StreamReader(file);
+			string line;
+			int i = 0;
+			IDictionary<string, int> trueOrder = new Dictionary<string, int>();
+			while ((line = sr.ReadLine()) != null)
+			{
+				// Lines are trimmed, so surrounding spaces in the file do not affect matching.
+				string key = line.Trim();
+				if (!trueOrder.ContainsKey(key))
+				{
+					trueOrder.Add(key, i);
+				}
+				i++;
+			}
+			sr.Close();
+			var true_order = new int[h.Length];
+			for (int j = 0; j < true_order.Length; j++)
+			{
+				true_order[j] = trueOrder.ContainsKey(h[j]) ? trueOrder[h[j]] : int.MaxValue;
+			}
+			var order = true_order.Order();
+			return h.SubArray(order);
+		}
+
+		public static IEnumerable<IActivity> GetActivitiesByHeading(string heading, IEnumerable<IActivityWithHeading> activities)
+		{
+			var list = new List<IActivityWithHeading>();
+			foreach (var activity in activities)
+			{
+				string s = activity.Heading;
+				// Exact, case-sensitive match; activities with a null heading never match.
+				if (s != null && s.Equals(heading))
+				{
+					list.Add(activity);
+				}
+			}
+			return list.ToArray();
+		}
+
+		public static IEnumerable<IActivity> GetActivitiesWithoutHeading(IEnumerable<IActivityWithHeading> activities)
+		{
+			var list = new List<IActivityWithHeading>();
+			foreach (var activity in activities)
+			{
+				if (string.IsNullOrEmpty(activity.Heading))
+				{
+					list.Add(activity);
+				}
+			}
+			return list.ToArray();
+		}
+	}
+
+}

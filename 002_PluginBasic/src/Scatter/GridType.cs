@@ -1,0 +1,21 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Forms.Integration;
+using BaseLib.Graph;
+using BaseLib.Util;
+using BaseLib.Wpf.Controls;
+using BaseLib.Wpf.View;
+using WpfLib.Controls;
+using WpfLib.View;
+using MouseEventArgs=System.Windows.Input.MouseEventArgs;
+
+namespace PluginBasic.Scatter {
+    /// <summary>
+    /// Members take implicit values 0 to 2 in declaration order; reordering renumbers them.
+    /// </summary>
+    public enum GridType {
+        None,
+        Major,
+        All
+    }
+}

@@ -1,0 +1,5 @@
+using BaseLib.Util;
+using PluginBasic.Util;
+
+namespace Utils.Biclust {
+}
