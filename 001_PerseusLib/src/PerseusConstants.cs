@@ -1,6 +1,7 @@
 namespace PerseusLib
 {
 	using System.Drawing;
+	using PerseusApi.Generic;
 
 	using Workflow;
 

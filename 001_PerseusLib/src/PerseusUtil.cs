@@ -145,7 +145,7 @@ namespace PerseusLib
 		/// <summary>
 		/// Keeps the input order; plugins not implementing T are skipped.
 		/// </summary>
-		public static T[] GetPluginsOfType<T>(IList<IActivity> plugins) where T : IActivity
+		public static T[] GetPluginsOfType<T>(this IList<IActivity> plugins) where T : IActivity
 		{
 			var list = new List<T>();
 			foreach (IActivity plugin in plugins)
@@ -238,11 +238,8 @@ namespace PerseusLib
 
 		internal static string GetPluginPath()
 		{
-			var path = Application.ExecutablePath;
-			// Keeps everything up to and including the last backslash, giving the program's
-			// folder.
-			path = path.Substring(0, path.LastIndexOf("\\", System.StringComparison.InvariantCulture)) + "\\";
-			return path;
+			// The program's folder, ending in a separator.
+			return AppDomain.CurrentDomain.BaseDirectory;
 		}
 
 		/// <summary>
@@ -311,10 +308,11 @@ namespace PerseusLib
 		static IEnumerable<string> GetPluginFiles()
 		{
 			string path = GetPluginPath();
-			// Both patterns are applied to the same folder; a file matching both would be listed
-			// twice.
-			string[] files = System.IO.Directory.GetFiles(path, "PLUGIN*.DLL");
-			string[] files1 = System.IO.Directory.GetFiles(path, "PERSEUSPLUGIN*.DLL");
+			// Both prefixes are applied to the same folder, ignoring case as Windows does; a file
+			// matching both would be listed twice.
+			string[] dlls = System.IO.Directory.GetFiles(path, "*.dll");
+			string[] files = dlls.Where(f => System.IO.Path.GetFileName(f).ToUpperInvariant().StartsWith("PLUGIN")).ToArray();
+			string[] files1 = dlls.Where(f => System.IO.Path.GetFileName(f).ToUpperInvariant().StartsWith("PERSEUSPLUGIN")).ToArray();
 			return files.Concat(files1);
 		}
 
@@ -324,20 +322,20 @@ namespace PerseusLib
 			var plugins = new List<T>();
 			foreach (string f in files)
 			{
-				// Takes the text between the last backslash and ".dll" as the assembly name, e.g.
-				// "C:\app\PluginX.dll" gives "PluginX". The ".dll" search is case-sensitive, so an
-				// upper-case ".DLL" gives -1 and a wrong length.
-				string file = f.Substring(f.LastIndexOf("\\", System.StringComparison.InvariantCulture)+1, f.IndexOf(".dll", System.StringComparison.InvariantCulture) - f.LastIndexOf("\\", System.StringComparison.InvariantCulture)-1);
+				// The file name without ".dll" is the assembly name, e.g. "C:\app\PluginX.dll" gives
+				// "PluginX".
+				string file = System.IO.Path.GetFileNameWithoutExtension(f);
 				System.Reflection.Assembly assembly = System.Reflection.Assembly.Load(file);
 				Type[] types;
 				try
 				{
-					// An assembly whose types cannot be loaded is skipped entirely.
 					types = assembly.GetTypes();
 				}
-				catch (Exception)
+				catch (System.Reflection.ReflectionTypeLoadException e)
 				{
-					continue;
+					// Types that cannot be loaded, such as views whose UI library is missing,
+					// are left out; the others are still searched.
+					types = e.Types.Where(t => t != null).ToArray();
 				}
 				foreach (var type in types)
 				{

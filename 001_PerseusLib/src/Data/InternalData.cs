@@ -5,6 +5,7 @@ using PerseusApi.Matrix;
 using PerseusLib.Data.Document;
 using PerseusLib.Data.Imaging;
 using PerseusLib.Data.Matrix;
+using PerseusLib.Data.Movie;
 using PerseusLib.Data.Network;
 using PerseusLib.Data.Sequence;
 using PerseusLib.Data.Structure;
@@ -92,6 +93,8 @@ namespace PerseusLib.Data
                     return new SequenceData();
                 case DataType2.Structure:
                     return new StructureData();
+                case DataType2.Movie:
+                    return new MovieData();
                 default:
                     return null;
             }

@@ -1,5 +1,6 @@
 namespace PerseusLib.Workflow {
     using System;
+    using PerseusApi.Generic;
 
     [Serializable]
     internal class FromMatrixNode : ActivityNode {

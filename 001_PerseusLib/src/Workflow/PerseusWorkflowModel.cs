@@ -335,7 +335,7 @@ namespace PerseusLib.Workflow
             Parameters parameters,
             Action<InternalData, bool> addData, Action invalidateGraphics, Action<string> errMsg)
         {
-            LoadNode pnode = dataOut.CreateLoadNode(upload.NumSupplTables);
+            LoadNode pnode = (LoadNode)dataOut.CreateLoadNode(upload.NumSupplTables);
             pnode.parameters = parameters;
             pnode.x = 30;
             pnode.y = 30;

@@ -60,6 +60,14 @@ public class ImageData:InternalData,IImageData{
 		};
 	}
 
+	internal override ActivityNode CreateFromMatrixNode(int numSupplTables){
+		return new FromMatrixNode(numSupplTables){
+			FillColor = Color.FromArgb(255, 240, 255, 240),
+			LineColor = Color.ForestGreen,
+			DataType = DataType2
+		};
+	}
+
 	internal override ActivityNode CreateMultiProcessingNode(int numSupplTables){
 		return new MultiProcessingNode(numSupplTables){
 			FillColor = Color.FromArgb(255, 240, 255, 240),
@@ -168,6 +176,12 @@ public class ImageData:InternalData,IImageData{
 	}
 
 	public override void Clear(){}
+
+	internal override System.Windows.UIElement CreateControl(out Action<IData> setData){
+		var control = new System.Windows.Controls.TextBlock();
+		setData = data => control.Text = data.Name;
+		return control;
+	}
 
 	/// <summary>
 	/// Every input must be an ImageData or another IImageData, or the cast throws

@@ -242,6 +242,12 @@ namespace PerseusLib.Data.Sequence {
 
 		public override void Clear() { }
 
+		internal override UIElement CreateControl(out Action<IData> setData) {
+			var control = new TextBlock();
+			setData = data => control.Text = data.Name;
+			return control;
+		}
+
 		/// <summary>
 		/// Copies into a typed array so multi-input processing receives sequence data; an element
 		/// of another type throws an invalid cast.

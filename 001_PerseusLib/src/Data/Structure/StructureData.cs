@@ -248,6 +248,13 @@ namespace PerseusLib.Data.Structure
 		{
 		}
 
+		internal override System.Windows.UIElement CreateControl(out Action<IData> setData)
+		{
+			var control = new System.Windows.Controls.TextBlock();
+			setData = data => control.Text = data.Name;
+			return control;
+		}
+
 		/// <summary>
 		/// Every element must implement IStructureData, or the cast throws InvalidCastException. An
 		/// empty list gives an empty array.

@@ -5,7 +5,7 @@ using System.Linq;
 
 namespace PerseusLib.Data.Category {
 	[Serializable]
-	public class StringCategoryVectorData : ICategoryVectorData {
+	public class CategoryVector : ICategoryVectorData, ICloneable {
 		/// <summary>
 		/// Holds the caller's array directly, without copying, so later edits to it show through
 		/// the indexer but are not reflected in the precomputed distinct values.
@@ -14,7 +14,7 @@ namespace PerseusLib.Data.Category {
 
 		private readonly HashSet<string> categoryValues = new HashSet<string>();
 
-		internal StringCategoryVectorData(string[][] vals) {
+		internal CategoryVector(string[][] vals) {
 			categoryData = vals;
 			categoryValues = GetValues(vals);
 		}
@@ -25,6 +25,24 @@ namespace PerseusLib.Data.Category {
 
 		public string[][] GetSubData(int[] indices) {
 			return ArrayUtils.SubArray(categoryData, indices);
+		}
+
+		/// <summary>
+		/// Keeps the given rows in the given order.
+		/// </summary>
+		public CategoryVector SubArray(int[] indices) {
+			return new CategoryVector(GetSubData(indices));
+		}
+
+		/// <summary>
+		/// Copies the outer array and each row's array, so edits on the clone stay on the clone.
+		/// </summary>
+		public object Clone() {
+			string[][] vals = new string[categoryData.Length][];
+			for (int i = 0; i < vals.Length; i++) {
+				vals[i] = (string[])categoryData[i]?.Clone();
+			}
+			return new CategoryVector(vals);
 		}
 
 		/// <summary>

@@ -1,0 +1,5 @@
+using PerseusApi.Generic;
+
+namespace PerseusLib.Api.ImageApi {
+    public interface IImageData : IData { }
+}

@@ -1,0 +1,5 @@
+using PerseusApi.Generic;
+
+namespace PerseusLib.Api.MovieApi {
+    public interface IMovieData : IData { }
+}

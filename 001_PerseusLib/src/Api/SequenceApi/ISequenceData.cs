@@ -1,0 +1,5 @@
+using PerseusApi.Generic;
+
+namespace PerseusLib.Api.SequenceApi {
+    public interface ISequenceData : IData { }
+}

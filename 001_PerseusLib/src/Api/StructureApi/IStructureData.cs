@@ -1,0 +1,5 @@
+using PerseusApi.Generic;
+
+namespace PerseusLib.Api.StructureApi {
+    public interface IStructureData : IData { }
+}

@@ -1,0 +1,7 @@
+namespace PerseusLib.Workflow {
+    public enum ActivityNodeStatus {
+        NotStarted,
+        Running,
+        Done
+    }
+}

@@ -1,0 +1,6 @@
+// Stand-in for the plug-in API of the host program: only the members this project calls.
+namespace PerseusApi.Generic {
+	public interface IUpload : IActivity {
+		int NumSupplTables { get; }
+	}
+}
