@@ -47,5 +47,96 @@ namespace PerseusLib.Properties {
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static global::System.Drawing.Bitmap Perseus {
+            get {
+                object obj = ResourceManager.GetObject("Perseus", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap relayoutButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("relayoutButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap cancelButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("cancelButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap removeNodesButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("removeNodesButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap downstreamSelectionButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("downstreamSelectionButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap upstreamSelectionButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("upstreamSelectionButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap exportGraphicsButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("exportGraphicsButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap network {
+            get {
+                object obj = ResourceManager.GetObject("network", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap import {
+            get {
+                object obj = ResourceManager.GetObject("import", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap processing {
+            get {
+                object obj = ResourceManager.GetObject("processing", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap multProc {
+            get {
+                object obj = ResourceManager.GetObject("multProc", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap multiProc {
+            get {
+                object obj = ResourceManager.GetObject("multiProc", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap export {
+            get {
+                object obj = ResourceManager.GetObject("export", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }

@@ -37,6 +37,9 @@ public partial class MultiProcessingInputWindow : Window
 		mainForm = mainForm1;
 		type = type1;
 		base.Title = processing1.Name + " - select input";
+		// The buttons may still be disabled or hidden from an earlier use of the window.
+		OkButton.IsEnabled = AddButton.IsEnabled = true;
+		AddButton.Visibility = RemoveButton.Visibility = Visibility.Visible;
 		InputTableView.TableModel = CreateTable(processing1, dataNodes);
 		InputTableView.MultiSelect = false;
 		InputTableView.Sortable = false;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows;
 using System.Windows.Forms;
+using PerseusApi.Generic;
 using PerseusLib.Workflow;
 using TabControl = System.Windows.Controls.TabControl;
 using Control = System.Windows.Controls.Control;

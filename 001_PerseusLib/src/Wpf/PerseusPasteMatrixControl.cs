@@ -64,7 +64,7 @@ public partial class PerseusPasteMatrixControl : UserControl
 		{
 			// An empty string gives no items rather than one empty name.
 			MultiListSelector1.items = ((value[0].Length > 0) ? value[0].Split(';') : new string[0]);
-			for (int i = 0; i < 4; i++)
+			for (int i = 0; i < 5; i++)
 			{
 				foreach (int index in GetIndices(value[i + 1]))
 				{
@@ -142,8 +142,12 @@ public partial class PerseusPasteMatrixControl : UserControl
 		}
 	}
 
+	/// <summary>
+	/// Comma-separated when the first line holds commas but no tab.
+	/// </summary>
 	public static bool GuessCsv(string text)
 	{
-		return false;
+		string firstLine = text.Split('\n')[0];
+		return firstLine.Contains(",") && !firstLine.Contains("\t");
 	}
 }

@@ -11,16 +11,23 @@ namespace PerseusLib.Wpf
 	/// </summary>
 	public partial class ThreadControl : System.Windows.Controls.UserControl
 	{
-		
+		private DataTable2 threadTable;
+
 		public ThreadControl()
 		{
 			InitializeComponent();
 			ThreadTableView.TableModel = CreateThreadTableModel();
 		}
 
+		/// <summary>
+		/// One row per activity started here, with its name and kind.
+		/// </summary>
 		private ITableModel CreateThreadTableModel()
 		{
-			return null;
+			threadTable = new DataTable2("Threads", "");
+			threadTable.AddColumn("Activity", 200, ColumnType.String);
+			threadTable.AddColumn("Type", 100, ColumnType.String);
+			return threadTable;
 		}
 
 		/// <summary>
@@ -29,6 +36,11 @@ namespace PerseusLib.Wpf
 		public void Run(ActivityNode pnode)
 		{
 			pnode.Start();
+			DataRow2 row = threadTable.NewRow();
+			row["Activity"] = pnode.name;
+			row["Type"] = pnode.TypeName;
+			threadTable.AddRow(row);
+			ThreadTableView.Invalidate(true);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 // Stand-in for the WPF table view of the outside libraries: only the members this project calls.
+using System.Collections.Generic;
 using System.Data;
 using System.Windows.Controls;
 using System.Windows.Data;
@@ -7,9 +8,11 @@ using BaseLib.Forms.Table;
 namespace BaseLib.Wpf {
 	/// <summary>
 	/// Shows an ITableModel in a data grid: first the annotation rows, then the rows, each led
-	/// by a cell with the annotation row's name or the row's number.
+	/// by a cell with the annotation row's name or the row's number. The cells are read from the
+	/// model when it is set and when the view is invalidated.
 	/// </summary>
 	public class TableViewWpf : UserControl {
+		private const string rowIndexColumn = "r";
 		private readonly DataGrid grid = new DataGrid { IsReadOnly = true, AutoGenerateColumns = false, CanUserAddRows = false };
 		private ITableModel tableModel;
 
@@ -22,41 +25,74 @@ namespace BaseLib.Wpf {
 			set {
 				tableModel = value;
 				grid.Columns.Clear();
-				grid.ItemsSource = null;
-				if (value == null) {
-					return;
-				}
-				grid.Columns.Add(new DataGridTextColumn { Header = "", Binding = new Binding("[c]") });
-				for (int col = 0; col < value.ColumnCount; col++) {
-					if (value.IsColumnVisible(col)) {
-						grid.Columns.Add(new DataGridTextColumn {
-							Header = value.GetColumnName(col), Width = value.GetColumnWidth(col), Binding = new Binding("[c" + col + "]")
-						});
+				if (value != null) {
+					grid.Columns.Add(new DataGridTextColumn { Header = "", Binding = new Binding("[c]") });
+					for (int col = 0; col < value.ColumnCount; col++) {
+						if (value.IsColumnVisible(col)) {
+							grid.Columns.Add(new DataGridTextColumn {
+								Header = value.GetColumnName(col), Width = value.GetColumnWidth(col), Binding = new Binding("[c" + col + "]")
+							});
+						}
 					}
 				}
-				grid.ItemsSource = ToDataTable(value).DefaultView;
+				Invalidate(true);
 			}
+		}
+
+		public bool MultiSelect {
+			get { return grid.SelectionMode == DataGridSelectionMode.Extended; }
+			set { grid.SelectionMode = value ? DataGridSelectionMode.Extended : DataGridSelectionMode.Single; }
+		}
+
+		public bool Sortable {
+			get { return grid.CanUserSortColumns; }
+			set { grid.CanUserSortColumns = value; }
+		}
+
+		/// <summary>
+		/// Reads the cells from the model again.
+		/// </summary>
+		public void Invalidate(bool invalidateChildren) {
+			grid.ItemsSource = tableModel == null ? null : ToDataTable(tableModel).DefaultView;
+		}
+
+		/// <summary>
+		/// The model's indices of the selected rows; annotation rows are left out.
+		/// </summary>
+		public int[] GetSelectedRows() {
+			List<int> rows = new List<int>();
+			foreach (object item in grid.SelectedItems) {
+				int row = (int)((DataRowView)item)[rowIndexColumn];
+				if (row >= 0) {
+					rows.Add(row);
+				}
+			}
+			rows.Sort();
+			return rows.ToArray();
 		}
 
 		private static DataTable ToDataTable(ITableModel model) {
 			DataTable table = new DataTable(model.Name);
+			table.Columns.Add(rowIndexColumn, typeof(int));
 			table.Columns.Add("c", typeof(object));
 			for (int col = 0; col < model.ColumnCount; col++) {
 				table.Columns.Add("c" + col, typeof(object));
 			}
 			for (int i = 0; i < model.AnnotationRowsCount; i++) {
-				object[] cells = new object[model.ColumnCount + 1];
-				cells[0] = model.GetAnnotationRowName(i);
+				object[] cells = new object[model.ColumnCount + 2];
+				cells[0] = -1;
+				cells[1] = model.GetAnnotationRowName(i);
 				for (int col = 0; col < model.ColumnCount; col++) {
-					cells[col + 1] = model.GetAnnotationRowValue(i, col);
+					cells[col + 2] = model.GetAnnotationRowValue(i, col);
 				}
 				table.Rows.Add(cells);
 			}
 			for (int row = 0; row < model.RowCount; row++) {
-				object[] cells = new object[model.ColumnCount + 1];
-				cells[0] = row + 1;
+				object[] cells = new object[model.ColumnCount + 2];
+				cells[0] = row;
+				cells[1] = row + 1;
 				for (int col = 0; col < model.ColumnCount; col++) {
-					cells[col + 1] = model.GetEntry(row, col);
+					cells[col + 2] = model.GetEntry(row, col);
 				}
 				table.Rows.Add(cells);
 			}

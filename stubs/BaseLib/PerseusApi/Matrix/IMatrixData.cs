@@ -45,6 +45,7 @@ namespace PerseusApi.Matrix {
         List<string> MultiNumericColumnNames { get; set; }
         List<string> MultiNumericColumnDescriptions { get; set; }
         List<double[][]> MultiNumericColumns { get; set; }
+        void AddMultiNumericColumn(string name, string description, double[][] vals);
         void RemoveMultiNumericColumnAt(int index);
 
         int CategoryRowCount { get; }
@@ -52,11 +53,13 @@ namespace PerseusApi.Matrix {
         List<string> CategoryRowDescriptions { get; set; }
         string[][] GetCategoryRowAt(int index);
         string[] GetCategoryRowEntryAt(int index, int column);
+        void AddCategoryRow(string name, string description, string[][] vals);
 
         int NumericRowCount { get; }
         List<string> NumericRowNames { get; set; }
         List<string> NumericRowDescriptions { get; set; }
         List<double[]> NumericRows { get; set; }
+        void AddNumericRow(string name, string description, double[] vals);
 
         IDocumentData CreateNewDocument();
     }
