@@ -8,8 +8,6 @@ using BaseLib.Num.Test;
 using PerseusLib.Data;
 using Utils.Num.Clust;
 using System.Drawing;
-using PerseusPluginLib.Heat;
-using PerseusLib.Views;
 using BaseLib.Forms.Base;
 
 namespace PluginBasic.Hclust {

@@ -2,7 +2,6 @@ using PerseusApi.Matrix;
 using BaseLib.Param;
 using BaseLib.Util;
 using PluginBasic;
-using PluginBasic.Util;
 
 namespace PluginBasic.Norm {
     /// <summary>

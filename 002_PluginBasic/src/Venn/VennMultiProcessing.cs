@@ -53,7 +53,7 @@ namespace PluginBasic.Venn {
         }
 
         public int NumSupplTables {
-            get { return 0; }
+            get { return 1; }
         }
 
         public string[] HelpDocuments {
@@ -114,6 +114,10 @@ namespace PluginBasic.Venn {
             var cols = new int[inputData.Length];
             for (int i = 0; i < cols.Length; i++) {
                 cols[i] = param.GetSingleChoiceParam(GetInputName(i)).Value;
+                if (cols[i] < 0 || cols[i] >= inputData[i].StringColumnCount) {
+                    processInfo.ErrString = GetInputName(i) + " has no text column with identifiers.";
+                    return null;
+                }
             }
             IMatrixData output1, output2;
             VennData(inputData, cols, out output1, out output2);

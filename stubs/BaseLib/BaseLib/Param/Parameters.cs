@@ -35,6 +35,10 @@ namespace BaseLib.Param {
 			return (SingleChoiceParam)GetParam(name);
 		}
 
+		public FileParam GetFileParam(string name) {
+			return (FileParam)GetParam(name);
+		}
+
 		public IDropTarget[] GetDropTargets() {
 			return parameters.OfType<IDropTarget>().ToArray();
 		}

@@ -64,5 +64,64 @@ namespace BaseLib.Util {
 			x.CopyTo(result, 0);
 			return result;
 		}
+	
+		public static T[] Concat<T>(IList<T> x, IList<T> y) {
+			return x.Concat(y).ToArray();
+		}
+
+		/// <summary>
+		/// The first index of the value, or -1.
+		/// </summary>
+		public static int IndexOf<T>(IList<T> x, T value) {
+			return x.IndexOf(value);
+		}
+
+		/// <summary>
+		/// The elements without any that equal the value.
+		/// </summary>
+		public static T[] Remove<T>(IList<T> x, T value) {
+			return x.Where(t => !Equals(t, value)).ToArray();
+		}
+
+		/// <summary>
+		/// The distinct values, sorted.
+		/// </summary>
+		public static T[] UniqueValues<T>(this IList<T> x) {
+			T[] result = x.Distinct().ToArray();
+			Array.Sort(result);
+			return result;
+		}
+
+		public static float[] ToFloats(this IList<double> x) {
+			return x.Select(d => (float)d).ToArray();
+		}
+
+		/// <summary>
+		/// The index of the first smallest element.
+		/// </summary>
+		public static int MinInd<T>(IList<T> x) {
+			int best = 0;
+			for (int i = 1; i < x.Count; i++) {
+				if (Comparer<T>.Default.Compare(x[i], x[best]) < 0) {
+					best = i;
+				}
+			}
+			return best;
+		}
+
+		/// <summary>
+		/// The mean of the values that are not NaN, with their sample standard deviation in
+		/// stddev. The deviation is NaN with fewer than two such values, the mean with none.
+		/// </summary>
+		public static double MeanAndStddev(IList<double> x, ref double stddev) {
+			double[] valid = x.Where(d => !double.IsNaN(d)).ToArray();
+			if (valid.Length < 2) {
+				stddev = double.NaN;
+				return valid.Length == 1 ? valid[0] : double.NaN;
+			}
+			double mean = valid.Average();
+			stddev = Math.Sqrt(valid.Sum(d => (d - mean) * (d - mean)) / (valid.Length - 1));
+			return mean;
+		}
 	}
 }

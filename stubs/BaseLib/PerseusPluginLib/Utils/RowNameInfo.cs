@@ -1,0 +1,18 @@
+// Stand-in for the plug-in helpers of the host program: only the members this project calls.
+using System;
+
+namespace PerseusPluginLib.Utils {
+	/// <summary>
+	/// Which text or category columns name the rows of a view: a name, a second name and a
+	/// description, each -1 for none, and whether long names are cut at the first ';'.
+	/// </summary>
+	[Serializable]
+	public class RowNameInfo {
+		public int NameColumnIndex { get; set; } = -1;
+		public int Name2ColumnIndex { get; set; } = -1;
+		public int DescriptionColumnIndex { get; set; } = -1;
+		public bool CutNames { get; set; }
+		public bool CutNames2 { get; set; }
+		public bool CutDescriptions { get; set; }
+	}
+}
