@@ -123,5 +123,94 @@ namespace BaseLib.Util {
 			stddev = Math.Sqrt(valid.Sum(d => (d - mean) * (d - mean)) / (valid.Length - 1));
 			return mean;
 		}
+	
+		/// <summary>
+		/// The concatenation of all arrays in order.
+		/// </summary>
+		public static T[] Concat<T>(this IList<T[]> x) {
+			return x.SelectMany(a => a).ToArray();
+		}
+
+		/// <summary>
+		/// The ranks of the values: 0 for the smallest, ties get the mean of their ranks; NaN stays
+		/// NaN and is not ranked.
+		/// </summary>
+		public static double[] Rank(this IList<double> x) {
+			double[] result = new double[x.Count];
+			int[] valid = Enumerable.Range(0, x.Count).Where(i => !double.IsNaN(x[i])).OrderBy(i => x[i]).ToArray();
+			for (int i = 0; i < x.Count; i++) {
+				result[i] = double.NaN;
+			}
+			for (int start = 0; start < valid.Length;) {
+				int end = start;
+				while (end + 1 < valid.Length && x[valid[end + 1]] == x[valid[start]]) {
+					end++;
+				}
+				for (int k = start; k <= end; k++) {
+					result[valid[k]] = (start + end) / 2.0;
+				}
+				start = end + 1;
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The distinct values, sorted, with how often each occurs in counts.
+		/// </summary>
+		public static T[] UniqueValuesAndCounts<T>(this IList<T> x, ref int[] counts) {
+			T[] values = x.UniqueValues();
+			Dictionary<T, int> index = new Dictionary<T, int>();
+			for (int i = 0; i < values.Length; i++) {
+				index[values[i]] = i;
+			}
+			counts = new int[values.Length];
+			foreach (T t in x) {
+				counts[index[t]]++;
+			}
+			return values;
+		}
+
+		public static T[] FillArray<T>(T value, int length) {
+			return Enumerable.Repeat(value, length).ToArray();
+		}
+
+		/// <summary>
+		/// The first length elements.
+		/// </summary>
+		public static T[] SubArray<T>(this IList<T> x, int length) {
+			return SubArray(x, 0, length);
+		}
+
+		public static TK[] GetKeys<TK, TV>(IDictionary<TK, TV> dict) {
+			return dict.Keys.ToArray();
+		}
+
+		public static double[] ToDoubles(this IList<float> x) {
+			return x.Select(f => (double)f).ToArray();
+		}
+
+		/// <summary>
+		/// The integers from start up to, but not including, end.
+		/// </summary>
+		public static int[] ConsecutiveInts(int start, int end) {
+			return Enumerable.Range(start, Math.Max(0, end - start)).ToArray();
+		}
+
+		/// <summary>
+		/// The smallest and largest values that are not NaN; both NaN when there are none.
+		/// </summary>
+		public static void MinMax(IList<double> x, out double min, out double max) {
+			double[] valid = x.Where(d => !double.IsNaN(d)).ToArray();
+			min = valid.Length > 0 ? valid.Min() : double.NaN;
+			max = valid.Length > 0 ? valid.Max() : double.NaN;
+		}
+
+		/// <summary>
+		/// The largest value that is not NaN; NaN when there is none.
+		/// </summary>
+		public static float Max(IList<float> x) {
+			float[] valid = x.Where(f => !float.IsNaN(f)).ToArray();
+			return valid.Length > 0 ? valid.Max() : float.NaN;
+		}
 	}
 }

@@ -3,14 +3,14 @@ using System;
 
 namespace BaseLib.Forms.Table {
 	/// <summary>
-	/// One row of a DataTable2: an entry per column, read and written by column name or index.
+	/// One row of a table: an entry per column, read and written by column name or index.
 	/// </summary>
 	[Serializable]
 	public class DataRow2 {
-		private readonly DataTable2 table;
+		private readonly TableModelImpl table;
 		private readonly object[] entries;
 
-		internal DataRow2(DataTable2 table) {
+		internal DataRow2(TableModelImpl table) {
 			this.table = table;
 			entries = new object[table.ColumnCount];
 		}
@@ -19,6 +19,8 @@ namespace BaseLib.Forms.Table {
 			get { return col < entries.Length ? entries[col] : null; }
 			set { entries[col] = value; }
 		}
+
+		public object[] ItemArray => entries;
 
 		public object this[string col] {
 			get { return this[table.GetColumnIndex(col)]; }

@@ -1,29 +1,39 @@
 // Stand-in for the table model of the outside libraries: only the members this project calls.
 using System;
 using System.Collections.Generic;
+using System.Linq;
 
 namespace BaseLib.Forms.Table {
 	/// <summary>
 	/// A table that holds its rows.
 	/// </summary>
 	[Serializable]
-	public class DataTable2 : TableModelImpl {
+	public class DataTable2 : TableModelImpl, IDataTable {
 		public DataTable2(string name, string description) : base(name, description) { }
 
 		public List<DataRow2> Rows { get; } = new List<DataRow2>();
 
 		public override int RowCount => Rows.Count;
 
-		public void AddColumn(string name, int width, ColumnType type) {
-			AddColumn(name, width, type, "");
-		}
-
-		public DataRow2 NewRow() {
-			return new DataRow2(this);
-		}
-
 		public void AddRow(DataRow2 row) {
 			Rows.Add(row);
+		}
+
+		public void InsertRow(int index, DataRow2 row) {
+			Rows.Insert(index, row);
+		}
+
+		public void Clear() {
+			Rows.Clear();
+		}
+
+		/// <summary>
+		/// Removes the rows at the given indices, which refer to the rows before the removal.
+		/// </summary>
+		public void RemoveRows(int[] rows) {
+			foreach (int row in rows.Distinct().OrderByDescending(r => r)) {
+				Rows.RemoveAt(row);
+			}
 		}
 
 		public DataRow2 GetRow(int row) {
@@ -42,7 +52,7 @@ namespace BaseLib.Forms.Table {
 			return Rows[row][col];
 		}
 
-		public void SetEntry(int row, int col, object value) {
+		public override void SetEntry(int row, int col, object value) {
 			Rows[row][col] = value;
 		}
 

@@ -16,6 +16,7 @@ namespace BaseLib.Forms.Table {
 		bool IsColumnVisible(int col);
 		int GetColumnIndex(string name);
 		object GetEntry(int row, int col);
+		void SetEntry(int row, int col, object value);
 		int AnnotationRowsCount { get; }
 		string GetAnnotationRowName(int index);
 		string GetAnnotationRowDescription(int index);

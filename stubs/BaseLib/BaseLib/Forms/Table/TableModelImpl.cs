@@ -28,6 +28,21 @@ namespace BaseLib.Forms.Table {
 		public int ColumnCount => columnNames.Count;
 		public abstract object GetEntry(int row, int col);
 
+		/// <summary>
+		/// Tables whose cells are computed have no cells to set.
+		/// </summary>
+		public virtual void SetEntry(int row, int col, object value) {
+			throw new InvalidOperationException("The cells of table " + Name + " cannot be set.");
+		}
+
+		public void AddColumn(string name, int width) {
+			AddColumn(name, width, ColumnType.Text, "");
+		}
+
+		public void AddColumn(string name, int width, ColumnType type) {
+			AddColumn(name, width, type, "");
+		}
+
 		public void AddColumn(string name, int width, ColumnType type, string description) {
 			AddColumn(name, width, type, description, true);
 		}
@@ -36,7 +51,7 @@ namespace BaseLib.Forms.Table {
 			AddColumn(name, width, type, description, visibility == System.Windows.Visibility.Visible);
 		}
 
-		private void AddColumn(string name, int width, ColumnType type, string description, bool visible) {
+		protected void AddColumn(string name, int width, ColumnType type, string description, bool visible) {
 			columnNames.Add(name);
 			columnWidths.Add(width);
 			columnTypes.Add(type);
@@ -54,6 +69,10 @@ namespace BaseLib.Forms.Table {
 		/// The index of the first column of that name, or -1.
 		/// </summary>
 		public int GetColumnIndex(string name) => columnNames.IndexOf(name);
+
+		public DataRow2 NewRow() {
+			return new DataRow2(this);
+		}
 
 		public DataAnnotationRow NewAnnotationRow() {
 			return new DataAnnotationRow();
