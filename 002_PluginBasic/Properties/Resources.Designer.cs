@@ -33,5 +33,33 @@ namespace PluginBasic.Properties {
                 return ((global::System.Drawing.Bitmap)(obj));
             }
         }
+
+        internal static global::System.Drawing.Bitmap scatterButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("scatterButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap arrow_up_green {
+            get {
+                object obj = ResourceManager.GetObject("arrow_up_green", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap colorzc {
+            get {
+                object obj = ResourceManager.GetObject("colorzc", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
+
+        internal static global::System.Drawing.Bitmap boldButton_Image {
+            get {
+                object obj = ResourceManager.GetObject("boldButton_Image", resourceCulture);
+                return ((global::System.Drawing.Bitmap)(obj));
+            }
+        }
     }
 }
