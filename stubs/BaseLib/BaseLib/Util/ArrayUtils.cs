@@ -157,16 +157,17 @@ namespace BaseLib.Util {
 		/// <summary>
 		/// The distinct values, sorted, with how often each occurs in counts.
 		/// </summary>
-		public static T[] UniqueValuesAndCounts<T>(this IList<T> x, ref int[] counts) {
+		public static T[] UniqueValuesAndCounts<T>(this IList<T> x, out int[] counts) {
 			T[] values = x.UniqueValues();
 			Dictionary<T, int> index = new Dictionary<T, int>();
 			for (int i = 0; i < values.Length; i++) {
 				index[values[i]] = i;
 			}
-			counts = new int[values.Length];
+			int[] c = new int[values.Length];
 			foreach (T t in x) {
-				counts[index[t]]++;
+				c[index[t]]++;
 			}
+			counts = c;
 			return values;
 		}
 
