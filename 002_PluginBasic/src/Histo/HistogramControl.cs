@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using BaseLib.Forms.Base;
 using BaseLib.Forms.Scroll;
 using BaseLib.Forms.Table;
-using BaseLib.Math;
 using BaseLib.Query;
 using BaseLib.Util;
 using PerseusApi.Generic;

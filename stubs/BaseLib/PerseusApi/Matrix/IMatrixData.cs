@@ -62,5 +62,10 @@ namespace PerseusApi.Matrix {
         void AddNumericRow(string name, string description, double[] vals);
 
         IDocumentData CreateNewDocument();
+
+        /// <summary>
+        /// Per expression value, whether it was imputed rather than measured.
+        /// </summary>
+        bool[,] IsImputed { get; set; }
     }
 }

@@ -1,0 +1,84 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using BaseLib.Param;
+using PerseusApi.Generic;
+using PerseusApi.Matrix;
+
+namespace PluginBasic.Histo {
+	/// <summary>
+	/// Histograms of the chosen expression columns, all binned alike: nbins equal bins from the
+	/// minimum to the maximum.
+	/// </summary>
+	public class HistogramAnalysis : IMatrixAnalysis {
+		public string Name => "Histogram";
+		public string Heading => "Visualization";
+		public string Description => "Histograms of the values of the chosen expression columns, with the rows coloured by " +
+			"their categories or by hand, and the bins exportable as a new matrix.";
+		public bool IsActive => true;
+		public bool HasButton => false;
+		public float DisplayRank => 5;
+		public Bitmap DisplayImage => null;
+		public string Url => "http://203.0.113.17/perseus_doku/doku.php?id=perseus:activities:MatrixAnalysis:Visualization:HistogramAnalysis";
+
+		public int GetMaxThreads(Parameters parameters) {
+			return 1;
+		}
+
+		/// <summary>
+		/// All columns are chosen at first, and the range spans their finite values.
+		/// </summary>
+		public Parameters GetParameters(IMatrixData mdata, ref string errString) {
+			var cols = Enumerable.Range(0, mdata.ExpressionColumnCount).ToArray();
+			GetRange(mdata, cols, out var min, out var max);
+			return new Parameters(new MultiChoiceParam("Columns") {Values = mdata.ExpressionColumnNames, Value = cols},
+				new IntParam("Number of bins", 20), new DoubleParam("Minimum", min), new DoubleParam("Maximum", max));
+		}
+
+		public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
+			var cols = param.GetMultiChoiceParam("Columns").Value;
+			var nbins = param.GetIntParam("Number of bins").Value;
+			var min = param.GetDoubleParam("Minimum").Value;
+			var max = param.GetDoubleParam("Maximum").Value;
+			if (cols.Length == 0) {
+				processInfo.ErrString = "Please select at least one column.";
+				return null;
+			}
+			if (nbins < 1) {
+				processInfo.ErrString = "The number of bins must be at least 1.";
+				return null;
+			}
+			if (!(min < max)) {
+				processInfo.ErrString = "The minimum must be smaller than the maximum.";
+				return null;
+			}
+			return new HistogramResult(mdata, cols, nbins, min, max);
+		}
+
+		/// <summary>
+		/// The smallest and largest finite value of the columns; a single value v gives v - 0.5 to
+		/// v + 0.5, no value 0 to 1.
+		/// </summary>
+		private static void GetRange(IMatrixData mdata, int[] cols, out double min, out double max) {
+			min = double.MaxValue;
+			max = double.MinValue;
+			foreach (var col in cols) {
+				for (var i = 0; i < mdata.RowCount; i++) {
+					double v = mdata[i, col];
+					if (double.IsNaN(v) || double.IsInfinity(v)) {
+						continue;
+					}
+					min = Math.Min(min, v);
+					max = Math.Max(max, v);
+				}
+			}
+			if (min > max) {
+				min = 0;
+				max = 1;
+			} else if (min == max) {
+				min -= 0.5;
+				max += 0.5;
+			}
+		}
+	}
+}
