@@ -139,7 +139,7 @@ namespace PluginBasic.Histo {
 				// ArrayUtils.Concat flattens every row's entries, so a row holding several values
 				// counts once toward each of them. Values with a count below 1 get no row.
 				int[] counts = null;
-				var vals = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), ref counts);
+				var vals = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), out counts);
 				for (var j = 0; j < vals.Length; j++) {
 					if (counts[j] < 1) {
 						continue;
