@@ -72,7 +72,55 @@ namespace PluginBasic.SeqLogo
             this.createNewMatrix = createNewMatrix;
             InitializeComponent();
             colorsForm = new AminoAcidColorsForm();
+            colorsForm.ColorsChanged += (sender, e) => Invalidate(true);
             InitializeComponent2();
+            InitializeMotifTable();
+        }
+
+        /// <summary>
+        /// One row per plot: its name, its number of windows, and the amino acid and position
+        /// (0 in the middle) with the smallest enrichment p-value. Selecting a row scrolls its
+        /// plot into view.
+        /// </summary>
+        private void InitializeMotifTable()
+        {
+            var table = new BaseLib.Forms.Table.DataTable2("Motifs", "");
+            table.AddColumn("Motif name", 150, BaseLib.Forms.Table.ColumnType.Text);
+            table.AddColumn("Windows", 60, BaseLib.Forms.Table.ColumnType.Integer);
+            table.AddColumn("Most enriched", 90, BaseLib.Forms.Table.ColumnType.Text);
+            table.AddColumn("p-value", 80, BaseLib.Forms.Table.ColumnType.Numeric);
+            for (int i = 0; i < Count; i++)
+            {
+                var row = table.NewRow();
+                row[0] = plotNames[i];
+                row[1] = sums != null ? sums[i] : 0;
+                float[,] pv = pValues[i];
+                int minAa = 0;
+                int minPos = 0;
+                for (int aa = 0; aa < pv.GetLength(0); aa++)
+                {
+                    for (int pos = 0; pos < pv.GetLength(1); pos++)
+                    {
+                        if (pv[aa, pos] < pv[minAa, minPos])
+                        {
+                            minAa = aa;
+                            minPos = pos;
+                        }
+                    }
+                }
+                row[2] = SequenceLogo.aas[minAa] + " at " + (minPos - pv.GetLength(1)/2);
+                row[3] = (double) pv[minAa, minPos];
+                table.AddRow(row);
+            }
+            tableView1.TableModel = table;
+            tableView1.SelectionChanged += (sender, e) =>
+            {
+                int[] sel = tableView1.GetSelectedRows();
+                if (sel.Length > 0)
+                {
+                    panel1.ScrollControlIntoView(plots[GetRow(sel[0]), GetColumn(sel[0])]);
+                }
+            };
         }
 
         /// <summary>
