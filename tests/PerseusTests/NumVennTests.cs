@@ -1,4 +1,3 @@
-using System.Reflection;
 using BaseLib.Param;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
@@ -18,13 +17,6 @@ namespace PerseusTests {
             return (VennResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
         }
 
-        /// <summary>
-        /// The result keeps what it shows in private fields, as the view takes them.
-        /// </summary>
-        private static T Field<T>(VennResult result, string name) {
-            return (T)typeof(VennResult).GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(result);
-        }
-
         [Fact]
         public void VennCountsTheRowsOfEachRegion() {
             // Sets A and B are the valid values of two expression columns, set C the rows with an
@@ -35,16 +27,16 @@ namespace PerseusTests {
                 new[] { "+" }, new string[0], new string[0], new string[0], new string[0], new[] { "+" }, new string[0] });
             VennResult result = Run(mdata, new[] { 0, 1, 2 }, out ProcessInfo pinfo);
             Assert.Null(pinfo.ErrString);
-            Assert.Equal(new[] { "Col0", "Col1", "Significant" }, Field<string[]>(result, "colNames"));
-            Assert.Equal(new[] { 4, 4, 2 }, Field<int[]>(result, "totalCounts"));
-            Assert.Equal(new[] { 2, 1, 0 }, Field<int[]>(result, "exclusiveCounts"));
-            Assert.Equal(new[] { 1, 3, 2, 1 }, Field<int[]>(result, "countStat"));
-            Assert.Equal(new double[] { 3, 1, 1, 2, 0, 2, 1 }, Field<double[]>(result, "countCol"));
-            Assert.Equal(new[] { new[] { 0, 1, 3, 6 }, new[] { 0, 2, 3, 5 }, new[] { 0, 5 } }, Field<int[][]>(result, "totalsInds"));
-            Assert.Equal(new[] { new[] { 1, 6 }, new[] { 2 }, new int[0] }, Field<int[][]>(result, "exclusiveInds"));
-            Assert.Equal(new[] { new[] { 4 }, new[] { 1, 2, 6 }, new[] { 3, 5 }, new[] { 0 } }, Field<int[][]>(result, "occurenceInds"));
+            Assert.Equal(new[] { "Col0", "Col1", "Significant" }, Plugins.Field<string[]>(result, "colNames"));
+            Assert.Equal(new[] { 4, 4, 2 }, Plugins.Field<int[]>(result, "totalCounts"));
+            Assert.Equal(new[] { 2, 1, 0 }, Plugins.Field<int[]>(result, "exclusiveCounts"));
+            Assert.Equal(new[] { 1, 3, 2, 1 }, Plugins.Field<int[]>(result, "countStat"));
+            Assert.Equal(new double[] { 3, 1, 1, 2, 0, 2, 1 }, Plugins.Field<double[]>(result, "countCol"));
+            Assert.Equal(new[] { new[] { 0, 1, 3, 6 }, new[] { 0, 2, 3, 5 }, new[] { 0, 5 } }, Plugins.Field<int[][]>(result, "totalsInds"));
+            Assert.Equal(new[] { new[] { 1, 6 }, new[] { 2 }, new int[0] }, Plugins.Field<int[][]>(result, "exclusiveInds"));
+            Assert.Equal(new[] { new[] { 4 }, new[] { 1, 2, 6 }, new[] { 3, 5 }, new[] { 0 } }, Plugins.Field<int[][]>(result, "occurenceInds"));
             Assert.Equal(new[] { new[] { 4 }, new[] { 1, 6 }, new[] { 2 }, new[] { 3 }, new int[0], new int[0], new[] { 5 }, new[] { 0 } },
-                Field<int[][]>(result, "combinationsInds"));
+                Plugins.Field<int[][]>(result, "combinationsInds"));
         }
 
         [Fact]

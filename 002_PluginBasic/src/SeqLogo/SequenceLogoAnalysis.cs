@@ -9,8 +9,7 @@ namespace PluginBasic.SeqLogo
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using System.Runtime.CompilerServices;
-
+    
     /// <summary>
     /// One sequence logo per value of a category column, from a text column of sequence windows
     /// centred on a site. Per group and position: the frequency of each amino acid, the share of
@@ -87,18 +86,9 @@ namespace PluginBasic.SeqLogo
         public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo)
         {
             Logos logos = Compute(mdata, param, processInfo);
-            return logos == null ? null : CreateResult(logos, mdata);
-        }
-
-        /// <summary>
-        /// Apart from the computation, because the result's type names WPF's UIElement and loads
-        /// only where WPF does; the tests on .NET 10 run Compute alone.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static IAnalysisResult CreateResult(Logos logos, IMatrixData mdata)
-        {
-            return new SequenceLogoResult(logos.names, logos.freqs, logos.scales, logos.pvals, logos.sums, mdata,
-                logos.heading);
+            return logos == null
+                ? null
+                : new SequenceLogoResult(logos.names, logos.freqs, logos.scales, logos.pvals, logos.sums, mdata, logos.heading);
         }
 
         /// <summary>
