@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using BaseLib.Colors.Generic;
 using BaseLib.Forms.Colors;
-using BaseLib.Forms.Scatter;
 using BaseLib.Forms.Table;
 using BaseLib.Query;
 using BaseLib.Symbol;
@@ -54,15 +52,14 @@ namespace PluginBasic.Scatter3D
             plotData = new ThreeDPlotData();
             // Setting SelectedIndex fires the axis handlers, which read plotResult. That is why
             // plotResult is assigned above before this block. With no numeric columns, nothing is
-            // selected and the axes stay empty.
+            // selected and the axes stay empty. The view starts with the columns chosen for the
+            // analysis (ScatterPlot3DAnalysis.GetParameters gives the defaults).
             if (xDataComboBox.Items.Count > 0)
             {
-                xDataComboBox.SelectedIndex = 0;
-                yDataComboBox.SelectedIndex = yDataComboBox.Items.Count > 1 ? 1 : 0;
-                // With fewer than three columns, Z reuses Y's column. For example, two columns
-                // give X=0, Y=1, Z=1, and one column gives all three 0.
-                zDataComboBox.SelectedIndex = zDataComboBox.Items.Count > 2 ? 2 : yDataComboBox.SelectedIndex;
-                colorDataComboBox.SelectedIndex = 0;
+                xDataComboBox.SelectedIndex = plotResult.xIndex;
+                yDataComboBox.SelectedIndex = plotResult.yIndex;
+                zDataComboBox.SelectedIndex = plotResult.zIndex;
+                colorDataComboBox.SelectedIndex = plotResult.colorDataIndex;
             }
             scatterPlot.SetLabels(rowNameInfo.GetRowNames());
 
@@ -191,11 +188,11 @@ namespace PluginBasic.Scatter3D
             for (int i = 0; i < plotResult.matrixData.CategoryColumnCount; i++)
             {
                 var col = plotResult.matrixData.GetCategoryColumnAt(i);
-                int[] counts;
+                int[] counts = null;
                 // The per-row value lists are concatenated, so a row with several values counts
                 // once for each. For example, rows [a], [a,b] and [] give a=2 and b=1, and the
                 // empty row counts for nothing.
-                var values = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), out counts);                
+                var values = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), ref counts);                
                 for (int j = 0; j < values.Length; j++)
                 {
                     // Only values that actually occur get a row.
@@ -223,51 +220,19 @@ namespace PluginBasic.Scatter3D
         }
 
         /// <summary>
-        /// Turns a combined list index into a column name. A negative index (no selection) gives
-        /// "". Example with 3 expression and 2 numeric columns: index 4 gives
-        /// NumericColumnNames[1], and index 5 gives MultiNumericColumnNames[0].
+        /// The name of the column at a position of the axis lists (ScatterPlot3DResult decodes it).
         /// </summary>
         public static string GetNumColName(IMatrixData data, int i)
         {
-            if (i < 0)
-            {
-                return "";
-            }
-            if (i < data.ExpressionColumnCount)
-            {
-                return data.ExpressionColumnNames[i];
-            }
-            i -= data.ExpressionColumnCount;
-            if (i < data.NumericColumnCount)
-            {
-                return data.NumericColumnNames[i];
-            }
-            i -= data.NumericColumnCount;
-            return data.MultiNumericColumnNames[i];
+            return ScatterPlot3DResult.GetNumColName(data, i);
         }
 
         /// <summary>
-        /// Same index decoding as GetNumColName. Expression values are copied row by row into a new
-        /// array, while numeric and multi-numeric columns are passed in directly.
+        /// The values of the column at a position of the axis lists (ScatterPlot3DResult decodes it).
         /// </summary>
         public static ScatterPlotValues GetNumCol(IMatrixData data, int index)
         {
-            if (index < data.ExpressionColumnCount)
-            {
-                double[] values = new double[data.RowCount];
-                for (int i = 0; i < values.Length; i++)
-                {
-                    values[i] = data[i, index];
-                }
-                return new ScatterPlotValues(values);
-            }
-            index = index - data.ExpressionColumnCount;
-            if (index < data.NumericColumnCount)
-            {
-                return new ScatterPlotValues(data.NumericColumns[index]);
-            }
-            index = index - data.NumericColumnCount;
-            return new ScatterPlotValues(data.MultiNumericColumns[index]);
+            return ScatterPlot3DResult.GetNumCol(data, index);
         }
 
         private void YDataComboBoxSelectedIndexChanged(object sender, EventArgs e)
@@ -311,23 +276,7 @@ namespace PluginBasic.Scatter3D
         {
             // Works on a clone so the displayed matrix is left unchanged. The marked copy goes out
             // through createNewMatrix.
-            IMatrixData data = (IMatrixData)plotResult.matrixData.Clone();
-            var c = new string[data.RowCount][];
-            for (int i = 0; i < c.Length; i++)
-            {
-                // Every row needs a non-null entry. Unselected rows get an empty value list and
-                // selected rows get "+".
-                c[i] = new string[0];
-            }
-            for (int i = 0; i < c.Length; i++)
-            {
-                if (scatterPlot.IsSelected(i))
-                {
-                    c[i] = new[] {"+"};
-                }
-            }
-            data.AddCategoryColumn("Selection", "This column indicates which data points were selcted in the scatter plot.", c);
-            createNewMatrix(data);
+            createNewMatrix(plotResult.ExportSelection(scatterPlot.IsSelected));
         }
 
         private void ColorsButtonClick(object sender, EventArgs e)
@@ -603,11 +552,13 @@ namespace PluginBasic.Scatter3D
             this.toolStrip2 = new System.Windows.Forms.ToolStrip();
             this.changeColorPointsButton = new System.Windows.Forms.ToolStripButton();
             this.changeSizePointsButton = new System.Windows.Forms.ToolStripButton();
+            this.changeTypePointsButton = new System.Windows.Forms.ToolStripButton();
             this.tabPage2 = new System.Windows.Forms.TabPage();
             this.categoriesTableView = new BaseLib.Forms.Table.TableView();
             this.toolStrip3 = new System.Windows.Forms.ToolStrip();
             this.changeColorCategoriesButton = new System.Windows.Forms.ToolStripButton();
             this.changeSizeCategoriesButton = new System.Windows.Forms.ToolStripButton();
+            this.changeTypeCategoriesButton = new System.Windows.Forms.ToolStripButton();
             this.multipleColorsButton = new System.Windows.Forms.ToolStripButton();
             ((System.ComponentModel.ISupportInitialize)(this.splitContainer1)).BeginInit();
             this.splitContainer1.Panel1.SuspendLayout();
@@ -779,7 +730,8 @@ namespace PluginBasic.Scatter3D
             // 
             this.toolStrip2.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.changeColorPointsButton,
-            this.changeSizePointsButton});
+            this.changeSizePointsButton,
+            this.changeTypePointsButton});
             this.toolStrip2.Location = new System.Drawing.Point(0, 0);
             this.toolStrip2.Name = "toolStrip2";
             this.toolStrip2.Size = new System.Drawing.Size(428, 25);
@@ -805,6 +757,16 @@ namespace PluginBasic.Scatter3D
             this.changeSizePointsButton.Size = new System.Drawing.Size(23, 22);
             this.changeSizePointsButton.Text = "Symbol size";
             this.changeSizePointsButton.Click += new System.EventHandler(this.ChangeSizePointsButtonClick);
+            // 
+            // changeTypePointsButton
+            // 
+            this.changeTypePointsButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.changeTypePointsButton.Image = ((System.Drawing.Image)(resources.GetObject("changeTypePointsButton.Image")));
+            this.changeTypePointsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.changeTypePointsButton.Name = "changeTypePointsButton";
+            this.changeTypePointsButton.Size = new System.Drawing.Size(23, 22);
+            this.changeTypePointsButton.Text = "Symbol type";
+            this.changeTypePointsButton.Click += new System.EventHandler(this.ChangeTypePointsButtonClick);
             // 
             // tabPage2
             // 
@@ -842,6 +804,7 @@ namespace PluginBasic.Scatter3D
             this.toolStrip3.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
             this.changeColorCategoriesButton,
             this.changeSizeCategoriesButton,
+            this.changeTypeCategoriesButton,
             this.multipleColorsButton});
             this.toolStrip3.Location = new System.Drawing.Point(0, 0);
             this.toolStrip3.Name = "toolStrip3";
@@ -868,6 +831,16 @@ namespace PluginBasic.Scatter3D
             this.changeSizeCategoriesButton.Size = new System.Drawing.Size(23, 22);
             this.changeSizeCategoriesButton.Text = "Symbol size";
             this.changeSizeCategoriesButton.Click += new System.EventHandler(this.ChangeSizeCategoriesButtonClick);
+            // 
+            // changeTypeCategoriesButton
+            // 
+            this.changeTypeCategoriesButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.changeTypeCategoriesButton.Image = ((System.Drawing.Image)(resources.GetObject("changeTypeCategoriesButton.Image")));
+            this.changeTypeCategoriesButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.changeTypeCategoriesButton.Name = "changeTypeCategoriesButton";
+            this.changeTypeCategoriesButton.Size = new System.Drawing.Size(23, 22);
+            this.changeTypeCategoriesButton.Text = "Symbol type";
+            this.changeTypeCategoriesButton.Click += new System.EventHandler(this.ChangeTypeCategoriesButtonClick);
             // 
             // multipleColorsButton
             // 
@@ -927,6 +900,8 @@ namespace PluginBasic.Scatter3D
         private ToolStripButton changeSizePointsButton;
         private ToolStripButton changeColorCategoriesButton;
         private ToolStripButton changeSizeCategoriesButton;
+        private ToolStripButton changeTypePointsButton;
+        private ToolStripButton changeTypeCategoriesButton;
         private ToolStripComboBox zDataComboBox;
         private System.ComponentModel.IContainer components = null;
         private ToolStripButton multipleColorsButton;       

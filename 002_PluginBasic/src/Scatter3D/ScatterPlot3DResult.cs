@@ -1,0 +1,184 @@
+using System;
+using System.Drawing;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Forms.Integration;
+using BaseLib.Forms.Table;
+using BaseLib.Util;
+using PerseusApi.Generic;
+using PerseusApi.Matrix;
+
+namespace PluginBasic.Scatter3D
+{
+    /// <summary>
+    /// The matrix a 3D scatter plot shows, the columns first chosen for its axes and colour
+    /// (positions in ScatterPlot3DControl's lists), and pointsTable with one row per matrix row:
+    /// the look given to each point (colour, symbol type, size) and the row's values.
+    /// Serializable, so everything held here must be serializable as well.
+    /// </summary>
+    [Serializable]
+    public class ScatterPlot3DResult : IAnalysisResult
+    {
+        internal readonly IMatrixData matrixData;
+        internal readonly DataTable2 pointsTable;
+        internal int colorIndex;
+        internal int typeIndex;
+        internal int sizeIndex;
+        internal readonly int xIndex;
+        internal readonly int yIndex;
+        internal readonly int zIndex;
+        /// <summary>
+        /// Position in the colour list, whose entry 0 is "None".
+        /// </summary>
+        internal readonly int colorDataIndex;
+
+        public ScatterPlot3DResult(IMatrixData matrixData, int xIndex, int yIndex, int zIndex, int colorDataIndex)
+        {
+            this.matrixData = matrixData;
+            this.xIndex = xIndex;
+            this.yIndex = yIndex;
+            this.zIndex = zIndex;
+            this.colorDataIndex = colorDataIndex;
+            pointsTable = InitPointsTable();
+        }
+
+        public string Heading
+        {
+            get { return "3D scatter plot"; }
+        }
+
+        public UIElement CreateUiElement(Action<string> updateStatusLabel, Action<IData> newMatrix)
+        {
+            return new WindowsFormsHost {Child = new ScatterPlot3DControl(this, newMatrix)};
+        }
+
+        /// <summary>
+        /// One row per matrix row. Every point starts as a black filled circle (symbol type 1) of
+        /// size 4; the row's text, expression, numeric and category values follow.
+        /// </summary>
+        private DataTable2 InitPointsTable()
+        {
+            var table = new DataTable2("Table", "");
+            table.AddColumn("Symbol color", 60, ColumnType.Color);
+            table.AddColumn("Symbol type", 60, ColumnType.Integer);
+            table.AddColumn("Symbol size", 60, ColumnType.Integer);
+            colorIndex = table.GetColumnIndex("Symbol color");
+            typeIndex = table.GetColumnIndex("Symbol type");
+            sizeIndex = table.GetColumnIndex("Symbol size");
+            // Each array maps a column position in matrixData to its column in the table.
+            int[] stringCols = AddColumns(table, matrixData.StringColumnNames, ColumnType.Text);
+            int[] expressionCols = AddColumns(table, matrixData.ExpressionColumnNames, ColumnType.Numeric);
+            int[] numericCols = AddColumns(table, matrixData.NumericColumnNames, ColumnType.Numeric);
+            int[] categoryCols = AddColumns(table, matrixData.CategoryColumnNames, ColumnType.Text);
+            for (int row = 0; row < matrixData.RowCount; row++)
+            {
+                DataRow2 r = table.NewRow();
+                r[colorIndex] = Color.Black;
+                r[typeIndex] = 1;
+                r[sizeIndex] = 4;
+                for (int i = 0; i < stringCols.Length; i++)
+                {
+                    r[stringCols[i]] = matrixData.StringColumns[i][row];
+                }
+                for (int i = 0; i < expressionCols.Length; i++)
+                {
+                    r[expressionCols[i]] = (double) matrixData[row, i];
+                }
+                for (int i = 0; i < numericCols.Length; i++)
+                {
+                    r[numericCols[i]] = matrixData.NumericColumns[i][row];
+                }
+                for (int i = 0; i < categoryCols.Length; i++)
+                {
+                    r[categoryCols[i]] = StringUtils.Concat(";", matrixData.GetCategoryColumnEntryAt(i, row));
+                }
+                table.AddRow(r);
+            }
+            return table;
+        }
+
+        private static int[] AddColumns(DataTable2 table, IList<string> names, ColumnType type)
+        {
+            var indices = new int[names.Count];
+            for (int i = 0; i < indices.Length; i++)
+            {
+                indices[i] = table.ColumnCount;
+                table.AddColumn(names[i], 70, type);
+            }
+            return indices;
+        }
+
+        /// <summary>
+        /// A copy of the matrix with the category column "Selection", "+" for the rows isSelected
+        /// gives true for.
+        /// </summary>
+        internal IMatrixData ExportSelection(Func<int, bool> isSelected)
+        {
+            IMatrixData data = (IMatrixData)matrixData.Clone();
+            var c = new string[data.RowCount][];
+            for (int i = 0; i < c.Length; i++)
+            {
+                // Every row needs a non-null entry. Unselected rows get an empty value list and
+                // selected rows get "+".
+                c[i] = new string[0];
+            }
+            for (int i = 0; i < c.Length; i++)
+            {
+                if (isSelected(i))
+                {
+                    c[i] = new[] {"+"};
+                }
+            }
+            data.AddCategoryColumn("Selection", "This column indicates which data points were selcted in the scatter plot.", c);
+            return data;
+        }
+
+        /// <summary>
+        /// Turns a combined list index into a column name. A negative index (no selection) gives
+        /// "". Example with 3 expression and 2 numeric columns: index 4 gives
+        /// NumericColumnNames[1], and index 5 gives MultiNumericColumnNames[0].
+        /// </summary>
+        public static string GetNumColName(IMatrixData data, int i)
+        {
+            if (i < 0)
+            {
+                return "";
+            }
+            if (i < data.ExpressionColumnCount)
+            {
+                return data.ExpressionColumnNames[i];
+            }
+            i -= data.ExpressionColumnCount;
+            if (i < data.NumericColumnCount)
+            {
+                return data.NumericColumnNames[i];
+            }
+            i -= data.NumericColumnCount;
+            return data.MultiNumericColumnNames[i];
+        }
+
+        /// <summary>
+        /// Same index decoding as GetNumColName. Expression values are copied row by row into a new
+        /// array, while numeric and multi-numeric columns are passed in directly.
+        /// </summary>
+        public static ScatterPlotValues GetNumCol(IMatrixData data, int index)
+        {
+            if (index < data.ExpressionColumnCount)
+            {
+                double[] values = new double[data.RowCount];
+                for (int i = 0; i < values.Length; i++)
+                {
+                    values[i] = data[i, index];
+                }
+                return new ScatterPlotValues(values);
+            }
+            index = index - data.ExpressionColumnCount;
+            if (index < data.NumericColumnCount)
+            {
+                return new ScatterPlotValues(data.NumericColumns[index]);
+            }
+            index = index - data.NumericColumnCount;
+            return new ScatterPlotValues(data.MultiNumericColumns[index]);
+        }
+    }
+}
