@@ -188,11 +188,11 @@ namespace PluginBasic.Scatter3D
             for (int i = 0; i < plotResult.matrixData.CategoryColumnCount; i++)
             {
                 var col = plotResult.matrixData.GetCategoryColumnAt(i);
-                int[] counts = null;
+                int[] counts;
                 // The per-row value lists are concatenated, so a row with several values counts
                 // once for each. For example, rows [a], [a,b] and [] give a=2 and b=1, and the
                 // empty row counts for nothing.
-                var values = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), ref counts);                
+                var values = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), out counts);                
                 for (int j = 0; j < values.Length; j++)
                 {
                     // Only values that actually occur get a row.
