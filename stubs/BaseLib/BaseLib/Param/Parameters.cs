@@ -42,5 +42,13 @@ namespace BaseLib.Param {
 		public IDropTarget[] GetDropTargets() {
 			return parameters.OfType<IDropTarget>().ToArray();
 		}
+
+		public MultiChoiceParam GetMultiChoiceParam(string name) {
+			return (MultiChoiceParam)GetParam(name);
+		}
+
+		public DoubleParam GetDoubleParam(string name) {
+			return (DoubleParam)GetParam(name);
+		}
 	}
 }
