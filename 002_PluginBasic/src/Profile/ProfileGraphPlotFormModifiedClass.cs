@@ -1,6 +1,4 @@
 using System.Drawing;
-using BaseLib.Graph;
-using BaseLib.Graph.Player;
 using BaseLib.Param;
 using BaseLib.Util;
 using FormsWindow=System.Windows.Window;

@@ -639,6 +639,9 @@ namespace PluginBasic.Profile
                     z++;
                 }
             }
+            // The largest real distance has no next real one, so its z takes in every null distance.
+            if (n > 0)
+                qv[n - 1] = (double) z/n/nsamples;
             // Once a q-value reaches 1, every later rank is set to 1, so q-values never fall back
             // below 1 further down the ranking.
             bool b = false;

@@ -213,5 +213,15 @@ namespace BaseLib.Util {
 			float[] valid = x.Where(f => !float.IsNaN(f)).ToArray();
 			return valid.Length > 0 ? valid.Max() : float.NaN;
 		}
+
+		/// <summary>
+		/// The values less their mean, divided by their sample standard deviation, both taken over
+		/// the values that are not NaN; NaN stays NaN. All NaN with fewer than two such values.
+		/// </summary>
+		public static float[] Zscore(float[] x) {
+			double stddev = 0;
+			double mean = MeanAndStddev(x.ToDoubles(), ref stddev);
+			return x.Select(f => (float)((f - mean) / stddev)).ToArray();
+		}
 	}
 }

@@ -67,5 +67,10 @@ namespace PerseusApi.Matrix {
         /// Per expression value, whether it was imputed rather than measured.
         /// </summary>
         bool[,] IsImputed { get; set; }
+
+        /// <summary>
+        /// Keeps only the given expression columns, in the given order.
+        /// </summary>
+        void ExtractExpressionColumns(int[] cols);
     }
 }
