@@ -234,7 +234,7 @@ namespace PluginBasic.Pca {
                 int[] counts = null;
                 // Concat flattens the per-column arrays, so a column with several values counts
                 // once for each of them.
-                string[] values = e.Concat().UniqueValuesAndCounts(ref counts);
+                string[] values = e.Concat().UniqueValuesAndCounts(out counts);
                 for (int i = 0; i < values.Length; i++) {
                     // A value with a zero count would match no points, so it gets no row.
                     if (counts[i] < 1) {
@@ -488,38 +488,11 @@ namespace PluginBasic.Pca {
         }
 
         /// <summary>
-        /// Rebuilds the data matrix from every component except the chosen ones: value[i,j] is the
-        /// sum over kept h of u[i,h]*v[j,h], plus means[i]. For example, with u[i,·]=[1,2],
-        /// v[j,·]=[3,4], means[i]=5 and raw component 0 removed, value[i,j] = 2*4 + 5 = 13.
+        /// Hands on the data matrix rebuilt from every component except the chosen ones
+        /// (PcaResult.SubtractComponents computes it).
         /// </summary>
         private void SubtractComponents(int[] indices) {
-            // The dialog returns display positions, and order turns them into raw column indices
-            // of u and v. The test against h below only works after this mapping.
-            indices = result.order.SubArray(indices);
-            // Array.BinarySearch gives correct answers only on a sorted array, so this sort must
-            // stay after the mapping and before the loop.
-            Array.Sort(indices);
-            int n = result.u.GetLength(0);
-            int m = result.u.GetLength(1);
-            float[,] values = new float[n, m];
-            for (int i = 0; i < n; i++) {
-                for (int j = 0; j < m; j++) {
-                    values[i, j] = 0;
-                    for (int h = 0; h < m; h++) {
-                        if (Array.BinarySearch(indices, h) < 0) {
-                            values[i, j] += (float)(result.u[i, h] * result.v[j, h]);
-                        }
-                    }
-                    // The row mean is added after the sum, so removing every component leaves each
-                    // value equal to its row mean.
-                    values[i, j] += (float)result.means[i];
-                }
-            }
-            // The clone leaves result.mdata untouched. Only the copy gets the new values and is
-            // handed to createNewMatrix.
-            IMatrixData mdata = (IMatrixData)result.mdata.Clone();
-            mdata.ExpressionValues = values;
-            createNewMatrix(mdata);
+            createNewMatrix(result.SubtractComponents(indices));
         }
 
         /// <summary>
@@ -925,9 +898,47 @@ namespace PluginBasic.Pca {
             projectionScatterPlot3D.RefreshView();
         }
 
-        private void LoadingsCategory3DTypeButtonClick(object sender, EventArgs e) { }
+        /// <summary>
+        /// Like the 2D category buttons, but writes the 3D type and size columns, which only the
+        /// 3D plot reads.
+        /// </summary>
+        private void LoadingsCategory3DTypeButtonClick(object sender, EventArgs e) {
+            int[] rows = loadingsEnrichmentTableView.GetSelectedRows();
+            if (rows.Length == 0) {
+                MessageBox.Show("Please select some rows.");
+                return;
+            }
+            SymbolTypeQueryForm form = new SymbolTypeQueryForm();
+            if (form.ShowDialog() == DialogResult.OK) {
+                int symbolType = form.SymbolTypeIndex;
+                int[] indices = LoadingsGetPointIndices(rows);
+                foreach (int ind in indices) {
+                    result.loadingsTable.SetEntry(ind, result.loadingsType3DIndex, symbolType);
+                }
+            }
+            loadingsTableView.Invalidate(true);
+            loadingsScatterPlot3D.InvalidateData();
+            loadingsScatterPlot3D.RefreshView();
+        }
 
-        private void LoadingsCategory3DSizeButtonClick(object sender, EventArgs e) { }
+        private void LoadingsCategory3DSizeButtonClick(object sender, EventArgs e) {
+            int[] rows = loadingsEnrichmentTableView.GetSelectedRows();
+            if (rows.Length == 0) {
+                MessageBox.Show("Please select some rows.");
+                return;
+            }
+            IntQueryWindow window = new IntQueryWindow(4, 1, 100);
+            if (window.ShowDialog() == true) {
+                int size = window.Value;
+                int[] indices = LoadingsGetPointIndices(rows);
+                foreach (int ind in indices) {
+                    result.loadingsTable.SetEntry(ind, result.loadingsSize3DIndex, size);
+                }
+            }
+            loadingsTableView.Invalidate(true);
+            loadingsScatterPlot3D.InvalidateData();
+            loadingsScatterPlot3D.RefreshView();
+        }
 
         private void Loading3DPointTypeButtonClick(object sender, EventArgs e) {
             loadingsScatterPlot3D.InvalidateData();
