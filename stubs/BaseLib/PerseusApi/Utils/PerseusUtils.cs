@@ -86,6 +86,7 @@ namespace PerseusApi.Utils {
 			mdata.ExpressionColumnDescriptions = new List<string>(expressionNames);
 			mdata.ExpressionColumnNames = shortenExpressionNames ? Shorten(expressionNames) : expressionNames;
 			mdata.ExpressionValues = values;
+			mdata.IsImputed = new bool[lines.Count, expressionColIndices.Length];
 			foreach (int col in categoryColIndices) {
 				mdata.AddCategoryColumn(colNames[col], "", Enumerable.Range(0, lines.Count)
 					.Select(i => cell(i, col).Split(new[] { ';' }, StringSplitOptions.RemoveEmptyEntries)).ToArray());
