@@ -264,6 +264,7 @@ namespace PluginBasic.Hclust {
 				columnNameInfo.NameColumnIndex = form.SelectedIndexName;
 				columnNameInfo.Name2ColumnIndex = form.SelectedIndexName2;
 				columnNameInfo.CutNames = form.CutNames;
+				columnNameInfo.CutNames2 = form.CutNames2;
 				clusterHeatMap.columnColorBarIndex = form.SelectedIndexCategory;
 				clusterHeatMap.InvalidateBackgroundImages();
 				clusterHeatMap.Invalidate(true);
@@ -376,6 +377,7 @@ namespace PluginBasic.Hclust {
 		}
 
 		internal void ScrollToRow(int ind0) {
+			clusterHeatMap.ScrollToRow(ind0);
 		}
 
 		internal string GetEntry(int rowInd) {

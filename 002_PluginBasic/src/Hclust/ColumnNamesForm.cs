@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using PluginBasic.Properties;
-using PerseusPluginLib.Heat;
 
 namespace PluginBasic.Hclust {
     public class ColumnNamesForm : Form {

@@ -42,5 +42,9 @@ namespace BaseLib.Param {
 		public IDropTarget[] GetDropTargets() {
 			return parameters.OfType<IDropTarget>().ToArray();
 		}
+
+		public MultiChoiceParam GetMultiChoiceParam(string name) {
+			return (MultiChoiceParam)GetParam(name);
+		}
 	}
 }

@@ -228,5 +228,25 @@ namespace Utils.Num.Clust {
 			Func<int, int> map = id => id < 0 ? -1 - newIndex[-1 - id] : id;
 			return order.Select(i => new ClusterNode(map(merges[i].left), map(merges[i].right), merges[i].distance)).ToArray();
 		}
+
+		/// <summary>
+		/// The items below a cluster from left to right as CalcTree lays them out; an item (0 or
+		/// more) gives itself, a merge -1-i the items below nodes[i].
+		/// </summary>
+		public static int[] GetLeaves(int clusterId, ClusterNode[] nodes) {
+			List<int> leaves = new List<int>();
+			Stack<int> stack = new Stack<int>();
+			stack.Push(clusterId);
+			while (stack.Count > 0) {
+				int id = stack.Pop();
+				if (id >= 0) {
+					leaves.Add(id);
+				} else {
+					stack.Push(nodes[-1 - id].right);
+					stack.Push(nodes[-1 - id].left);
+				}
+			}
+			return leaves.ToArray();
+		}
 	}
 }

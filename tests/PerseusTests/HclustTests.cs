@@ -1,0 +1,90 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Runtime.Serialization.Formatters.Binary;
+using BaseLib.Param;
+using PerseusApi.Generic;
+using PerseusApi.Matrix;
+using PerseusLib.Data.Matrix;
+using PluginBasic.Hclust;
+using Utils.Num.Clust;
+using Xunit;
+
+namespace PerseusTests {
+    public class HclustTests {
+        private static Parameters Parameters(MatrixData mdata, IMatrixAnalysis analysis, Action<Parameters> setParameters) {
+            string err = null;
+            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
+            Assert.Null(err);
+            setParameters(param);
+            return param;
+        }
+
+        private static ProcessInfo NewProcessInfo() {
+            return new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
+        }
+
+        private static int[] Leaves(int cluster, ClusterNode[] nodes) {
+            return HierarchicalClustering.GetLeaves(cluster, nodes).OrderBy(i => i).ToArray();
+        }
+
+        /// <summary>
+        /// The ClusterResult that AnalyzeData returns cannot be loaded here (a class that
+        /// implements IAnalysisResult names WPF types), so the test takes its data from Calculate,
+        /// the part of AnalyzeData before the result is made.
+        /// </summary>
+        [Fact]
+        public void RowsCloseToEachOtherJoinFirstAndTheCutGivesTheirGroups() {
+            // Euclidean distances: d(0,2) = 1, d(2,4) = 2, d(0,4) = 3, d(1,3) = 3; rows 1 and 3 lie
+            // far from the others.
+            MatrixData mdata = ProcessingTests.Matrix(new float[,] {
+                {1, 1, 5}, {9, 9, 5}, {1, 2, 5}, {9, 12, 5}, {1, 4, 5}
+            });
+            var analysis = (HierarchicalClusteringAnalysis) Plugins.Get<IMatrixAnalysis>("Hierarchical clustering");
+            ProcessInfo pinfo = NewProcessInfo();
+            ClusterData result = analysis.Calculate(mdata, Parameters(mdata, analysis, p => p.GetIntParam("Number of row clusters").Value = 2), pinfo);
+            Assert.Null(pinfo.ErrString);
+            ClusterNode[] rows = result.rowNodes;
+            Assert.Equal(4, rows.Length);
+            Assert.Equal(new[] {0, 2}, Leaves(-1, rows));
+            Assert.Equal(1, rows[0].distance, 5);
+            // Average linkage: row 4 is (2 + 3) / 2 = 2.5 from {0, 2}.
+            Assert.Equal(new[] {0, 2, 4}, Leaves(-2, rows));
+            Assert.Equal(2.5, rows[1].distance, 5);
+            Assert.Equal(new[] {1, 3}, Leaves(-3, rows));
+            Assert.Equal(3, rows[2].distance, 5);
+            double root = (2 * Math.Sqrt(128) + Math.Sqrt(185) + Math.Sqrt(113) + Math.Sqrt(164) + Math.Sqrt(89)) / 6;
+            Assert.Equal(root, rows[3].distance, 4);
+            // The tree lays the groups out next to each other.
+            Assert.Equal(new[] {0, 2, 4, 1, 3}, result.rowItemOrderInv);
+            // Two clusters: the cut falls between the merges at 3 and at the root.
+            Assert.Equal(new[] {-3, -2}, result.rowClusters);
+            // Columns 0 and 1 are sqrt(19) apart, column 2 lies sqrt(80) and sqrt(91) away; one
+            // cluster by default.
+            ClusterNode[] columns = result.columnNodes;
+            Assert.Equal(new[] {0, 1}, Leaves(-1, columns));
+            Assert.Equal(Math.Sqrt(19), columns[0].distance, 4);
+            Assert.Equal((Math.Sqrt(80) + Math.Sqrt(91)) / 2, columns[1].distance, 4);
+            Assert.Equal(new[] {-2}, result.columnClusters);
+            // The result is saved with the session.
+            var stream = new MemoryStream();
+#pragma warning disable SYSLIB0011
+            new BinaryFormatter().Serialize(stream, result);
+            stream.Position = 0;
+            var restored = (ClusterData) new BinaryFormatter().Deserialize(stream);
+#pragma warning restore SYSLIB0011
+            Assert.Equal(result.rowClusters, restored.rowClusters);
+        }
+
+        [Fact]
+        public void ClusteringColumnsNeedsTwoColumns() {
+            MatrixData mdata = ProcessingTests.Matrix(new float[,] {{1, 2}, {3, 4}, {5, 6}});
+            var analysis = Plugins.Get<IMatrixAnalysis>("Hierarchical clustering");
+            ProcessInfo pinfo = NewProcessInfo();
+            IAnalysisResult result = mdata.CreateAnalysisAction(analysis,
+                Parameters(mdata, analysis, p => p.GetMultiChoiceParam("Columns").Value = new[] {1}), pinfo)();
+            Assert.Null(result);
+            Assert.Equal("At least two columns are needed to cluster the columns.", pinfo.ErrString);
+        }
+    }
+}
