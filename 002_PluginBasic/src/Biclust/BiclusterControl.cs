@@ -135,7 +135,7 @@ namespace PluginBasic.Biclust {
 		}
 
 		public int[] GetRowLeaves(int cl) {
-			return new int[0];
+			return cresult.rows[-1 - cl];
 		}
 
 		private void UpdateColor() {
@@ -214,6 +214,7 @@ namespace PluginBasic.Biclust {
 				columnNameInfo.NameColumnIndex = f.SelectedIndexName;
 				columnNameInfo.Name2ColumnIndex = f.SelectedIndexName2;
 				columnNameInfo.CutNames = f.CutNames;
+				columnNameInfo.CutNames2 = f.CutNames2;
 				clusterHeatMap.columnColorBarIndex = f.SelectedIndexCategory;
 				clusterHeatMap.InvalidateBackgroundImages();
 				clusterHeatMap.Invalidate(true);
@@ -235,6 +236,26 @@ namespace PluginBasic.Biclust {
 		}
 
 		internal void SaveEnrichmentFile(string name) {
+			var w = new System.IO.StreamWriter(name);
+			w.WriteLine("Cluster ID\tType\tName\tP value\tEnrichment\tTotal\tIn cluster\tCluster size\tBenj. Hoch. FDR");
+			// Bicluster k is cluster -1 - k; each result comes from the cache or is computed now.
+			for (int k = 0; k < cresult.nclusters; k++) {
+				var enr = CalcRowEnrichment(-1 - k);
+				for (var i = 0; i < enr.Count; i++) {
+					w.Write(enr.GetClusterIdAt(i));
+					w.Write("\t" + enr.GetTypeAt(i));
+					w.Write("\t" + enr.GetNameAt(i));
+					w.Write("\t" + NumUtils.RoundSignificantDigits(enr.GetPvalueAt(i), 5));
+					w.Write("\t" + NumUtils.RoundSignificantDigits(enr.GetEnrichmentFactorAt(i), 5));
+					w.Write("\t" + enr.GetTotalCountAt(i));
+					w.Write("\t" + enr.GetInClusterCountAt(i));
+					w.Write("\t" + enr.GetClusterSizeAt(i));
+					w.Write("\t" + NumUtils.RoundSignificantDigits(enr.GetBhAt(i), 5));
+					w.WriteLine();
+				}
+				w.Flush();
+			}
+			w.Close();
 		}
 
 		internal Action<string> UpdateStatusLabel {
@@ -298,6 +319,7 @@ namespace PluginBasic.Biclust {
 		}
 
 		internal void ScrollToRow(int ind0) {
+			clusterHeatMap.ScrollToRow(ind0);
 		}
 
 		internal string GetEntry(int rowInd) {

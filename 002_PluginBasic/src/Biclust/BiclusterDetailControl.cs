@@ -194,8 +194,10 @@ namespace PluginBasic.Biclust {
             } else {
                 DataRow2 row = clusterTable.NewRow();
                 row["Cluster"] = cind;
-                row["Size"] = 1;
+                row["Number of rows"] = 1;
                 clusterTable.AddRow(row);
+                // The view takes up the new row when it is invalidated itself.
+                clusterDataGridView.Invalidate();
                 clusterDataGridView.SetectAll();
             }
         }

@@ -2,7 +2,6 @@ using System;
 using PerseusApi.Matrix;
 using BaseLib.Param;
 using BaseLib.Util;
-using PluginBasic.Util;
 using Parameter = BaseLib.Param.Parameter;
 
 namespace PluginBasic.Biclust {

@@ -46,5 +46,13 @@ namespace BaseLib.Param {
 		public MultiChoiceParam GetMultiChoiceParam(string name) {
 			return (MultiChoiceParam)GetParam(name);
 		}
+
+		public DoubleParam GetDoubleParam(string name) {
+			return (DoubleParam)GetParam(name);
+		}
+
+		public BoolParam GetBoolParam(string name) {
+			return (BoolParam)GetParam(name);
+		}
 	}
 }

@@ -233,5 +233,28 @@ namespace BaseLib.Forms.Table {
 		public void ClearSelectionFire() {
 			SetSelectedRows(new int[0], false, true);
 		}
+
+		/// <summary>
+		/// Rows that were added to the model while the view was not invalidated itself (before it
+		/// had a window, or with only its parent invalidated) are taken up when it gets a window
+		/// or is painted.
+		/// </summary>
+		protected override void OnHandleCreated(EventArgs e) {
+			base.OnHandleCreated(e);
+			TakeUpRowCount();
+		}
+
+		protected override void OnPaint(PaintEventArgs e) {
+			base.OnPaint(e);
+			TakeUpRowCount();
+		}
+
+		private void TakeUpRowCount() {
+			if (tableModel != null && order.Length != tableModel.RowCount) {
+				int[] selected = GetSelectedRows();
+				Reload();
+				SetSelectedRows(selected.Where(r => r < tableModel.RowCount).ToArray(), false, false);
+			}
+		}
 	}
 }
