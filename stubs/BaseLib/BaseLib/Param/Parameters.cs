@@ -50,5 +50,9 @@ namespace BaseLib.Param {
 		public DoubleParam GetDoubleParam(string name) {
 			return (DoubleParam)GetParam(name);
 		}
+
+		public BoolParam GetBoolParam(string name) {
+			return (BoolParam)GetParam(name);
+		}
 	}
 }
