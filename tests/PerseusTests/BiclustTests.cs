@@ -17,11 +17,6 @@ namespace PerseusTests {
             return param;
         }
 
-        /// <summary>
-        /// The BiclusterResult that AnalyzeData returns cannot be loaded here (a class that
-        /// implements IAnalysisResult names WPF types), so the test takes its data from Calculate,
-        /// the part of AnalyzeData before the result is made.
-        /// </summary>
         [Theory]
         [InlineData(BiclusterType.Unrestricted)]
         [InlineData(BiclusterType.TimeSeries)]
@@ -35,12 +30,12 @@ namespace PerseusTests {
                 }
             }
             MatrixData mdata = ProcessingTests.Matrix(values);
-            var analysis = (BiclusteringAnalysis) Plugins.Get<IMatrixAnalysis>("Biclustering");
+            var analysis = Plugins.Get<IMatrixAnalysis>("Biclustering");
             var pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            BiclusterData result = analysis.Calculate(mdata, Parameters(mdata, analysis, p => {
+            var result = (BiclusterResult) mdata.CreateAnalysisAction(analysis, Parameters(mdata, analysis, p => {
                 p.GetIntParam("Number of biclusters").Value = 1;
                 p.GetSingleChoiceParam("Bicluster type").Value = (int) type;
-            }), pinfo);
+            }), pinfo)();
             Assert.Null(pinfo.ErrString);
             Assert.Equal(Enumerable.Range(5, 8), result.rows[0]);
             Assert.Equal(Enumerable.Range(2, 4), result.columns[0]);

@@ -28,11 +28,6 @@ namespace PerseusTests {
             return HierarchicalClustering.GetLeaves(cluster, nodes).OrderBy(i => i).ToArray();
         }
 
-        /// <summary>
-        /// The ClusterResult that AnalyzeData returns cannot be loaded here (a class that
-        /// implements IAnalysisResult names WPF types), so the test takes its data from Calculate,
-        /// the part of AnalyzeData before the result is made.
-        /// </summary>
         [Fact]
         public void RowsCloseToEachOtherJoinFirstAndTheCutGivesTheirGroups() {
             // Euclidean distances: d(0,2) = 1, d(2,4) = 2, d(0,4) = 3, d(1,3) = 3; rows 1 and 3 lie
@@ -40,9 +35,10 @@ namespace PerseusTests {
             MatrixData mdata = ProcessingTests.Matrix(new float[,] {
                 {1, 1, 5}, {9, 9, 5}, {1, 2, 5}, {9, 12, 5}, {1, 4, 5}
             });
-            var analysis = (HierarchicalClusteringAnalysis) Plugins.Get<IMatrixAnalysis>("Hierarchical clustering");
+            var analysis = Plugins.Get<IMatrixAnalysis>("Hierarchical clustering");
             ProcessInfo pinfo = NewProcessInfo();
-            ClusterData result = analysis.Calculate(mdata, Parameters(mdata, analysis, p => p.GetIntParam("Number of row clusters").Value = 2), pinfo);
+            var result = (ClusterResult) mdata.CreateAnalysisAction(analysis,
+                Parameters(mdata, analysis, p => p.GetIntParam("Number of row clusters").Value = 2), pinfo)();
             Assert.Null(pinfo.ErrString);
             ClusterNode[] rows = result.rowNodes;
             Assert.Equal(4, rows.Length);

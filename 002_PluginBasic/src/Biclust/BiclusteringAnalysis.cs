@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using BaseLib.Param;
 using BaseLib.Util;
 using PerseusApi.Generic;
@@ -70,16 +69,7 @@ namespace PluginBasic.Biclust {
 
         public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
             BiclusterData data = Calculate(mdata, param, processInfo);
-            return data == null ? null : CreateResult(data);
-        }
-
-        /// <summary>
-        /// Kept out of AnalyzeData, so that the result class, which names WPF types, is loaded
-        /// only when a result is made.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static IAnalysisResult CreateResult(BiclusterData data) {
-            return new BiclusterResult(data);
+            return data == null ? null : new BiclusterResult(data);
         }
 
         /// <summary>

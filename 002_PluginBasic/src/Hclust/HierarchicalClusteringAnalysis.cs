@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.CompilerServices;
 using BaseLib.Param;
 using BaseLib.Util;
 using PerseusApi.Generic;
@@ -74,16 +73,7 @@ namespace PluginBasic.Hclust {
 
         public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
             ClusterData data = Calculate(mdata, param, processInfo);
-            return data == null ? null : CreateResult(data);
-        }
-
-        /// <summary>
-        /// Kept out of AnalyzeData, so that the result class, which names WPF types, is loaded
-        /// only when a result is made.
-        /// </summary>
-        [MethodImpl(MethodImplOptions.NoInlining)]
-        private static IAnalysisResult CreateResult(ClusterData data) {
-            return new ClusterResult(data);
+            return data == null ? null : new ClusterResult(data);
         }
 
         /// <summary>
@@ -116,7 +106,7 @@ namespace PluginBasic.Hclust {
             }
             float[,] data = ClusterUtil.GetDataMatrix(mdata, colInds);
             AbstractDistance distance = param.GetSingleChoiceParam("Distance").Value == 1
-                ? (AbstractDistance) new PearsonCorrelationDistance()
+                ? (AbstractDistance) new CorrelationDistance()
                 : new EuclideanDistance();
             Linkage linkage = (Linkage) param.GetSingleChoiceParam("Linkage").Value;
             HierarchicalClustering hc = new HierarchicalClustering();
