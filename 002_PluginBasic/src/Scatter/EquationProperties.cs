@@ -1,5 +1,4 @@
 using BaseLib;
-using BaseLib.Mgf;
 using BaseLib.Symbol;
 using BaseLib.Util;
 using System.Drawing;

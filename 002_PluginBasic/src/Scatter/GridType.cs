@@ -1,12 +1,7 @@
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Forms.Integration;
-using BaseLib.Graph;
 using BaseLib.Util;
-using BaseLib.Wpf.Controls;
-using BaseLib.Wpf.View;
-using WpfLib.Controls;
-using WpfLib.View;
 using MouseEventArgs=System.Windows.Input.MouseEventArgs;
 
 namespace PluginBasic.Scatter {

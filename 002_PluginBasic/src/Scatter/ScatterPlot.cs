@@ -3,13 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
 using System.Windows.Forms.Integration;
-using BaseLib.Graph;
-using BaseLib.Graph.Controls;
-using BaseLib.Graph.Player;
 using BaseLib.Symbol;
-using BaseLib.Wpf.Controls;
-using BaseLib.Wpf.View;
-using Label=BaseLib.Graph.Label;
 using Point=System.Windows.Point;
 
 namespace PluginBasic.Scatter {

@@ -11,7 +11,6 @@ using BaseLib.Forms.Scroll;
 using BaseLib.Forms.Colors;
 using BaseLib.Query;
 using BaseLib.Util;
-using BaseLib.Forms.Select;
 using Utils.Num.Corr;
 using Utils.Forms;
 using PluginBasic.Histo;
@@ -133,7 +132,7 @@ namespace PluginBasic.Scatter
                             continue;
                         }
                         DataRow2 r = t.NewRow();
-                        r["Type"] = Result.mdata.CategoryColumnNames[i];
+                        r["Type"] = Result.mdata.CategoryRowNames[i];
                         r["Name"] = n[j];
                         r["Size"] = h[j];
                         t.AddRow(r);

@@ -570,6 +570,7 @@ namespace PluginBasic.Scatter {
                 Result.polygonSummaryTable.SetEntry(r, Result.polygonHorizErrIndex, form.HorizErr);
                 Result.polygonSummaryTable.SetEntry(r, Result.polygonVertErrIndex, form.VertErr);
                 Result.polygonSummaryTable.SetEntry(r, Result.polygonErrLineWidthIndex, form.ErrorBarLineWidth);
+                Result.polygonSummaryTable.SetEntry(r, Result.polygonErrSizeIndex, form.ErrorBarSize);
                 // The label at the top of the point table follows a rename at once.
                 polygonNameLabel.Text = form.PolygonName;
             }

@@ -50,5 +50,9 @@ namespace BaseLib.Param {
 		public DoubleParam GetDoubleParam(string name) {
 			return (DoubleParam)GetParam(name);
 		}
+
+		public SingleChoiceWithSubParams GetSingleChoiceWithSubParams(string name) {
+			return (SingleChoiceWithSubParams)GetParam(name);
+		}
 	}
 }

@@ -61,5 +61,45 @@ namespace BaseLib.Parse {
 			}
 			return count < 0 ? 0 : count;
 		}
+
+		/// <summary>
+		/// The names in the header of the file, its first line that is neither empty nor an
+		/// annotation row.
+		/// </summary>
+		public static string[] GetColumnNames(string file, char separator) {
+			using (StreamReader reader = new StreamReader(file)) {
+				string line;
+				while ((line = reader.ReadLine()) != null) {
+					if (!line.StartsWith(annotationRowPrefix) && line.Trim().Length > 0) {
+						return line.Split(separator).Select(s => s.Trim()).ToArray();
+					}
+				}
+			}
+			return new string[0];
+		}
+
+		/// <summary>
+		/// The numbers in the named column, one per data line below the header (annotation rows and
+		/// empty lines are skipped); NaN where a cell is missing or not a number.
+		/// </summary>
+		public static double[] GetDoubleColumn(string column, string file, char separator) {
+			int index = System.Array.IndexOf(GetColumnNames(file, separator), column);
+			List<double> values = new List<double>();
+			bool header = true;
+			foreach (string line in File.ReadLines(file)) {
+				if (line.StartsWith(annotationRowPrefix) || line.Trim().Length == 0) {
+					continue;
+				}
+				if (header) {
+					header = false;
+					continue;
+				}
+				string[] cells = line.Split(separator);
+				double value;
+				values.Add(index >= 0 && index < cells.Length && double.TryParse(cells[index].Trim(), System.Globalization.NumberStyles.Float,
+					System.Globalization.CultureInfo.InvariantCulture, out value) ? value : double.NaN);
+			}
+			return values.ToArray();
+		}
 	}
 }

@@ -710,5 +710,11 @@ namespace BaseLib.Forms.Scatter {
 				plot.MouseIsUp(e);
 			}
 		}
+
+		/// <summary>
+		/// The scale the colour values are drawn with, for a subclass to give it other colours;
+		/// its range is set from ColorMin and ColorMax (or the values) whenever the plot is drawn.
+		/// </summary>
+		protected ColorScale ColorScale => colorScale;
 	}
 }
