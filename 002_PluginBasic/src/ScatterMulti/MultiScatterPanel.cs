@@ -2,10 +2,7 @@ using BaseLib;
 using BaseLib.Forms.Base;
 using BaseLib.Forms.Scroll;
 using BaseLib.Graphic;
-using BaseLib.Mgf;
 using BaseLib.Num;
-using BaseLib.Num.Fitting;
-using BaseLib.Num.Util;
 using BaseLib.Symbol;
 using BaseLib.Util;
 using System;
@@ -221,6 +218,19 @@ namespace PluginBasic.ScatterMulti
         {
             Bitmap bitmapSelected = GetBitmapSelected(fx, fy, irow, icol);
             g.DrawImageUnscaled(bitmapSelected, xm, ym);
+        }
+
+        // The equations are drawn into a bitmap of the cell, which keeps them inside it.
+        if (drawFunctions != null && Result.GetEquationCount() > 0)
+        {
+            int col = Result.cols[icol];
+            int row = Result.rows[irow];
+            using (Bitmap bitmapFunctions = new Bitmap(Result.plotSize, Result.plotSize))
+            {
+                using (Graphics gf = Graphics.FromImage(bitmapFunctions))
+                    drawFunctions(new CGraphics(gf), Result.plotSize, Result.plotSize, (v, w) => Model2ViewX((float)v, col), (v, h) => Model2ViewY((float)v, row), (p, w) => View2ModelX(p, col), (p, h) => View2ModelY(p, row));
+                g.DrawImageUnscaled(bitmapFunctions, xm, ym);
+            }
         }
 
         if (MultiScatterControl.ShowCorrelation)

@@ -20,7 +20,6 @@ using System.Windows;
 
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using BaseLib.Wait;
 
 
 namespace PluginBasic.ScatterMulti {
