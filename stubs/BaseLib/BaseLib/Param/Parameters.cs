@@ -54,5 +54,9 @@ namespace BaseLib.Param {
 		public BoolParam GetBoolParam(string name) {
 			return (BoolParam)GetParam(name);
 		}
+
+		public SingleChoiceWithSubParams GetSingleChoiceWithSubParams(string name) {
+			return (SingleChoiceWithSubParams)GetParam(name);
+		}
 	}
 }
