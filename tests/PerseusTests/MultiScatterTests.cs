@@ -1,3 +1,4 @@
+using System;
 using BaseLib.Param;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
@@ -6,11 +7,6 @@ using PluginBasic.ScatterMulti;
 using Xunit;
 
 namespace PerseusTests {
-    /// <summary>
-    /// MultiScatterResult's constructor adds persistent columns through an AddColumn whose
-    /// signature names WPF's Visibility, which .NET 10 cannot bind here; so the rows and columns
-    /// the analysis hands the result are checked in the analysis itself.
-    /// </summary>
     public class MultiScatterTests {
         private static Parameters Parameters(MatrixData mdata, IMatrixAnalysis analysis) {
             string err = null;
@@ -28,22 +24,30 @@ namespace PerseusTests {
         [Fact]
         public void MultiScatterPlotsTheChosenRowColumnsAgainstTheChosenColumns() {
             MatrixData mdata = Data();
-            Parameters param = Parameters(mdata, Plugins.Get<IMatrixAnalysis>("Multi scatter plot"));
+            var analysis = Plugins.Get<IMatrixAnalysis>("Multi scatter plot");
+            Parameters param = Parameters(mdata, analysis);
             // Both lists offer Col0, Col1, N with the expression columns chosen; N is index 2,
             // which the result reads as numeric column 2 - ExpressionColumnCount = 0.
             MultiChoiceParam rowsParam = param.GetMultiChoiceParam("Rows");
             Assert.Equal(new[] { "Col0", "Col1", "N" }, rowsParam.Values);
             Assert.Equal(new[] { 0, 1 }, rowsParam.Value);
-            Assert.Equal(new[] { 0, 1 }, param.GetMultiChoiceParam("Columns").Value);
             rowsParam.Value = new[] { 0, 2 };
             param.GetMultiChoiceParam("Columns").Value = new[] { 1, 2 };
-            Assert.Null(MultiScatterAnalysis.GetRowsAndColumns(mdata, param, out int[] rows, out int[] cols));
-            Assert.Equal(new[] { 0, 2 }, rows);
-            Assert.Equal(new[] { 1, 2 }, cols);
-            // One column against itself is no plot.
-            rowsParam.Value = new[] { 2 };
-            param.GetMultiChoiceParam("Columns").Value = new[] { 2 };
-            Assert.Equal("Please select two different columns.", MultiScatterAnalysis.GetRowsAndColumns(mdata, param, out rows, out cols));
+            var pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
+            var result = (MultiScatterResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            Assert.Null(pinfo.ErrString);
+            Assert.Equal(new[] { 0, 2 }, result.rows);
+            Assert.Equal(new[] { 1, 2 }, result.cols);
+            Assert.Equal(new float[] { 10, 20, 30 }, result.dataMatrix[2]);
+            // Four cells less the diagonal one of N against N.
+            Assert.Equal(3, result.plotsTable.RowCount);
+            Assert.False(result.rectToTable.ContainsKey(Tuple.Create(1, 1)));
+            // Col0 (1, 3, 4) against N (10, 20, 30): deviations (-5/3, 1/3, 4/3) and (-10, 0, 10)
+            // give the sum of products 30 and the sums of squares 14/3 and 200.
+            Assert.Equal(30 / Math.Sqrt(14.0 / 3 * 200), result.GetCorrelation(0, 1, 0), 5);
+            // Spearman: both rise together, so the ranks agree.
+            Assert.Equal(1, result.GetCorrelation(0, 1, 1), 5);
+            Assert.True(float.IsNaN(result.GetCorrelation(1, 1, 0)));
         }
 
         [Fact]

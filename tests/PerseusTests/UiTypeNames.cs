@@ -13,11 +13,17 @@ namespace PerseusTests {
     /// WPF's own cannot be loaded here (neither its reference assemblies nor its Windows-only
     /// runtime ones). So when PresentationCore is asked for, an assembly is made that holds only
     /// the empty type names listed here: enough to load the result classes, while nothing of WPF
-    /// can run (a test that called CreateUiElement would fail, as it should).
+    /// can run (a test that called CreateUiElement would fail, as it should). The table models
+    /// name WPF's Visibility enum in a parameter, so that name is there too, as an enum with no
+    /// values, for the calls whose argument the compiler wrote as a constant.
     /// </summary>
     internal static class UiTypeNames {
         private static readonly Dictionary<string, string[]> typeNames = new Dictionary<string, string[]> {
             { "PresentationCore", new[] { "System.Windows.UIElement" } }
+        };
+
+        private static readonly Dictionary<string, string[]> enumNames = new Dictionary<string, string[]> {
+            { "PresentationCore", new[] { "System.Windows.Visibility" } }
         };
 
         [ModuleInitializer]
@@ -31,6 +37,11 @@ namespace PerseusTests {
             ModuleBuilder module = builder.DefineDynamicModule(assemblyName);
             foreach (string type in types) {
                 module.DefineType(type, TypeAttributes.Public | TypeAttributes.Class).CreateType();
+            }
+            if (enumNames.TryGetValue(assemblyName, out string[] enums)) {
+                foreach (string type in enums) {
+                    module.DefineEnum(type, TypeAttributes.Public, typeof(int)).CreateType();
+                }
             }
             var stream = new MemoryStream();
             builder.Save(stream);

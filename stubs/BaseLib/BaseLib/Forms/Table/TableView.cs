@@ -182,6 +182,10 @@ namespace BaseLib.Forms.Table {
 		/// is raised once, when fire is set.
 		/// </summary>
 		public void SetSelectedRows(IList<int> rows, bool add, bool fire) {
+			// Rows may have been added to the model since the view last read it.
+			if (tableModel != null && order.Length != tableModel.RowCount) {
+				Reload();
+			}
 			fireSelection = false;
 			if (!add) {
 				grid.ClearSelection();
