@@ -246,7 +246,7 @@ namespace WpfLib.Scatter3D {
 			canvas.Invalidate();
 		}
 
-		private static void Bounds(double[] values, double min, double max, double[] range, out double lo, out double hi) {
+		private static void AxisBounds(double[] values, double min, double max, double[] range, out double lo, out double hi) {
 			if (range != null && range.Length >= 2) {
 				lo = range[0];
 				hi = range[1];
@@ -275,9 +275,9 @@ namespace WpfLib.Scatter3D {
 				g.DrawRectangle(frame, 0, 0, canvas.Width - 1, canvas.Height - 1);
 			}
 			DrawAxes(g);
-			Bounds(data.X, XMin, XMax, XRange, out double x0, out double x1);
-			Bounds(data.Y, YMin, YMax, YRange, out double y0, out double y1);
-			Bounds(data.Z, ZMin, ZMax, ZRange, out double z0, out double z1);
+			AxisBounds(data.X, XMin, XMax, XRange, out double x0, out double x1);
+			AxisBounds(data.Y, YMin, YMax, YRange, out double y0, out double y1);
+			AxisBounds(data.Z, ZMin, ZMax, ZRange, out double z0, out double z1);
 			int n = data.Count;
 			var depth = new double[n];
 			screen = new PointF[n];
