@@ -67,7 +67,7 @@ namespace PerseusTests {
 #pragma warning disable SYSLIB0011
             new BinaryFormatter().Serialize(stream, result);
             stream.Position = 0;
-            var restored = (ClusterData) new BinaryFormatter().Deserialize(stream);
+            var restored = (ClusterResult) new BinaryFormatter().Deserialize(stream);
 #pragma warning restore SYSLIB0011
             Assert.Equal(result.rowClusters, restored.rowClusters);
         }

@@ -67,16 +67,11 @@ namespace PluginBasic.Biclust {
             });
         }
 
-        public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
-            BiclusterData data = Calculate(mdata, param, processInfo);
-            return data == null ? null : new BiclusterResult(data);
-        }
-
         /// <summary>
         /// The annealed biclusters; null, with the error in processInfo, when the settings do not
         /// allow a run.
         /// </summary>
-        internal BiclusterData Calculate(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
+        public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
             int nclusters = param.GetIntParam("Number of biclusters").Value;
             BiclusterType type = (BiclusterType) param.GetSingleChoiceParam("Bicluster type").Value;
             int groupRow = param.GetSingleChoiceParam("Column groups").Value - 1;
@@ -109,7 +104,7 @@ namespace PluginBasic.Biclust {
                 return null;
             }
             int[][] colGroups = groupRow < 0 ? null : GetColumnGroups(mdata, groupRow);
-            BiclusterData data = new BiclusterData(mdata, nclusters, type, tstart, nsweeps, coolingFactor, coolingSteps, penalty,
+            BiclusterResult data = new BiclusterResult(mdata, nclusters, type, tstart, nsweeps, coolingFactor, coolingSteps, penalty,
                 notCoveredFactor, colGroups, interactive);
             data.Run();
             return data;

@@ -28,14 +28,14 @@ namespace PluginBasic.Hclust {
             // A tree of k merges has k + 1 items, the largest number of clusters.
             numberBox.Maximum = nodes.Length + 1;
             numberBox.Value = Math.Min(10, nodes.Length + 1);
-            distanceBox.Text = (nodes.Length > 0 ? ClusterData.CutDistance(nodes, (int) numberBox.Value) : 0).ToString(CultureInfo.InvariantCulture);
+            distanceBox.Text = (nodes.Length > 0 ? ClusterResult.CutDistance(nodes, (int) numberBox.Value) : 0).ToString(CultureInfo.InvariantCulture);
             numberRadioButton.Checked = true;
         }
 
         private void OkButtonClick(object sender, EventArgs e) {
             double dist;
             if (numberRadioButton.Checked) {
-                dist = nodes.Length > 0 ? ClusterData.CutDistance(nodes, (int) numberBox.Value) : 0;
+                dist = nodes.Length > 0 ? ClusterResult.CutDistance(nodes, (int) numberBox.Value) : 0;
             } else if (!double.TryParse(distanceBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture, out dist)) {
                 MessageBox.Show("The distance is not a number.");
                 return;

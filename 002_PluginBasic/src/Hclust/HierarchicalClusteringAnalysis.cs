@@ -71,16 +71,11 @@ namespace PluginBasic.Hclust {
             });
         }
 
-        public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
-            ClusterData data = Calculate(mdata, param, processInfo);
-            return data == null ? null : new ClusterResult(data);
-        }
-
         /// <summary>
         /// The trees over the chosen columns; null, with the error in processInfo, when the
         /// choice does not allow them.
         /// </summary>
-        internal ClusterData Calculate(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
+        public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo) {
             int[] colInds = param.GetMultiChoiceParam("Columns").Value;
             int tree = param.GetSingleChoiceParam("Tree").Value;
             bool clusterRows = tree != 2;
@@ -116,7 +111,7 @@ namespace PluginBasic.Hclust {
             ClusterNode[] columnNodes = clusterColumns
                 ? hc.TreeClusterKmeans(data, MatrixAccess.Columns, distance, linkage, false, false, 1, nkmeans)
                 : null;
-            return new ClusterData(mdata, colInds, data, rowNodes, columnNodes, nrowClusters, ncolumnClusters);
+            return new ClusterResult(mdata, colInds, data, rowNodes, columnNodes, nrowClusters, ncolumnClusters);
         }
     }
 }
