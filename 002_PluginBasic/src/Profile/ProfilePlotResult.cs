@@ -7,6 +7,7 @@ using BaseLib.Forms.Table;
 using BaseLib.Util;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
+using PluginBasic.Util;
 
 namespace PluginBasic.Profile
 {
@@ -70,11 +71,7 @@ namespace PluginBasic.Profile
             this.symbolColorIndex = 4;
             this.symbolTypeIndex = 5;
             this.symbolSizeIndex = 6;
-            int[] stringCols = AddColumns(table, this.matrixData.StringColumnNames, ColumnType.Text);
-            int[] expressionCols = AddColumns(table, this.matrixData.ExpressionColumnNames, ColumnType.Numeric);
-            int[] numericCols = AddColumns(table, this.matrixData.NumericColumnNames, ColumnType.Numeric);
-            int[] categoryCols = AddColumns(table, this.matrixData.CategoryColumnNames, ColumnType.Text);
-            for (int row = 0; row < this.matrixData.RowCount; row++)
+            MatrixRowsTable.AddRows(table, this.matrixData, () =>
             {
                 DataRow2 r = table.NewRow();
                 r[0] = double.NaN;
@@ -84,16 +81,8 @@ namespace PluginBasic.Profile
                 r[this.symbolColorIndex] = Color.Gray;
                 r[this.symbolTypeIndex] = -1;
                 r[this.symbolSizeIndex] = 4;
-                for (int i = 0; i < stringCols.Length; i++)
-                    r[stringCols[i]] = this.matrixData.StringColumns[i][row];
-                for (int i = 0; i < expressionCols.Length; i++)
-                    r[expressionCols[i]] = (double) this.matrixData[row, i];
-                for (int i = 0; i < numericCols.Length; i++)
-                    r[numericCols[i]] = this.matrixData.NumericColumns[i][row];
-                for (int i = 0; i < categoryCols.Length; i++)
-                    r[categoryCols[i]] = StringUtils.Concat(";", this.matrixData.GetCategoryColumnEntryAt(i, row));
-                table.AddRow(r);
-            }
+                return r;
+            });
             return table;
         }
 
@@ -109,8 +98,8 @@ namespace PluginBasic.Profile
             table.AddColumn("Profile", 70, ColumnType.Numeric, "Value of the column in the reference profile.");
             this.columnColorIndex = 1;
             this.profileIndex = 2;
-            int[] categoryRows = AddColumns(table, this.matrixData.CategoryRowNames, ColumnType.Text);
-            int[] numericRows = AddColumns(table, this.matrixData.NumericRowNames, ColumnType.Numeric);
+            int[] categoryRows = MatrixRowsTable.AddColumns(table, this.matrixData.CategoryRowNames, ColumnType.Text);
+            int[] numericRows = MatrixRowsTable.AddColumns(table, this.matrixData.NumericRowNames, ColumnType.Numeric);
             for (int col = 0; col < this.matrixData.ExpressionColumnCount; col++)
             {
                 DataRow2 r = table.NewRow();
@@ -127,16 +116,6 @@ namespace PluginBasic.Profile
             return table;
         }
 
-        private static int[] AddColumns(DataTable2 table, IList<string> names, ColumnType type)
-        {
-            int[] indices = new int[names.Count];
-            for (int i = 0; i < indices.Length; i++)
-            {
-                indices[i] = table.ColumnCount;
-                table.AddColumn(names[i], 70, type);
-            }
-            return indices;
-        }
 
         /// <summary>
         /// The smallest and largest expression value that is not NaN; 0 and 1 when there is none.

@@ -9,6 +9,7 @@ using BaseLib.Symbol;
 using BaseLib.Util;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
+using PluginBasic.Util;
 using PluginBasic.Scatter3D;
 using Utils.Num.Calc;
 using Utils.Num.Corr;
@@ -174,31 +175,7 @@ namespace PluginBasic.Scatter
         private DataTable2 InitRowPointsTable()
         {
             DataTable2 table = NewPointsTable();
-            int[] stringCols = AddColumns(table, mdata.StringColumnNames, ColumnType.Text);
-            int[] expressionCols = AddColumns(table, mdata.ExpressionColumnNames, ColumnType.Numeric);
-            int[] numericCols = AddColumns(table, mdata.NumericColumnNames, ColumnType.Numeric);
-            int[] categoryCols = AddColumns(table, mdata.CategoryColumnNames, ColumnType.Text);
-            for (int row = 0; row < mdata.RowCount; row++)
-            {
-                DataRow2 r = NewPointRow(table);
-                for (int i = 0; i < stringCols.Length; i++)
-                {
-                    r[stringCols[i]] = mdata.StringColumns[i][row];
-                }
-                for (int i = 0; i < expressionCols.Length; i++)
-                {
-                    r[expressionCols[i]] = (double)mdata[row, i];
-                }
-                for (int i = 0; i < numericCols.Length; i++)
-                {
-                    r[numericCols[i]] = mdata.NumericColumns[i][row];
-                }
-                for (int i = 0; i < categoryCols.Length; i++)
-                {
-                    r[categoryCols[i]] = StringUtils.Concat(";", mdata.GetCategoryColumnEntryAt(i, row));
-                }
-                table.AddRow(r);
-            }
+            MatrixRowsTable.AddRows(table, mdata, () => NewPointRow(table));
             return table;
         }
 
@@ -210,8 +187,8 @@ namespace PluginBasic.Scatter
             DataTable2 table = NewPointsTable();
             int nameCol = table.ColumnCount;
             table.AddColumn("Column", 100, ColumnType.Text);
-            int[] numericRows = AddColumns(table, mdata.NumericRowNames, ColumnType.Numeric);
-            int[] categoryRows = AddColumns(table, mdata.CategoryRowNames, ColumnType.Text);
+            int[] numericRows = MatrixRowsTable.AddColumns(table, mdata.NumericRowNames, ColumnType.Numeric);
+            int[] categoryRows = MatrixRowsTable.AddColumns(table, mdata.CategoryRowNames, ColumnType.Text);
             for (int col = 0; col < mdata.ExpressionColumnCount; col++)
             {
                 DataRow2 r = NewPointRow(table);
@@ -253,16 +230,6 @@ namespace PluginBasic.Scatter
             return r;
         }
 
-        private static int[] AddColumns(DataTable2 table, IList<string> names, ColumnType type)
-        {
-            var indices = new int[names.Count];
-            for (int i = 0; i < indices.Length; i++)
-            {
-                indices[i] = table.ColumnCount;
-                table.AddColumn(names[i], 70, type);
-            }
-            return indices;
-        }
 
         private DataTable2 InitEquationsTable()
         {

@@ -7,6 +7,7 @@ using BaseLib.Forms.Table;
 using BaseLib.Util;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
+using PluginBasic.Util;
 
 namespace PluginBasic.Scatter3D
 {
@@ -65,48 +66,17 @@ namespace PluginBasic.Scatter3D
             colorIndex = table.GetColumnIndex("Symbol color");
             typeIndex = table.GetColumnIndex("Symbol type");
             sizeIndex = table.GetColumnIndex("Symbol size");
-            // Each array maps a column position in matrixData to its column in the table.
-            int[] stringCols = AddColumns(table, matrixData.StringColumnNames, ColumnType.Text);
-            int[] expressionCols = AddColumns(table, matrixData.ExpressionColumnNames, ColumnType.Numeric);
-            int[] numericCols = AddColumns(table, matrixData.NumericColumnNames, ColumnType.Numeric);
-            int[] categoryCols = AddColumns(table, matrixData.CategoryColumnNames, ColumnType.Text);
-            for (int row = 0; row < matrixData.RowCount; row++)
+            MatrixRowsTable.AddRows(table, matrixData, () =>
             {
                 DataRow2 r = table.NewRow();
                 r[colorIndex] = Color.Black;
                 r[typeIndex] = 1;
                 r[sizeIndex] = 4;
-                for (int i = 0; i < stringCols.Length; i++)
-                {
-                    r[stringCols[i]] = matrixData.StringColumns[i][row];
-                }
-                for (int i = 0; i < expressionCols.Length; i++)
-                {
-                    r[expressionCols[i]] = (double) matrixData[row, i];
-                }
-                for (int i = 0; i < numericCols.Length; i++)
-                {
-                    r[numericCols[i]] = matrixData.NumericColumns[i][row];
-                }
-                for (int i = 0; i < categoryCols.Length; i++)
-                {
-                    r[categoryCols[i]] = StringUtils.Concat(";", matrixData.GetCategoryColumnEntryAt(i, row));
-                }
-                table.AddRow(r);
-            }
+                return r;
+            });
             return table;
         }
 
-        private static int[] AddColumns(DataTable2 table, IList<string> names, ColumnType type)
-        {
-            var indices = new int[names.Count];
-            for (int i = 0; i < indices.Length; i++)
-            {
-                indices[i] = table.ColumnCount;
-                table.AddColumn(names[i], 70, type);
-            }
-            return indices;
-        }
 
         /// <summary>
         /// A copy of the matrix with the category column "Selection", "+" for the rows isSelected

@@ -85,31 +85,6 @@ namespace PluginBasic.SeqLogo
         /// </summary>
         public IAnalysisResult AnalyzeData(IMatrixData mdata, Parameters param, ProcessInfo processInfo)
         {
-            Logos logos = Compute(mdata, param, processInfo);
-            return logos == null
-                ? null
-                : new SequenceLogoResult(logos.names, logos.freqs, logos.scales, logos.pvals, logos.sums, mdata, logos.heading);
-        }
-
-        /// <summary>
-        /// What the result is built from, in the shapes SequenceLogoResult takes.
-        /// </summary>
-        internal class Logos
-        {
-            internal string[] names;
-            internal float[][,] freqs;
-            internal float[][] scales;
-            internal float[][,] pvals;
-            internal int[] sums;
-            internal string heading;
-        }
-
-        /// <summary>
-        /// Null, with the reason in processInfo.ErrString, when the parameters or the data do not
-        /// allow logos.
-        /// </summary>
-        internal static Logos Compute(IMatrixData mdata, Parameters param, ProcessInfo processInfo)
-        {
             int seqInd = param.GetSingleChoiceParam("Sequence windows").Value;
             if (seqInd < 0 || seqInd >= mdata.StringColumnCount)
             {
@@ -192,15 +167,8 @@ namespace PluginBasic.SeqLogo
                     scales[i][pos] = n == 0 ? 0 : (float) ((maxEntropy - entropy)/maxEntropy);
                 }
             }
-            return new Logos
-            {
-                names = names,
-                freqs = freqs,
-                scales = scales,
-                pvals = pvals,
-                sums = sums,
-                heading = "Sequence logos: " + mdata.CategoryColumnNames[groupInd]
-            };
+            return new SequenceLogoResult(names, freqs, scales, pvals, sums, mdata,
+                "Sequence logos: " + mdata.CategoryColumnNames[groupInd]);
         }
 
         /// <summary>
