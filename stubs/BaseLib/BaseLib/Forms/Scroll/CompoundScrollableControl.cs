@@ -7,19 +7,17 @@ using BaseLib.Graphic;
 
 namespace BaseLib.Forms.Scroll {
 	/// <summary>
-	/// A scrollable main view of TotalWidth × TotalHeight with a row header on the left, a row
-	/// footer on the right, a column header on top and a column footer below; the headers scroll
-	/// along with the main view. Subclasses draw the parts in their OnPaint… methods, in the
+	/// A scrollable main view of TotalWidth × TotalHeight with a row header on the left, a column
+	/// header on top and a column footer below, and room for a row footer on the right; the
+	/// headers scroll along with the main view. Subclasses draw the parts in their OnPaint… methods, in the
 	/// coordinates of each part, with the scroll position passed in.
 	/// </summary>
 	public class CompoundScrollableControl : UserControl {
 		private const int scrollBarSize = 18;
 		private readonly PartView mainView;
 		private readonly PartView rowHeaderView;
-		private readonly PartView rowFooterView;
 		private readonly PartView columnHeaderView;
 		private readonly PartView columnFooterView;
-		private readonly PartView cornerView;
 		private readonly HScrollBar horizontalScrollBar = new HScrollBar();
 		private readonly VScrollBar verticalScrollBar = new VScrollBar();
 		private int rowHeaderWidth;
@@ -30,21 +28,17 @@ namespace BaseLib.Forms.Scroll {
 		public CompoundScrollableControl() {
 			mainView = new PartView(this, g => OnPaintMainView(g, VisibleX, VisibleY, MainWidth, MainHeight));
 			rowHeaderView = new PartView(this, g => OnPaintRowHeaderView(g, VisibleY, MainHeight));
-			rowFooterView = new PartView(this, g => OnPaintRowFooterView(g, VisibleY, MainHeight));
 			columnHeaderView = new PartView(this, g => OnPaintColumnHeaderView(g, VisibleX, MainWidth));
 			columnFooterView = new PartView(this, g => OnPaintColumnFooterView(g, VisibleX, MainWidth));
-			cornerView = new PartView(this, OnPaintCornerView);
 			mainView.Clicked += e => OnMouseClickMainView(e);
 			mainView.Moved += e => OnMouseMoveMainView(e);
 			mainView.Dragged += e => OnMouseDraggedMainView(e);
-			mainView.Down += e => OnMouseIsDownMainView(e);
-			mainView.Up += e => OnMouseIsUpMainView(e);
 			rowHeaderView.Clicked += e => OnMouseClickRowHeaderView(e);
 			columnHeaderView.Clicked += e => OnMouseClickColumnHeaderView(e);
 			mainView.MouseWheel += (sender, e) => VisibleY -= e.Delta / 2;
 			horizontalScrollBar.Scroll += (sender, e) => VisibleX = e.NewValue;
 			verticalScrollBar.Scroll += (sender, e) => VisibleY = e.NewValue;
-			Controls.AddRange(new Control[] { mainView, rowHeaderView, rowFooterView, columnHeaderView, columnFooterView, cornerView, horizontalScrollBar, verticalScrollBar });
+			Controls.AddRange(new Control[] { mainView, rowHeaderView, columnHeaderView, columnFooterView, horizontalScrollBar, verticalScrollBar });
 			DoubleBuffered = true;
 		}
 
@@ -98,15 +92,11 @@ namespace BaseLib.Forms.Scroll {
 
 		protected virtual void OnPaintMainView(IGraphics g, int x, int y, int width, int height) { }
 		protected virtual void OnPaintRowHeaderView(IGraphics g, int y, int height) { }
-		protected virtual void OnPaintRowFooterView(IGraphics g, int y, int height) { }
 		protected virtual void OnPaintColumnHeaderView(IGraphics g, int x, int width) { }
 		protected virtual void OnPaintColumnFooterView(IGraphics g, int x, int width) { }
-		protected virtual void OnPaintCornerView(IGraphics g) { }
 		protected virtual void OnMouseClickMainView(BasicMouseEventArgs e) { }
 		protected virtual void OnMouseMoveMainView(BasicMouseEventArgs e) { }
 		protected virtual void OnMouseDraggedMainView(BasicMouseEventArgs e) { }
-		protected virtual void OnMouseIsDownMainView(BasicMouseEventArgs e) { }
-		protected virtual void OnMouseIsUpMainView(BasicMouseEventArgs e) { }
 		protected virtual void OnMouseClickRowHeaderView(BasicMouseEventArgs e) { }
 		protected virtual void OnMouseClickColumnHeaderView(BasicMouseEventArgs e) { }
 
@@ -127,16 +117,12 @@ namespace BaseLib.Forms.Scroll {
 			g.TranslateTransform(0, columnHeaderHeight);
 			OnPaintRowHeaderView(g, 0, h);
 			g.ResetTransform();
-			g.TranslateTransform(rowHeaderWidth + w, columnHeaderHeight);
-			OnPaintRowFooterView(g, 0, h);
-			g.ResetTransform();
 			g.TranslateTransform(rowHeaderWidth, 0);
 			OnPaintColumnHeaderView(g, 0, w);
 			g.ResetTransform();
 			g.TranslateTransform(rowHeaderWidth, columnHeaderHeight + h);
 			OnPaintColumnFooterView(g, 0, w);
 			g.ResetTransform();
-			OnPaintCornerView(g);
 		}
 
 		public int FullWidth => rowHeaderWidth + TotalWidth + rowFooterWidth;
@@ -150,11 +136,9 @@ namespace BaseLib.Forms.Scroll {
 		private void LayoutParts() {
 			int w = MainWidth;
 			int h = MainHeight;
-			cornerView.SetBounds(0, 0, rowHeaderWidth, columnHeaderHeight);
 			columnHeaderView.SetBounds(rowHeaderWidth, 0, w, columnHeaderHeight);
 			rowHeaderView.SetBounds(0, columnHeaderHeight, rowHeaderWidth, h);
 			mainView.SetBounds(rowHeaderWidth, columnHeaderHeight, w, h);
-			rowFooterView.SetBounds(rowHeaderWidth + w, columnHeaderHeight, rowFooterWidth, h);
 			columnFooterView.SetBounds(rowHeaderWidth, columnHeaderHeight + h, w, columnFooterHeight);
 			verticalScrollBar.SetBounds(rowHeaderWidth + w + rowFooterWidth, columnHeaderHeight, scrollBarSize, h);
 			horizontalScrollBar.SetBounds(rowHeaderWidth, columnHeaderHeight + h + columnFooterHeight, w, scrollBarSize);
@@ -189,8 +173,6 @@ namespace BaseLib.Forms.Scroll {
 			internal event Action<BasicMouseEventArgs> Clicked;
 			internal event Action<BasicMouseEventArgs> Moved;
 			internal event Action<BasicMouseEventArgs> Dragged;
-			internal event Action<BasicMouseEventArgs> Down;
-			internal event Action<BasicMouseEventArgs> Up;
 
 			private BasicMouseEventArgs Args(MouseEventArgs e) {
 				return new BasicMouseEventArgs(e.X, e.Y, Width, Height, e.Button == MouseButtons.Left, (ModifierKeys & Keys.Control) == Keys.Control);
@@ -212,16 +194,6 @@ namespace BaseLib.Forms.Scroll {
 			protected override void OnMouseMove(MouseEventArgs e) {
 				base.OnMouseMove(e);
 				(e.Button == MouseButtons.Left ? Dragged : Moved)?.Invoke(Args(e));
-			}
-
-			protected override void OnMouseDown(MouseEventArgs e) {
-				base.OnMouseDown(e);
-				Down?.Invoke(Args(e));
-			}
-
-			protected override void OnMouseUp(MouseEventArgs e) {
-				base.OnMouseUp(e);
-				Up?.Invoke(Args(e));
 			}
 		}
 	}
