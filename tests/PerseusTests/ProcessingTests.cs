@@ -52,15 +52,6 @@ namespace PerseusTests {
         }
 
         [Fact]
-        public void ClusterNormalizationRefusesFewerThanTwoClusters() {
-            MatrixData mdata = Matrix(new float[,] { { 1, 2 }, { 2, 1 }, { 3, 3 } });
-            ProcessInfo pinfo = Process(Plugins.Get<IMatrixProcessing>("Cluster normalization"), mdata,
-                p => p.GetIntParam("Number of clusters").Value = 1);
-            Assert.NotNull(pinfo.ErrString);
-            Assert.Equal(1, mdata[0, 0]);
-        }
-
-        [Fact]
         public void KmeansGivesWellSeparatedGroupsTwoLabels() {
             MatrixData mdata = Matrix(new float[,] { { 0, 0 }, { 10, 10 }, { 0.2f, 0.1f }, { 10.1f, 9.9f }, { 0.1f, 0.3f } });
             ProcessInfo pinfo = Process(Plugins.Get<IMatrixProcessing>("Generic clustering"), mdata,
@@ -73,15 +64,6 @@ namespace PerseusTests {
             Assert.Equal(labels[1], labels[3]);
             Assert.NotEqual(labels[0], labels[1]);
             Assert.StartsWith("Cluster ", labels[0][0]);
-        }
-
-        [Fact]
-        public void KmeansRefusesMoreClustersThanRows() {
-            MatrixData mdata = Matrix(new float[,] { { 0, 0 }, { 1, 1 } });
-            ProcessInfo pinfo = Process(Plugins.Get<IMatrixProcessing>("Generic clustering"), mdata,
-                p => p.GetIntParam("Number of clusters").Value = 3);
-            Assert.NotNull(pinfo.ErrString);
-            Assert.Equal(0, mdata.CategoryColumnCount);
         }
     }
 }

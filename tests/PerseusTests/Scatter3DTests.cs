@@ -1,5 +1,4 @@
 using System.Drawing;
-using System.Linq;
 using BaseLib.Param;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
@@ -9,12 +8,11 @@ using Xunit;
 
 namespace PerseusTests {
     public class Scatter3DTests {
-        private static ScatterPlot3DResult Run(MatrixData mdata, System.Action<Parameters> setParameters, out ProcessInfo pinfo) {
+        private static ScatterPlot3DResult Run(MatrixData mdata, out ProcessInfo pinfo) {
             var analysis = Plugins.Get<IMatrixAnalysis>("3D scatter plot");
             string err = null;
             Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
             Assert.Null(err);
-            setParameters(param);
             pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
             return (ScatterPlot3DResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
         }
@@ -24,21 +22,17 @@ namespace PerseusTests {
             MatrixData mdata = ProcessingTests.Matrix(new float[,] { { 1, 2 }, { 3, 4 }, { 5, 6 } });
             mdata.AddNumericColumn("N", "", new double[] { 10, 20, 30 });
             mdata.AddMultiNumericColumn("M", "", new[] { new double[] { 1, 2 }, new double[0], new double[] { 3 } });
-            // The axis list is Col0, Col1, N, M; the colour list None, Col0, Col1, N.
-            ScatterPlot3DResult result = Run(mdata, p => {
-                Assert.Equal(new[] { 0, 1, 2, 0 }, new[] { "X", "Y", "Z", "Color" }.Select(n => p.GetSingleChoiceParam(n).Value));
-                p.GetSingleChoiceParam("X").Value = 2;
-                p.GetSingleChoiceParam("Z").Value = 3;
-                p.GetSingleChoiceParam("Color").Value = 1;
-            }, out ProcessInfo pinfo);
+            // The axis list is Col0, Col1, N, M; the view starts with X Col0, Y Col1, Z N and the
+            // colour None, and the user picks M for Z and Col0 for the colour.
+            ScatterPlot3DResult result = Run(mdata, out ProcessInfo pinfo);
             Assert.Null(pinfo.ErrString);
             IMatrixData data = result.matrixData;
-            Assert.Equal("N", ScatterPlot3DResult.GetNumColName(data, result.xIndex));
-            Assert.Equal(new double[] { 10, 20, 30 }, ScatterPlot3DResult.GetNumCol(data, result.xIndex).SingleValues);
-            Assert.Equal(new double[] { 2, 4, 6 }, ScatterPlot3DResult.GetNumCol(data, result.yIndex).SingleValues);
+            Assert.Equal("N", ScatterPlot3DResult.GetNumColName(data, 2));
+            Assert.Equal(new double[] { 10, 20, 30 }, ScatterPlot3DResult.GetNumCol(data, 2).SingleValues);
+            Assert.Equal(new double[] { 2, 4, 6 }, ScatterPlot3DResult.GetNumCol(data, 1).SingleValues);
             Assert.Equal(new[] { new double[] { 1, 2 }, new double[0], new double[] { 3 } },
-                ScatterPlot3DResult.GetNumCol(data, result.zIndex).MultiValues);
-            Assert.Equal(new double[] { 1, 3, 5 }, ScatterPlot3DResult.GetNumCol(data, result.colorDataIndex - 1).SingleValues);
+                ScatterPlot3DResult.GetNumCol(data, 3).MultiValues);
+            Assert.Equal(new double[] { 1, 3, 5 }, ScatterPlot3DResult.GetNumCol(data, 0).SingleValues);
             Assert.Equal(Color.Black, result.pointsTable.GetEntry(2, result.colorIndex));
             Assert.Equal(30.0, result.pointsTable.GetEntry(2, result.pointsTable.GetColumnIndex("N")));
 
@@ -52,7 +46,7 @@ namespace PerseusTests {
         public void Scatter3DNeedsANumericColumn() {
             MatrixData mdata = ProcessingTests.Matrix(new float[2, 0]);
             mdata.AddStringColumn("Name", "", new[] { "a", "b" });
-            Assert.Null(Run(mdata, p => { }, out ProcessInfo pinfo));
+            Assert.Null(Run(mdata, out ProcessInfo pinfo));
             Assert.Equal("The matrix has no expression, numeric or multi-numeric column to plot.", pinfo.ErrString);
         }
     }

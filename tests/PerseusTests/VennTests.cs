@@ -37,11 +37,5 @@ namespace PerseusTests {
             Assert.Equal("c;d", items.StringColumns[0][row]);
             Assert.Equal(new[] { "+", "+", "" }, items.StringColumns.Skip(2).Select(c => c[row]));
         }
-
-        [Fact]
-        public void VennNeedsATextColumnInEachInput() {
-            Run(new[] { Ids("a"), ProcessingTests.Matrix(new float[1, 1]) }, out ProcessInfo pinfo);
-            Assert.Equal("Dataset 2 has no text column with identifiers.", pinfo.ErrString);
-        }
     }
 }

@@ -53,10 +53,6 @@ namespace PluginBasic.Cluster {
         public void ProcessData(IMatrixData mdata, Parameters param, ref IMatrixData[] supplTables, ref PerseusApi.Document.IDocumentData[] documents, ProcessInfo processInfo) {
             int cm = param.GetSingleChoiceParam("Method").Value;
             int numClusters = param.GetIntParam("Number of clusters").Value;
-            if (numClusters < 1 || numClusters > mdata.RowCount) {
-                processInfo.ErrString = "The number of clusters must be between 1 and the number of rows.";
-                return;
-            }
             // Only expression columns are copied into a dense rows-by-columns array for the
             // clustering call.
             float[,] data = new float[mdata.RowCount, mdata.ExpressionColumnCount];

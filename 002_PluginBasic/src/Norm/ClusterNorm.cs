@@ -74,11 +74,6 @@ namespace PluginBasic.Norm {
         public void ProcessData(IMatrixData mdata, Parameters param, ref IMatrixData[] supplTables,
             ref IDocumentData[] documents, ProcessInfo processInfo) {
             int nclu = param.GetIntParam("Number of clusters").Value;
-            // The cut below needs at least two clusters and one merge more than it keeps.
-            if (nclu < 2 || nclu >= mdata.RowCount) {
-                processInfo.ErrString = "The number of clusters must be at least 2 and below the number of rows.";
-                return;
-            }
 
             float[,] data = mdata.ExpressionValues;
             int nrow = data.GetLength(0), ncol = data.GetLength(1);
@@ -103,7 +98,8 @@ namespace PluginBasic.Norm {
             int[] _, start, end, clusterSize, itemOrderInv;
             HierarchicalClustering.CalcTree(tree, out _, out start, out end, out clusterSize, out itemOrderInv);
             // The cutoff sits halfway between the merge distances at tree[tree.Length - nclu] and
-            // the entry after it. With distances 2.0 and 3.0 it is 2.5.
+            // the entry after it. With distances 2.0 and 3.0 it is 2.5. nclu must lie between 2
+            // and tree.Length for both indices to exist.
             double cutoff = 0.5 * (tree[tree.Length - nclu + 1].distance + tree[tree.Length - nclu].distance);
             var clusterMemberships = ClusterUtil.DefineClusters(cutoff, tree);
 

@@ -52,14 +52,15 @@ namespace PluginBasic.Scatter3D
             plotData = new ThreeDPlotData();
             // Setting SelectedIndex fires the axis handlers, which read plotResult. That is why
             // plotResult is assigned above before this block. With no numeric columns, nothing is
-            // selected and the axes stay empty. The view starts with the columns chosen for the
-            // analysis (ScatterPlot3DAnalysis.GetParameters gives the defaults).
+            // selected and the axes stay empty.
             if (xDataComboBox.Items.Count > 0)
             {
-                xDataComboBox.SelectedIndex = plotResult.xIndex;
-                yDataComboBox.SelectedIndex = plotResult.yIndex;
-                zDataComboBox.SelectedIndex = plotResult.zIndex;
-                colorDataComboBox.SelectedIndex = plotResult.colorDataIndex;
+                xDataComboBox.SelectedIndex = 0;
+                yDataComboBox.SelectedIndex = yDataComboBox.Items.Count > 1 ? 1 : 0;
+                // With fewer than three columns, Z reuses Y's column. For example, two columns
+                // give X=0, Y=1, Z=1, and one column gives all three 0.
+                zDataComboBox.SelectedIndex = zDataComboBox.Items.Count > 2 ? 2 : yDataComboBox.SelectedIndex;
+                colorDataComboBox.SelectedIndex = 0;
             }
             scatterPlot.SetLabels(rowNameInfo.GetRowNames());
 

@@ -12,8 +12,7 @@ using PluginBasic.Util;
 namespace PluginBasic.Scatter3D
 {
     /// <summary>
-    /// The matrix a 3D scatter plot shows, the columns first chosen for its axes and colour
-    /// (positions in ScatterPlot3DControl's lists), and pointsTable with one row per matrix row:
+    /// The matrix a 3D scatter plot shows and pointsTable with one row per matrix row:
     /// the look given to each point (colour, symbol type, size) and the row's values.
     /// Serializable, so everything held here must be serializable as well.
     /// </summary>
@@ -25,21 +24,10 @@ namespace PluginBasic.Scatter3D
         internal int colorIndex;
         internal int typeIndex;
         internal int sizeIndex;
-        internal readonly int xIndex;
-        internal readonly int yIndex;
-        internal readonly int zIndex;
-        /// <summary>
-        /// Position in the colour list, whose entry 0 is "None".
-        /// </summary>
-        internal readonly int colorDataIndex;
 
-        public ScatterPlot3DResult(IMatrixData matrixData, int xIndex, int yIndex, int zIndex, int colorDataIndex)
+        public ScatterPlot3DResult(IMatrixData matrixData)
         {
             this.matrixData = matrixData;
-            this.xIndex = xIndex;
-            this.yIndex = yIndex;
-            this.zIndex = zIndex;
-            this.colorDataIndex = colorDataIndex;
             pointsTable = InitPointsTable();
         }
 

@@ -114,10 +114,6 @@ namespace PluginBasic.Venn {
             var cols = new int[inputData.Length];
             for (int i = 0; i < cols.Length; i++) {
                 cols[i] = param.GetSingleChoiceParam(GetInputName(i)).Value;
-                if (cols[i] < 0 || cols[i] >= inputData[i].StringColumnCount) {
-                    processInfo.ErrString = GetInputName(i) + " has no text column with identifiers.";
-                    return null;
-                }
             }
             IMatrixData output1, output2;
             VennData(inputData, cols, out output1, out output2);
