@@ -43,8 +43,6 @@ namespace PerseusTests {
             Assert.Equal(2, result.columnsTable.RowCount);
             Assert.Equal("Col2", result.columnsTable.GetEntry(1, 0));
             Assert.Equal(float.NaN, result.columnsTable.GetEntry(1, result.profileIndex));
-            result.GetValueRange(out float min, out float max);
-            Assert.Equal((0f, 9f), (min, max));
             // Col2 sorted is 0, 2, 8, 9: the quartiles lie at positions 0.75, 1.5 and 2.25.
             Assert.Equal(new[] { 0, 1.5, 5, 8.25, 9 }, result.GetBoxPlot(1));
         }

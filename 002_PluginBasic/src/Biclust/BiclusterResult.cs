@@ -5,6 +5,7 @@ using System.Windows.Forms.Integration;
 using PerseusApi.Generic;
 using System.Linq;
 using PerseusApi.Matrix;
+using PluginBasic.Util;
 
 namespace PluginBasic.Biclust {
     /// <summary>
@@ -126,19 +127,7 @@ namespace PluginBasic.Biclust {
         /// none.
         /// </summary>
         public void GetMinMaxValue(out double min, out double max) {
-            min = double.MaxValue;
-            max = double.MinValue;
-            foreach (float f in mdata.ExpressionValues) {
-                if (float.IsNaN(f) || float.IsInfinity(f)) {
-                    continue;
-                }
-                min = Math.Min(min, f);
-                max = Math.Max(max, f);
-            }
-            if (min > max) {
-                min = 0;
-                max = 1;
-            }
+            ValueRange.Get(mdata.ExpressionValues, out min, out max);
         }
 
         public string Heading {

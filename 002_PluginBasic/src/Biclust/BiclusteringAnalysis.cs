@@ -45,7 +45,7 @@ namespace PluginBasic.Biclust {
         }
 
         public string Url {
-            get { return ""; }
+            get { return null; }
         }
 
         public int GetMaxThreads(Parameters parameters) {

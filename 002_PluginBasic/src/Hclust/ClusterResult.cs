@@ -4,6 +4,7 @@ using System.Windows;
 using System.Windows.Forms.Integration;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
+using PluginBasic.Util;
 using Utils.Num.Clust;
 
 namespace PluginBasic.Hclust {
@@ -78,19 +79,7 @@ namespace PluginBasic.Hclust {
         /// The smallest and the largest value that is not NaN; 0 and 1 when there is none.
         /// </summary>
         public void GetMinMaxValue(out double min, out double max) {
-            min = double.MaxValue;
-            max = double.MinValue;
-            foreach (float f in data) {
-                if (float.IsNaN(f) || float.IsInfinity(f)) {
-                    continue;
-                }
-                min = Math.Min(min, f);
-                max = Math.Max(max, f);
-            }
-            if (min > max) {
-                min = 0;
-                max = 1;
-            }
+            ValueRange.Get(data, out min, out max);
         }
 
         /// <summary>

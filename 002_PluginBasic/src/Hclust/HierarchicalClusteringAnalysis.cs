@@ -49,7 +49,7 @@ namespace PluginBasic.Hclust {
         }
 
         public string Url {
-            get { return ""; }
+            get { return null; }
         }
 
         public int GetMaxThreads(Parameters parameters) {

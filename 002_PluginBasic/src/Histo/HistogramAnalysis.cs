@@ -4,6 +4,7 @@ using System.Linq;
 using BaseLib.Param;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
+using PluginBasic.Util;
 
 namespace PluginBasic.Histo {
 	/// <summary>
@@ -11,15 +12,38 @@ namespace PluginBasic.Histo {
 	/// minimum to the maximum.
 	/// </summary>
 	public class HistogramAnalysis : IMatrixAnalysis {
-		public string Name => "Histogram";
-		public string Heading => "Visualization";
-		public string Description => "Histograms of the values of the chosen expression columns, with the rows coloured by " +
-			"their categories or by hand, and the bins exportable as a new matrix.";
-		public bool IsActive => true;
-		public bool HasButton => false;
-		public float DisplayRank => 5;
-		public Bitmap DisplayImage => null;
-		public string Url => "http://203.0.113.17/perseus_doku/doku.php?id=perseus:activities:MatrixAnalysis:Visualization:HistogramAnalysis";
+		public string Name {
+			get { return "Histogram"; }
+		}
+
+		public string Heading {
+			get { return "Visualization"; }
+		}
+
+		public string Description {
+			get { return "Histograms of the values of the chosen expression columns, with the rows coloured by " +
+				"their categories or by hand, and the bins exportable as a new matrix."; }
+		}
+
+		public bool IsActive {
+			get { return true; }
+		}
+
+		public bool HasButton {
+			get { return false; }
+		}
+
+		public float DisplayRank {
+			get { return 5; }
+		}
+
+		public Bitmap DisplayImage {
+			get { return null; }
+		}
+
+		public string Url {
+			get { return null; }
+		}
 
 		public int GetMaxThreads(Parameters parameters) {
 			return 1;
@@ -30,7 +54,12 @@ namespace PluginBasic.Histo {
 		/// </summary>
 		public Parameters GetParameters(IMatrixData mdata, ref string errString) {
 			var cols = Enumerable.Range(0, mdata.ExpressionColumnCount).ToArray();
-			GetRange(mdata, cols, out var min, out var max);
+			ValueRange.Get(mdata.ExpressionValues, out var min, out var max);
+			// A single value v gives v - 0.5 to v + 0.5.
+			if (min == max) {
+				min -= 0.5;
+				max += 0.5;
+			}
 			return new Parameters(new MultiChoiceParam("Columns") {Values = mdata.ExpressionColumnNames, Value = cols},
 				new IntParam("Number of bins", 20), new DoubleParam("Minimum", min), new DoubleParam("Maximum", max));
 		}
@@ -53,32 +82,6 @@ namespace PluginBasic.Histo {
 				return null;
 			}
 			return new HistogramResult(mdata, cols, nbins, min, max);
-		}
-
-		/// <summary>
-		/// The smallest and largest finite value of the columns; a single value v gives v - 0.5 to
-		/// v + 0.5, no value 0 to 1.
-		/// </summary>
-		private static void GetRange(IMatrixData mdata, int[] cols, out double min, out double max) {
-			min = double.MaxValue;
-			max = double.MinValue;
-			foreach (var col in cols) {
-				for (var i = 0; i < mdata.RowCount; i++) {
-					double v = mdata[i, col];
-					if (double.IsNaN(v) || double.IsInfinity(v)) {
-						continue;
-					}
-					min = Math.Min(min, v);
-					max = Math.Max(max, v);
-				}
-			}
-			if (min > max) {
-				min = 0;
-				max = 1;
-			} else if (min == max) {
-				min -= 0.5;
-				max += 0.5;
-			}
 		}
 	}
 }

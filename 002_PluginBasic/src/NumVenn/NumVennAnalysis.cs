@@ -51,7 +51,7 @@ namespace PluginBasic.NumVenn {
         }
 
         public string Url {
-            get { return "http://203.0.113.17/perseus_doku/doku.php?id=perseus:activities:MatrixAnalysis:Visualization:NumVennAnalysis"; }
+            get { return null; }
         }
 
         public int GetMaxThreads(Parameters parameters) {

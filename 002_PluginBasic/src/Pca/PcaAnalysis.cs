@@ -15,15 +15,38 @@ namespace PluginBasic.Pca {
     /// copy of the matrix with only the complete rows.
     /// </summary>
     public class PcaAnalysis : IMatrixAnalysis {
-        public string Name => "Principal component analysis";
-        public string Heading => "Clustering/PCA";
-        public string Description => "Principal components of the expression columns: projections of the columns, loadings " +
-            "of the rows and the variance each component explains, in 1D, 2D and 3D plots.";
-        public bool IsActive => true;
-        public bool HasButton => false;
-        public float DisplayRank => 10;
-        public Bitmap DisplayImage => null;
-        public string Url => null;
+        public string Name {
+            get { return "Principal component analysis"; }
+        }
+
+        public string Heading {
+            get { return "Clustering/PCA"; }
+        }
+
+        public string Description {
+            get { return "Principal components of the expression columns: projections of the columns, loadings " +
+                "of the rows and the variance each component explains, in 1D, 2D and 3D plots."; }
+        }
+
+        public bool IsActive {
+            get { return true; }
+        }
+
+        public bool HasButton {
+            get { return false; }
+        }
+
+        public float DisplayRank {
+            get { return 10; }
+        }
+
+        public Bitmap DisplayImage {
+            get { return null; }
+        }
+
+        public string Url {
+            get { return null; }
+        }
 
         public int GetMaxThreads(Parameters parameters) {
             return 1;

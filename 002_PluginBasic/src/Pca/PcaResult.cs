@@ -64,7 +64,9 @@ namespace PluginBasic.Pca {
             correlationTable = InitCategoriesTable();
         }
 
-        public string Heading => "PCA";
+        public string Heading {
+            get { return "PCA"; }
+        }
 
         public UIElement CreateUiElement(Action<string> updateStatusLabel, Action<IData> newMatrix) {
             return new WindowsFormsHost {Child = new PcaControl(this, newMatrix)};

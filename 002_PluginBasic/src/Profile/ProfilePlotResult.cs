@@ -118,31 +118,6 @@ namespace PluginBasic.Profile
 
 
         /// <summary>
-        /// The smallest and largest expression value that is not NaN; 0 and 1 when there is none.
-        /// </summary>
-        internal void GetValueRange(out float min, out float max)
-        {
-            min = float.MaxValue;
-            max = float.MinValue;
-            for (int i = 0; i < this.matrixData.RowCount; i++)
-            {
-                for (int j = 0; j < this.matrixData.ExpressionColumnCount; j++)
-                {
-                    float f = this.matrixData[i, j];
-                    if (float.IsNaN(f) || float.IsInfinity(f))
-                        continue;
-                    min = Math.Min(min, f);
-                    max = Math.Max(max, f);
-                }
-            }
-            if (min > max)
-            {
-                min = 0;
-                max = 1;
-            }
-        }
-
-        /// <summary>
         /// The box plot of an expression column over all rows: minimum, lower quartile, median,
         /// upper quartile and maximum of its values that are not NaN, the quartiles interpolated
         /// between the sorted values (the p-quantile lies at position p·(n-1)). Null when the column

@@ -8,6 +8,7 @@ using BaseLib.Forms.Axis;
 using BaseLib.Forms.Base;
 using BaseLib.Symbol;
 using PerseusApi.Matrix;
+using PluginBasic.Util;
 
 namespace PluginBasic.Profile {
     public sealed class ScrollableControlColumnViewAux : BasicView
@@ -225,10 +226,10 @@ namespace PluginBasic.Profile {
             this.boxPlots = new double[this.columnCount][];
             for (int j = 0; j < this.columnCount; j++)
                 this.boxPlots[j] = result.GetBoxPlot(j);
-            float min;
-            float max;
-            result.GetValueRange(out min, out max);
-            float margin = max > min ? 0.05f * (max - min) : 1;
+            double min;
+            double max;
+            ValueRange.Get(matrixData.ExpressionValues, out min, out max);
+            double margin = max > min ? 0.05 * (max - min) : 1;
             NumericAxisView axis = this.rowView.GetView();
             axis.TotalMin = min - margin;
             axis.ZoomMin = min - margin;

@@ -59,11 +59,7 @@ namespace PluginBasic.SeqLogo
 
         public string Url
         {
-            get
-            {
-                return
-                    "http://203.0.113.17/perseus_doku/doku.php?id=perseus:activities:MatrixAnalysis:Basic:SequenceLogoAnalysis";
-            }
+            get { return null; }
         }
 
         public int GetMaxThreads(Parameters parameters)

@@ -44,7 +44,7 @@ namespace PluginBasic.Volcano {
         }
 
         public string Url {
-            get { return "http://203.0.113.17/perseus_doku/doku.php?id=perseus:activities:MatrixAnalysis:Tests:VolcanoPlot"; }
+            get { return null; }
         }
 
         public int GetMaxThreads(Parameters parameters) {

@@ -5,7 +5,9 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Forms.Integration;
 using BaseLib.Forms.Table;
+using BaseLib.Num;
 using BaseLib.Symbol;
+using BaseLib.Util;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
 
@@ -132,11 +134,11 @@ namespace PluginBasic.Volcano {
                 statS0[i] = Statistic(x, i, group1, group2);
             }
             int[] cols = group1.Concat(group2).ToArray();
-            Random random = new Random(seed);
+            Random2 random = new Random2(seed);
             double[] nullStats = new double[nrand * n];
             int count = 0;
             for (int r = 0; r < nrand; r++) {
-                Shuffle(cols, random);
+                cols = cols.SubArray(random.NextPermutation(cols.Length));
                 int[] g1 = cols.Take(group1.Length).ToArray();
                 int[] g2 = cols.Skip(group1.Length).ToArray();
                 for (int i = 0; i < n; i++) {
@@ -235,18 +237,6 @@ namespace PluginBasic.Volcano {
             int df;
             TwoGroupsTest.Calc(x, row, g1, g2, out diff, out s, out df);
             return TwoGroupsTest.Statistic(diff, s, s0);
-        }
-
-        /// <summary>
-        /// A random order of the values (Fisher-Yates).
-        /// </summary>
-        private static void Shuffle(int[] values, Random random) {
-            for (int i = values.Length - 1; i > 0; i--) {
-                int j = random.Next(i + 1);
-                int tmp = values[i];
-                values[i] = values[j];
-                values[j] = tmp;
-            }
         }
     }
 }

@@ -6,6 +6,10 @@ namespace BaseLib.Num {
 	/// Random numbers with the permutations the statistics need.
 	/// </summary>
 	public class Random2 : Random {
+		public Random2() { }
+
+		public Random2(int seed) : base(seed) { }
+
 		/// <summary>
 		/// A random order of 0 to n-1 (Fisher-Yates shuffle).
 		/// </summary>
