@@ -98,24 +98,12 @@ namespace WpfLib.Scatter3D {
 			}
 		}
 
-		// Kept apart from Visible, which reads false until the control is shown.
-		private bool menuStripVisible = true;
-		private bool hasSelectButton = true;
-
 		public bool MenuStripVisible {
-			get { return menuStripVisible; }
-			set {
-				menuStripVisible = value;
-				menu.Visible = value;
-			}
+			set { menu.Visible = value; }
 		}
 
 		public bool HasSelectButton {
-			get { return hasSelectButton; }
-			set {
-				hasSelectButton = value;
-				selectButton.Visible = value;
-			}
+			set { selectButton.Visible = value; }
 		}
 
 		public ColorScale ColorScale {

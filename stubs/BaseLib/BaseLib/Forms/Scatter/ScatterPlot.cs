@@ -45,7 +45,6 @@ namespace BaseLib.Forms.Scatter {
 		private readonly ToolStripButton fullRangeButton = new ToolStripButton { Text = "Full range" };
 		private readonly ToolStripComboBox labelModeBox = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, ToolTipText = "Labels" };
 		private readonly ToolStripComboBox labelOptionsBox = new ToolStripComboBox { DropDownStyle = ComboBoxStyle.DropDownList, ToolTipText = "Label column", Visible = false };
-		private readonly ToolStripButton exportButton = new ToolStripButton { Text = "Export image" };
 		private readonly PlotControl plotControl;
 		private HashSet<int> selection = new HashSet<int>();
 		private Color selectionColor = Color.Red;
@@ -64,8 +63,7 @@ namespace BaseLib.Forms.Scatter {
 			zoomButton.Click += (sender, e) => SetSelectMode(false);
 			selectButton.Click += (sender, e) => SetSelectMode(true);
 			fullRangeButton.Click += (sender, e) => FullRange();
-			exportButton.Click += (sender, e) => Printing.PrintVisibleSize(plotControl, "Scatter plot");
-			toolStrip.Items.AddRange(new ToolStripItem[] { zoomButton, selectButton, fullRangeButton, new ToolStripSeparator(), labelModeBox, labelOptionsBox, exportButton });
+			toolStrip.Items.AddRange(new ToolStripItem[] { zoomButton, selectButton, fullRangeButton, new ToolStripSeparator(), labelModeBox, labelOptionsBox });
 			toolStrip.Dock = DockStyle.Top;
 			plotControl = new PlotControl(new PlotView(this)) { Dock = DockStyle.Fill, BackColor = Color.White };
 			Controls.Add(plotControl);

@@ -32,7 +32,6 @@ namespace BaseLib.Forms.Scroll {
 			columnFooterView = new PartView(this, g => OnPaintColumnFooterView(g, VisibleX, MainWidth));
 			mainView.Clicked += e => OnMouseClickMainView(e);
 			mainView.Moved += e => OnMouseMoveMainView(e);
-			mainView.Dragged += e => OnMouseDraggedMainView(e);
 			rowHeaderView.Clicked += e => OnMouseClickRowHeaderView(e);
 			columnHeaderView.Clicked += e => OnMouseClickColumnHeaderView(e);
 			mainView.MouseWheel += (sender, e) => VisibleY -= e.Delta / 2;
@@ -96,7 +95,6 @@ namespace BaseLib.Forms.Scroll {
 		protected virtual void OnPaintColumnFooterView(IGraphics g, int x, int width) { }
 		protected virtual void OnMouseClickMainView(BasicMouseEventArgs e) { }
 		protected virtual void OnMouseMoveMainView(BasicMouseEventArgs e) { }
-		protected virtual void OnMouseDraggedMainView(BasicMouseEventArgs e) { }
 		protected virtual void OnMouseClickRowHeaderView(BasicMouseEventArgs e) { }
 		protected virtual void OnMouseClickColumnHeaderView(BasicMouseEventArgs e) { }
 
@@ -172,7 +170,6 @@ namespace BaseLib.Forms.Scroll {
 
 			internal event Action<BasicMouseEventArgs> Clicked;
 			internal event Action<BasicMouseEventArgs> Moved;
-			internal event Action<BasicMouseEventArgs> Dragged;
 
 			private BasicMouseEventArgs Args(MouseEventArgs e) {
 				return new BasicMouseEventArgs(e.X, e.Y, Width, Height, e.Button == MouseButtons.Left, (ModifierKeys & Keys.Control) == Keys.Control);
@@ -193,7 +190,7 @@ namespace BaseLib.Forms.Scroll {
 
 			protected override void OnMouseMove(MouseEventArgs e) {
 				base.OnMouseMove(e);
-				(e.Button == MouseButtons.Left ? Dragged : Moved)?.Invoke(Args(e));
+				Moved?.Invoke(Args(e));
 			}
 		}
 	}

@@ -14,15 +14,14 @@ namespace Utils.Num.Clust {
 		/// <summary>
 		/// Clusters the rows or columns of data. With more items than nKmeans they are first
 		/// grouped by k-means into nKmeans clusters; each group is clustered on its own, and the
-		/// groups are then clustered by the distances of their centers. With preserveOrder only
-		/// clusters next to each other in the items' order are merged, and with periodic as well
-		/// the first and the last. The work is done on one thread.
+		/// groups are then clustered by the distances of their centers. The work is done on one
+		/// thread.
 		/// </summary>
 		public ClusterNode[] TreeClusterKmeans(float[,] data, MatrixAccess access, AbstractDistance distance, Linkage linkage,
 			bool preserveOrder, bool periodic, int nthreads, int nKmeans) {
 			float[][] items = GetItems(data, access);
-			if (items.Length <= nKmeans || preserveOrder || nKmeans < 1) {
-				return Sort(Agglomerate(items, null, distance, linkage, preserveOrder, periodic, Enumerable.Range(0, items.Length).ToArray(), 0));
+			if (items.Length <= nKmeans || nKmeans < 1) {
+				return Sort(Agglomerate(items, null, distance, linkage, Enumerable.Range(0, items.Length).ToArray(), 0));
 			}
 			float[,] rows = new float[items.Length, items[0].Length];
 			for (int i = 0; i < items.Length; i++) {
@@ -40,14 +39,14 @@ namespace Utils.Num.Clust {
 				if (members.Length == 0) {
 					continue;
 				}
-				List<Merge> sub = Agglomerate(members.Select(i => items[i]).ToArray(), null, distance, linkage, false, false, members, merges.Count);
+				List<Merge> sub = Agglomerate(members.Select(i => items[i]).ToArray(), null, distance, linkage, members, merges.Count);
 				merges.AddRange(sub);
 				groupRefs.Add(sub.Count == 0 ? members[0] : -merges.Count);
 				groupCenters.Add(Enumerable.Range(0, centers.GetLength(1)).Select(j => centers[c, j]).ToArray());
 				groupSizes.Add(members.Length);
 			}
 			int top = merges.Count;
-			merges.AddRange(Agglomerate(groupCenters.ToArray(), groupSizes.ToArray(), distance, linkage, false, false, groupRefs.ToArray(), top));
+			merges.AddRange(Agglomerate(groupCenters.ToArray(), groupSizes.ToArray(), distance, linkage, groupRefs.ToArray(), top));
 			// A merge of groups is never below the merges inside them.
 			for (int i = top; i < merges.Count; i++) {
 				merges[i].distance = Math.Max(merges[i].distance, Math.Max(DistanceOf(merges, merges[i].left), DistanceOf(merges, merges[i].right)));
@@ -134,7 +133,7 @@ namespace Utils.Num.Clust {
 		/// clusters follow from the linkage (Lance-Williams updates).
 		/// </summary>
 		private static List<Merge> Agglomerate(float[][] items, int[] weights, AbstractDistance distance, Linkage linkage,
-			bool preserveOrder, bool periodic, int[] ids, int offset) {
+			int[] ids, int offset) {
 			int n = items.Length;
 			List<Merge> merges = new List<Merge>();
 			double[][] d = new double[n][];
@@ -149,9 +148,7 @@ namespace Utils.Num.Clust {
 			int[] size = Enumerable.Range(0, n).Select(i => weights == null ? 1 : weights[i]).ToArray();
 			int[] reference = (int[])ids.Clone();
 			bool[] active = Enumerable.Repeat(true, n).ToArray();
-			// Without order the nearest neighbour of each cluster is kept; with order the clusters
-			// form a chain (a ring when periodic) and only neighbours on it are compared.
-			int[] next = Enumerable.Range(0, n).Select(i => i + 1 < n ? i + 1 : periodic && n > 2 ? 0 : -1).ToArray();
+			// The nearest neighbour of each cluster is kept.
 			int[] nearest = new int[n];
 			for (int i = 0; i < n; i++) {
 				nearest[i] = FindNearest(d, active, i);
@@ -163,7 +160,7 @@ namespace Utils.Num.Clust {
 					if (!active[i]) {
 						continue;
 					}
-					int j = preserveOrder ? next[i] : nearest[i];
+					int j = nearest[i];
 					if (j >= 0 && (a < 0 || d[i][j] < d[a][b])) {
 						a = i;
 						b = j;
@@ -178,16 +175,11 @@ namespace Utils.Num.Clust {
 				}
 				size[a] += size[b];
 				active[b] = false;
-				if (preserveOrder) {
-					// b was the next of a; a now reaches on to the next of b.
-					next[a] = next[b] == a ? -1 : next[b];
-				} else {
-					for (int k = 0; k < n; k++) {
-						if (active[k] && (k == a || nearest[k] == a || nearest[k] == b)) {
-							nearest[k] = FindNearest(d, active, k);
-						} else if (active[k] && d[k][a] < d[k][nearest[k]]) {
-							nearest[k] = a;
-						}
+				for (int k = 0; k < n; k++) {
+					if (active[k] && (k == a || nearest[k] == a || nearest[k] == b)) {
+						nearest[k] = FindNearest(d, active, k);
+					} else if (active[k] && d[k][a] < d[k][nearest[k]]) {
+						nearest[k] = a;
 					}
 				}
 			}
