@@ -188,7 +188,7 @@ namespace PluginBasic.Scatter
                 int i = rows[0];
                 string k = (string)t.GetEntry(i, t.GetColumnIndex("Type"));
                 string n = (string)t.GetEntry(i, t.GetColumnIndex("Name"));
-                return PerseusPluginUtils.GetIndicesOf(Result.mdata, k, n);
+                return Result.rows ? PerseusPluginUtils.GetIndicesOfCol(Result.mdata, k, n) : PerseusPluginUtils.GetIndicesOf(Result.mdata, k, n);
             }
             // Names are grouped by category column so that each column is searched only once. The
             // results are combined as a set union, so a point matching several selected rows
@@ -207,7 +207,8 @@ namespace PluginBasic.Scatter
             var set = new HashSet<int>();
             foreach (string k in m.Keys)
             {
-                int[] b = PerseusPluginUtils.GetIndicesOf(Result.mdata, k, m[k]);
+                int[] b = Result.rows ? m[k].SelectMany(n => PerseusPluginUtils.GetIndicesOfCol(Result.mdata, k, n)).ToArray()
+                    : PerseusPluginUtils.GetIndicesOf(Result.mdata, k, m[k]);
                 foreach (int i in b)
                 {
                     set.Add(i);
@@ -257,13 +258,13 @@ namespace PluginBasic.Scatter
             var inds = ArrayUtils.FillArray(-1, n);
             foreach (string columnName in m.Keys)
             {
-                var columnIndex = PerseusPluginUtils.GetIndexOf(data, columnName);
+                var columnIndex = Result.rows ? PerseusPluginUtils.GetIndexOfCol(data, columnName) : PerseusPluginUtils.GetIndexOf(data, columnName);
                 Dictionary<string, int> d = m[columnName];
-                for (int i = 0; i < data.RowCount; i++)
+                for (int i = 0; i < (Result.rows ? data.ExpressionColumnCount : data.RowCount); i++)
                 {
                     // Break after the first hit, so a multi-valued cell takes the mapping of its
                     // first value that appears in the map.
-                    foreach (string val in data.GetCategoryColumnEntryAt(columnIndex, i))
+                    foreach (string val in Result.rows ? data.GetCategoryRowEntryAt(columnIndex, i) : data.GetCategoryColumnEntryAt(columnIndex, i))
                     {
                         if (d.ContainsKey(val))
                         {
@@ -610,7 +611,7 @@ namespace PluginBasic.Scatter
         {
             IMatrixData data = (IMatrixData)Result.mdata.Clone();
             // Unselected rows get an empty value list, and selected rows get the single value "+".
-            var values = new string[data.RowCount][];
+            var values = new string[Result.rows ? data.ExpressionColumnCount : data.RowCount][];
             for (int i = 0; i < values.Length; i++)
             {
                 values[i] = new String[0];
@@ -622,7 +623,14 @@ namespace PluginBasic.Scatter
                     values[i] = new[] {"+"};
                 }
             }
-            data.AddCategoryColumn("Selection", "This column indicates which data points were selcted in the scatter plot.", values);
+            if (Result.rows)
+            {
+                data.AddCategoryRow("Selection", "This row indicates which data points were selcted in the scatter plot.", values);
+            }
+            else
+            {
+                data.AddCategoryColumn("Selection", "This column indicates which data points were selcted in the scatter plot.", values);
+            }
             ScatterPlotControl.createNewMatrix(data);
         }
 
@@ -632,14 +640,21 @@ namespace PluginBasic.Scatter
             var inds = new List<int>();
             // Indices are collected in ascending order, so the reduced matrix keeps the original
             // row order.
-            for (int i = 0; i < data.RowCount; i++)
+            for (int i = 0; i < (Result.rows ? data.ExpressionColumnCount : data.RowCount); i++)
             {
                 if (ScatterPlot.IsSelected(i))
                 {
                     inds.Add(i);
                 }
             }
-            data.ExtractExpressionRows(inds.ToArray());
+            if (Result.rows)
+            {
+                data.ExtractExpressionColumns(inds.ToArray());
+            }
+            else
+            {
+                data.ExtractExpressionRows(inds.ToArray());
+            }
             ScatterPlotControl.createNewMatrix(data);
         }
 
