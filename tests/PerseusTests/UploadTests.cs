@@ -27,7 +27,7 @@ namespace PerseusTests {
         [Fact]
         public void UploadReadsColumnsOfEachKindFromTheFile() {
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid() + ".txt");
-            File.WriteAllText(file, "Intensity A\tIntensity B\tGene\n1\t2.5\tg1\nNaN\t4\tg2\n3\t\tg3\n");
+            File.WriteAllText(file, "\nIntensity A\tIntensity B\tGene\n1\t2.5\tg1\n# a comment\nNaN\t4\tg2\n3\t\tg3\n");
             try {
                 MatrixData mdata = Load(file, out ProcessInfo pinfo);
                 Assert.Null(pinfo.ErrString);

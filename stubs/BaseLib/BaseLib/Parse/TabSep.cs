@@ -2,6 +2,7 @@
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using PerseusApi.Utils;
 
 namespace BaseLib.Parse {
 	/// <summary>
@@ -23,7 +24,8 @@ namespace BaseLib.Parse {
 		}
 
 		/// <summary>
-		/// The names in the header, the first line after the skipped ones that is not a comment.
+		/// The names in the header, the first line after the skipped ones that is neither empty nor
+		/// a comment.
 		/// The annotation rows of the table are put into annotationRows by name.
 		/// </summary>
 		public static string[] GetColumnNames(StreamReader reader, int skip, string[] commentPrefix, string[] commentPrefixExceptions,
@@ -38,7 +40,7 @@ namespace BaseLib.Parse {
 					int end = line.IndexOf('}');
 					annotationRows[line.Substring(annotationRowPrefix.Length, end - annotationRowPrefix.Length)] =
 						line.Substring(end + 1).Split(separator);
-				} else if (names == null && !IsComment(line, commentPrefix, commentPrefixExceptions)) {
+				} else if (names == null && line.Length > 0 && !IsComment(line, commentPrefix, commentPrefixExceptions)) {
 					names = line.Split(separator).Select(s => s.Trim()).ToArray();
 				}
 			}
@@ -63,14 +65,14 @@ namespace BaseLib.Parse {
 		}
 
 		/// <summary>
-		/// The names in the header of the file, its first line that is neither empty nor an
-		/// annotation row.
+		/// The names in the header of the file, its first line that is neither empty nor a comment
+		/// (annotation rows are comments).
 		/// </summary>
 		public static string[] GetColumnNames(string file, char separator) {
 			using (StreamReader reader = new StreamReader(file)) {
 				string line;
 				while ((line = reader.ReadLine()) != null) {
-					if (!line.StartsWith(annotationRowPrefix) && line.Trim().Length > 0) {
+					if (!IsComment(line, PerseusUtils.commentPrefix, PerseusUtils.commentPrefixExceptions) && line.Trim().Length > 0) {
 						return line.Split(separator).Select(s => s.Trim()).ToArray();
 					}
 				}
@@ -79,15 +81,15 @@ namespace BaseLib.Parse {
 		}
 
 		/// <summary>
-		/// The numbers in the named column, one per data line below the header (annotation rows and
-		/// empty lines are skipped); NaN where a cell is missing or not a number.
+		/// The numbers in the named column, one per data line below the header (comments, annotation
+		/// rows among them, and empty lines are skipped); NaN where a cell is missing or not a number.
 		/// </summary>
 		public static double[] GetDoubleColumn(string column, string file, char separator) {
 			int index = System.Array.IndexOf(GetColumnNames(file, separator), column);
 			List<double> values = new List<double>();
 			bool header = true;
 			foreach (string line in File.ReadLines(file)) {
-				if (line.StartsWith(annotationRowPrefix) || line.Trim().Length == 0) {
+				if (IsComment(line, PerseusUtils.commentPrefix, PerseusUtils.commentPrefixExceptions) || line.Trim().Length == 0) {
 					continue;
 				}
 				if (header) {

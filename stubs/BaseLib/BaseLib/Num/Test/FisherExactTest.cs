@@ -7,6 +7,8 @@ namespace BaseLib.Num.Test {
 	/// Fisher's exact test of a 2×2 contingency table.
 	/// </summary>
 	public static class FisherExactTest {
+		private static readonly List<double> logFactorials = new List<double> { 0 };
+
 		/// <summary>
 		/// Counts the items by two properties: n11 in both, n12 in a only, n21 in b only, n22 in
 		/// neither.
@@ -60,12 +62,17 @@ namespace BaseLib.Num.Test {
 			return LogFactorial(n) - LogFactorial(k) - LogFactorial(n - k);
 		}
 
+		/// <summary>
+		/// log(n!) from a table shared by all tests, entry i the sum of log(2) to log(i), grown as
+		/// larger n are asked for.
+		/// </summary>
 		private static double LogFactorial(int n) {
-			double sum = 0;
-			for (int i = 2; i <= n; i++) {
-				sum += Math.Log(i);
+			lock (logFactorials) {
+				while (logFactorials.Count <= n) {
+					logFactorials.Add(logFactorials[logFactorials.Count - 1] + Math.Log(logFactorials.Count));
+				}
+				return logFactorials[n];
 			}
-			return sum;
 		}
 	}
 }
