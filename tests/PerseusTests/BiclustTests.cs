@@ -1,22 +1,12 @@
 using System;
 using System.Linq;
-using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.Biclust;
 using Xunit;
 
 namespace PerseusTests {
     public class BiclustTests {
-        private static Parameters Parameters(MatrixData mdata, IMatrixAnalysis analysis, Action<Parameters> setParameters) {
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            setParameters(param);
-            return param;
-        }
-
         [Theory]
         [InlineData(BiclusterType.Unrestricted)]
         [InlineData(BiclusterType.TimeSeries)]
@@ -30,12 +20,10 @@ namespace PerseusTests {
                 }
             }
             MatrixData mdata = ProcessingTests.Matrix(values);
-            var analysis = Plugins.Get<IMatrixAnalysis>("Biclustering");
-            var pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            var result = (BiclusterResult) mdata.CreateAnalysisAction(analysis, Parameters(mdata, analysis, p => {
+            var result = (BiclusterResult) ProcessingTests.Analyze("Biclustering", mdata, p => {
                 p.GetIntParam("Number of biclusters").Value = 1;
                 p.GetSingleChoiceParam("Bicluster type").Value = (int) type;
-            }), pinfo)();
+            }, out ProcessInfo pinfo);
             Assert.Null(pinfo.ErrString);
             Assert.Equal(Enumerable.Range(5, 8), result.rows[0]);
             Assert.Equal(Enumerable.Range(2, 4), result.columns[0]);
@@ -46,9 +34,7 @@ namespace PerseusTests {
         [Fact]
         public void BiclusteringNeedsTwoColumns() {
             MatrixData mdata = ProcessingTests.Matrix(new float[,] {{1}, {2}, {3}});
-            var analysis = Plugins.Get<IMatrixAnalysis>("Biclustering");
-            var pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            IAnalysisResult result = mdata.CreateAnalysisAction(analysis, Parameters(mdata, analysis, p => { }), pinfo)();
+            IAnalysisResult result = ProcessingTests.Analyze("Biclustering", mdata, p => { }, out ProcessInfo pinfo);
             Assert.Null(result);
             Assert.Equal("At least two expression columns are needed.", pinfo.ErrString);
         }

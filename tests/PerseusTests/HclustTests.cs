@@ -2,9 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
-using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.Hclust;
 using Utils.Num.Clust;
@@ -12,18 +10,6 @@ using Xunit;
 
 namespace PerseusTests {
     public class HclustTests {
-        private static Parameters Parameters(MatrixData mdata, IMatrixAnalysis analysis, Action<Parameters> setParameters) {
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            setParameters(param);
-            return param;
-        }
-
-        private static ProcessInfo NewProcessInfo() {
-            return new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-        }
-
         private static int[] Leaves(int cluster, ClusterNode[] nodes) {
             return HierarchicalClustering.GetLeaves(cluster, nodes).OrderBy(i => i).ToArray();
         }
@@ -35,10 +21,8 @@ namespace PerseusTests {
             MatrixData mdata = ProcessingTests.Matrix(new float[,] {
                 {1, 1, 5}, {9, 9, 5}, {1, 2, 5}, {9, 12, 5}, {1, 4, 5}
             });
-            var analysis = Plugins.Get<IMatrixAnalysis>("Hierarchical clustering");
-            ProcessInfo pinfo = NewProcessInfo();
-            var result = (ClusterResult) mdata.CreateAnalysisAction(analysis,
-                Parameters(mdata, analysis, p => p.GetIntParam("Number of row clusters").Value = 2), pinfo)();
+            var result = (ClusterResult) ProcessingTests.Analyze("Hierarchical clustering", mdata,
+                p => p.GetIntParam("Number of row clusters").Value = 2, out ProcessInfo pinfo);
             Assert.Null(pinfo.ErrString);
             ClusterNode[] rows = result.rowNodes;
             Assert.Equal(4, rows.Length);
@@ -75,10 +59,8 @@ namespace PerseusTests {
         [Fact]
         public void ClusteringColumnsNeedsTwoColumns() {
             MatrixData mdata = ProcessingTests.Matrix(new float[,] {{1, 2}, {3, 4}, {5, 6}});
-            var analysis = Plugins.Get<IMatrixAnalysis>("Hierarchical clustering");
-            ProcessInfo pinfo = NewProcessInfo();
-            IAnalysisResult result = mdata.CreateAnalysisAction(analysis,
-                Parameters(mdata, analysis, p => p.GetMultiChoiceParam("Columns").Value = new[] {1}), pinfo)();
+            IAnalysisResult result = ProcessingTests.Analyze("Hierarchical clustering", mdata,
+                p => p.GetMultiChoiceParam("Columns").Value = new[] {1}, out ProcessInfo pinfo);
             Assert.Null(result);
             Assert.Equal("At least two columns are needed to cluster the columns.", pinfo.ErrString);
         }

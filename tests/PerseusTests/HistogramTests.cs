@@ -3,7 +3,6 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.Histo;
 using Xunit;
@@ -11,13 +10,7 @@ using Xunit;
 namespace PerseusTests {
     public class HistogramTests {
         private static HistogramResult Run(MatrixData mdata, Action<Parameters> setParameters, out ProcessInfo pinfo) {
-            var analysis = Plugins.Get<IMatrixAnalysis>("Histogram");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            setParameters(param);
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return (HistogramResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            return (HistogramResult)ProcessingTests.Analyze("Histogram", mdata, setParameters, out pinfo);
         }
 
         private static int[] Row(int[,] x, int row) {

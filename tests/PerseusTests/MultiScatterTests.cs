@@ -1,20 +1,12 @@
 using System;
 using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.ScatterMulti;
 using Xunit;
 
 namespace PerseusTests {
     public class MultiScatterTests {
-        private static Parameters Parameters(MatrixData mdata, IMatrixAnalysis analysis) {
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            return param;
-        }
-
         private static MatrixData Data() {
             MatrixData mdata = ProcessingTests.Matrix(new float[,] { { 1, 2 }, { 3, 5 }, { 4, 9 } });
             mdata.AddNumericColumn("N", "", new double[] { 10, 20, 30 });
@@ -24,17 +16,15 @@ namespace PerseusTests {
         [Fact]
         public void MultiScatterPlotsTheChosenRowColumnsAgainstTheChosenColumns() {
             MatrixData mdata = Data();
-            var analysis = Plugins.Get<IMatrixAnalysis>("Multi scatter plot");
-            Parameters param = Parameters(mdata, analysis);
-            // Both lists offer Col0, Col1, N with the expression columns chosen; N is index 2,
-            // which the result reads as numeric column 2 - ExpressionColumnCount = 0.
-            MultiChoiceParam rowsParam = param.GetMultiChoiceParam("Rows");
-            Assert.Equal(new[] { "Col0", "Col1", "N" }, rowsParam.Values);
-            Assert.Equal(new[] { 0, 1 }, rowsParam.Value);
-            rowsParam.Value = new[] { 0, 2 };
-            param.GetMultiChoiceParam("Columns").Value = new[] { 1, 2 };
-            var pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            var result = (MultiScatterResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            var result = (MultiScatterResult)ProcessingTests.Analyze("Multi scatter plot", mdata, param => {
+                // Both lists offer Col0, Col1, N with the expression columns chosen; N is index 2,
+                // which the result reads as numeric column 2 - ExpressionColumnCount = 0.
+                MultiChoiceParam rowsParam = param.GetMultiChoiceParam("Rows");
+                Assert.Equal(new[] { "Col0", "Col1", "N" }, rowsParam.Values);
+                Assert.Equal(new[] { 0, 1 }, rowsParam.Value);
+                rowsParam.Value = new[] { 0, 2 };
+                param.GetMultiChoiceParam("Columns").Value = new[] { 1, 2 };
+            }, out ProcessInfo pinfo);
             Assert.Null(pinfo.ErrString);
             Assert.Equal(new[] { 0, 2 }, result.rows);
             Assert.Equal(new[] { 1, 2 }, result.cols);
@@ -53,11 +43,8 @@ namespace PerseusTests {
         [Fact]
         public void MultiScatterNeedsColumnsForRowsAndColumns() {
             MatrixData mdata = Data();
-            var analysis = Plugins.Get<IMatrixAnalysis>("Multi scatter plot");
-            Parameters param = Parameters(mdata, analysis);
-            param.GetMultiChoiceParam("Rows").Value = new int[0];
-            var pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            Assert.Null(mdata.CreateAnalysisAction(analysis, param, pinfo)());
+            Assert.Null(ProcessingTests.Analyze("Multi scatter plot", mdata, p => p.GetMultiChoiceParam("Rows").Value = new int[0],
+                out ProcessInfo pinfo));
             Assert.Equal("Please select at least one column for the rows and one for the columns.", pinfo.ErrString);
         }
     }

@@ -1,6 +1,4 @@
-using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.NumVenn;
 using Xunit;
@@ -8,13 +6,7 @@ using Xunit;
 namespace PerseusTests {
     public class NumVennTests {
         private static VennResult Run(MatrixData mdata, int[] columns, out ProcessInfo pinfo) {
-            var analysis = Plugins.Get<IMatrixAnalysis>("Numerical Venn diagram");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            param.GetMultiChoiceParam("Columns").Value = columns;
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return (VennResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            return (VennResult)ProcessingTests.Analyze("Numerical Venn diagram", mdata, p => p.GetMultiChoiceParam("Columns").Value = columns, out pinfo);
         }
 
         [Fact]

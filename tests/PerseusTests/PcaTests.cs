@@ -11,13 +11,7 @@ using Xunit;
 namespace PerseusTests {
     public class PcaTests {
         private static PcaResult Run(MatrixData mdata, Action<Parameters> setParameters, out ProcessInfo pinfo) {
-            var analysis = Plugins.Get<IMatrixAnalysis>("Principal component analysis");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            setParameters(param);
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return (PcaResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            return (PcaResult)ProcessingTests.Analyze("Principal component analysis", mdata, setParameters, out pinfo);
         }
 
         private static double[] Column(double[,] x, int col) {

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using BaseLib.Param;
-using PerseusApi.Document;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
@@ -33,6 +31,21 @@ namespace PerseusTests {
             var pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, processing.GetMaxThreads(param), null);
             mdata.CreateProcessingAction(processing, param, pinfo)();
             return pinfo;
+        }
+
+        /// <summary>
+        /// Runs the analysis of that name on the matrix as the main window does, through the
+        /// matrix's analysis action, with the parameters the analysis offers and the changes the
+        /// test makes.
+        /// </summary>
+        internal static IAnalysisResult Analyze(string name, MatrixData mdata, Action<Parameters> setParameters, out ProcessInfo pinfo) {
+            var analysis = Plugins.Get<IMatrixAnalysis>(name);
+            string err = null;
+            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
+            Assert.Null(err);
+            setParameters(param);
+            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
+            return mdata.CreateAnalysisAction(analysis, param, pinfo)();
         }
 
         [Fact]

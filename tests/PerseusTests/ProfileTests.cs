@@ -1,7 +1,5 @@
 using System.Drawing;
-using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.Profile;
 using Xunit;
@@ -9,14 +7,10 @@ using Xunit;
 namespace PerseusTests {
     public class ProfileTests {
         private static ProfilePlotResult Run(MatrixData mdata, int[] columns, out ProcessInfo pinfo) {
-            var analysis = Plugins.Get<IMatrixAnalysis>("Profile plot");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            Assert.Equal(new[] { 0, 1, 2 }, param.GetMultiChoiceParam("Columns").Value);
-            param.GetMultiChoiceParam("Columns").Value = columns;
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return (ProfilePlotResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            return (ProfilePlotResult)ProcessingTests.Analyze("Profile plot", mdata, p => {
+                Assert.Equal(new[] { 0, 1, 2 }, p.GetMultiChoiceParam("Columns").Value);
+                p.GetMultiChoiceParam("Columns").Value = columns;
+            }, out pinfo);
         }
 
         [Fact]

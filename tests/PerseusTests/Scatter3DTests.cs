@@ -1,5 +1,4 @@
 using System.Drawing;
-using BaseLib.Param;
 using PerseusApi.Generic;
 using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
@@ -9,12 +8,7 @@ using Xunit;
 namespace PerseusTests {
     public class Scatter3DTests {
         private static ScatterPlot3DResult Run(MatrixData mdata, out ProcessInfo pinfo) {
-            var analysis = Plugins.Get<IMatrixAnalysis>("3D scatter plot");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return (ScatterPlot3DResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            return (ScatterPlot3DResult)ProcessingTests.Analyze("3D scatter plot", mdata, p => { }, out pinfo);
         }
 
         [Fact]

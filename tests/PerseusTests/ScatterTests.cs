@@ -1,11 +1,8 @@
-using System;
 using System.Drawing;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
-using BaseLib.Param;
 using BaseLib.Symbol;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.Scatter;
 using Xunit;
@@ -13,13 +10,7 @@ using Xunit;
 namespace PerseusTests {
     public class ScatterTests {
         private static ScatterPlotResult Run(MatrixData mdata, int plot, out ProcessInfo pinfo) {
-            var analysis = Plugins.Get<IMatrixAnalysis>("Scatter plot");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            param.GetSingleChoiceParam("Plot").Value = plot;
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return (ScatterPlotResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            return (ScatterPlotResult)ProcessingTests.Analyze("Scatter plot", mdata, p => p.GetSingleChoiceParam("Plot").Value = plot, out pinfo);
         }
 
         private static MatrixData Data() {

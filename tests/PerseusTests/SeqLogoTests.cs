@@ -1,20 +1,13 @@
 using System;
-using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.SeqLogo;
 using Xunit;
 
 namespace PerseusTests {
     public class SeqLogoTests {
-        private static Parameters Parameters(MatrixData mdata, out IMatrixAnalysis analysis, out ProcessInfo pinfo) {
-            analysis = Plugins.Get<IMatrixAnalysis>("Sequence logos");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            param.GetIntParam("Width").Value = 3;
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return param;
+        private static IAnalysisResult Run(MatrixData mdata, out ProcessInfo pinfo) {
+            return ProcessingTests.Analyze("Sequence logos", mdata, p => p.GetIntParam("Width").Value = 3, out pinfo);
         }
 
         private static int Aa(char c) => "ACDEFGHIKLMNPQRSTVWY".IndexOf(c);
@@ -24,8 +17,7 @@ namespace PerseusTests {
             MatrixData mdata = ProcessingTests.Matrix(new float[5, 0]);
             mdata.AddStringColumn("Sequence window", "", new[] { "KSP", "RSP", "ASG", "GTA", "_SL" });
             mdata.AddCategoryColumn("Motif", "", new[] { new[] { "a" }, new[] { "a" }, new[] { "b" }, new[] { "b" }, new string[0] });
-            Parameters param = Parameters(mdata, out IMatrixAnalysis analysis, out ProcessInfo pinfo);
-            var result = (SequenceLogoResult)mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            var result = (SequenceLogoResult)Run(mdata, out ProcessInfo pinfo);
             Assert.Null(pinfo.ErrString);
             Assert.Equal(new[] { "a", "b" }, Plugins.Field<string[]>(result, "plotNames"));
             Assert.Equal(new[] { 2, 2 }, Plugins.Field<int[]>(result, "sums"));
@@ -53,8 +45,7 @@ namespace PerseusTests {
         public void LogosNeedACategoryColumnForTheGroups() {
             MatrixData mdata = ProcessingTests.Matrix(new float[1, 0]);
             mdata.AddStringColumn("Sequence window", "", new[] { "KSP" });
-            Parameters param = Parameters(mdata, out IMatrixAnalysis analysis, out ProcessInfo pinfo);
-            Assert.Null(mdata.CreateAnalysisAction(analysis, param, pinfo)());
+            Assert.Null(Run(mdata, out ProcessInfo pinfo));
             Assert.Equal("Please select a category column for the grouping.", pinfo.ErrString);
         }
     }

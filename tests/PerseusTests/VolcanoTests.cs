@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using BaseLib.Param;
 using PerseusApi.Generic;
-using PerseusApi.Matrix;
 using PerseusLib.Data.Matrix;
 using PluginBasic.Volcano;
 using Xunit;
@@ -22,14 +21,7 @@ namespace PerseusTests {
         };
 
         private static VolcanoPlotResult Run(Action<Parameters> setParameters, out ProcessInfo pinfo) {
-            MatrixData mdata = ProcessingTests.Matrix(values);
-            var analysis = Plugins.Get<IMatrixAnalysis>("Volcano plot");
-            string err = null;
-            Parameters param = mdata.GetAnalysisParameters(analysis, ref err);
-            Assert.Null(err);
-            setParameters(param);
-            pinfo = new ProcessInfo(new Settings(), s => { }, i => { }, 1, null);
-            return (VolcanoPlotResult) mdata.CreateAnalysisAction(analysis, param, pinfo)();
+            return (VolcanoPlotResult) ProcessingTests.Analyze("Volcano plot", ProcessingTests.Matrix(values), setParameters, out pinfo);
         }
 
         [Fact]

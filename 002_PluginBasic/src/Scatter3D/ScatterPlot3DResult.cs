@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Forms.Integration;
 using BaseLib.Forms.Table;

@@ -1,6 +1,5 @@
 // Stand-in for the view framework of the outside libraries: only the members this project calls.
 using System;
-using System.Drawing;
 using System.Windows.Forms;
 using BaseLib.Forms.Base;
 using BaseLib.Graphic;
