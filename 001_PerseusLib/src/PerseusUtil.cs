@@ -266,7 +266,7 @@ namespace PerseusLib
 		public static System.Collections.Generic.Dictionary<string, string> GetOrganismTable()
 		{
 			string filename = FileUtils.GetConfigPath() + "\\perseus\\organisms.txt";
-			var sr = new System.IO.StreamReader(filename);
+			using var sr = new System.IO.StreamReader(filename);
 			var dict = new System.Collections.Generic.Dictionary<string, string>();
 			string line;
 			while ((line = sr.ReadLine()) != null)

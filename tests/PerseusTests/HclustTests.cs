@@ -51,7 +51,7 @@ namespace PerseusTests {
 #pragma warning disable SYSLIB0011
             new BinaryFormatter().Serialize(stream, result);
             stream.Position = 0;
-            var restored = (ClusterResult) new BinaryFormatter().Deserialize(stream);
+            var restored = (ClusterResult) new BinaryFormatter { Binder = new PerseusLib.Data.SessionBinder() }.Deserialize(stream);
 #pragma warning restore SYSLIB0011
             Assert.Equal(result.rowClusters, restored.rowClusters);
         }

@@ -1,5 +1,6 @@
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using BaseLib.Param;
 using PerseusApi.Generic;
@@ -12,7 +13,8 @@ namespace PerseusTests {
     public class SessionTests {
         /// <summary>
         /// A session as the main window saves it: the shown data with their results, the serial
-        /// counters and the workflow, written and read with the BinaryFormatter.
+        /// counters and the workflow, written and read with the BinaryFormatter, which reads only
+        /// the types a session holds.
         /// </summary>
         [Fact]
         public void SessionSurvivesSaveAndOpen() {
@@ -37,7 +39,12 @@ namespace PerseusTests {
 #pragma warning disable SYSLIB0011
             new BinaryFormatter().Serialize(stream, session);
             stream.Position = 0;
-            var restored = (SessionInfo)new BinaryFormatter().Deserialize(stream);
+            var restored = (SessionInfo)new BinaryFormatter { Binder = new SessionBinder() }.Deserialize(stream);
+            // A file that holds anything else is refused, and the main window says it failed.
+            stream = new MemoryStream();
+            new BinaryFormatter().Serialize(stream, new System.Text.StringBuilder("no session"));
+            stream.Position = 0;
+            Assert.Throws<SerializationException>(() => new BinaryFormatter { Binder = new SessionBinder() }.Deserialize(stream));
 #pragma warning restore SYSLIB0011
 
             var restoredInput = (MatrixData)restored.MatrixInfos[0].Data;

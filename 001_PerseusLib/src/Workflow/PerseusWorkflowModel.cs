@@ -1694,7 +1694,7 @@ namespace PerseusLib.Workflow
         private void CompleteSetectionDownstream(ISet<WorkflowNode> selectedNodes1)
         {
             if (selectedNodes1.Count == nodes.Count) return;
-            foreach (WorkflowNode node in selectedNodes1)
+            foreach (WorkflowNode node in selectedNodes1.ToArray())
                 SelectChildren(node, selectedNodes1);
         }
 
@@ -1702,7 +1702,7 @@ namespace PerseusLib.Workflow
         internal void CompleteSetectionUpstream(ISet<WorkflowNode> selectedNodes1)
         {
             if (selectedNodes1.Count == nodes.Count) return;
-            foreach (WorkflowNode node in selectedNodes1)
+            foreach (WorkflowNode node in selectedNodes1.ToArray())
                 SelectParents(node, selectedNodes1);
         }
 

@@ -197,7 +197,7 @@ namespace PerseusLib.Workflow {
         }
 
         internal override string TypeName {
-            get { return "From matrix"; }
+            get { return "To matrix"; }
         }
 
         internal override DataType2 GetInputDataType(int index) {

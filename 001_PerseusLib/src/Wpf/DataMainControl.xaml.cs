@@ -68,12 +68,13 @@ namespace PerseusLib.Wpf
         }
 
         /// <summary>
-        /// Removes only the tab; the matching entry in results stays, so ResultCount no longer
-        /// equals the tab count minus one.
+        /// Removes the tab and its result, which sits one place before it because tab 0 shows the
+        /// data.
         /// </summary>
         internal void RemoveTab(int index)
         {
             TabControl.Items.RemoveAt(index);
+            results.RemoveAt(index - 1);
         }
 
         public void SetStatusLabel(Action<string> status)

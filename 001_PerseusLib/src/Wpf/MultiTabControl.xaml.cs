@@ -231,9 +231,24 @@ namespace PerseusLib.Wpf{
 		{
 		}
 
+		/// <summary>
+		/// The tabs of each row's last group move to the group before it, so no view is lost.
+		/// </summary>
 		private void RemoveLastColumn()
 		{
-
+			if (ncols < 2) return;
+			for (int i = 0; i < nrows; i++) {
+				TabControl last = tabControls[i][ncols - 1];
+				while (last.Items.Count > 0) {
+					object tp = last.Items[0];
+					last.Items.RemoveAt(0);
+					tabControls[i][ncols - 2].Items.Add(tp);
+				}
+				tabControls[i].RemoveAt(ncols - 1);
+			}
+			ncols--;
+			if (activeColumn >= ncols) activeColumn = ncols - 1;
+			AdjustSplitters();
 		}
 
 		private void InitializeComponent1(){
@@ -358,12 +373,15 @@ namespace PerseusLib.Wpf{
 		}
 		private void MoveControl(int sourceRow, int sourceCol, int destRow, int destCol){
 			TabControl source = tabControls[sourceRow][sourceCol];
-			TabItem tb = (TabItem) source.SelectedContent;
-			string tab_txt = (string) tb.Header;
+			TabItem tb = (TabItem) source.SelectedItem;
 			System.Windows.UIElement c = (System.Windows.UIElement) tb.Content;
 			activeRow = destRow;
 			activeColumn = destCol;
 			TabControl dest = tabControls[destRow][destCol];
+			// The tab keeps its header, coloured or plain, and its content.
+			source.Items.Remove(tb);
+			dest.Items.Add(tb);
+			dest.SelectedItem = tb;
 		}
 		/// <summary>
 		/// Groups are compared with Equals, and the result is -1, -1 when tc is not in the grid.

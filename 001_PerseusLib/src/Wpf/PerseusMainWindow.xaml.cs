@@ -398,10 +398,10 @@ namespace PerseusLib.Wpf
 
         }
 
-        private void LoadSession(string fileName1)
+        private bool LoadSession(string fileName1)
         {
             var fs = new FileStream(fileName1, FileMode.Open);
-            var formatter = new BinaryFormatter();
+            var formatter = new BinaryFormatter { Binder = new SessionBinder() };
             SessionInfo si;
             try
             {
@@ -412,13 +412,13 @@ namespace PerseusLib.Wpf
                 ShowMessage("Failed to read session.");
                 if (BuildType.debug)
                     throw;
-                return;
+                return false;
             }
             finally
             {
                 fs.Close();
             }
-            FillSessionInfo(si);
+            return FillSessionInfo(si);
         }
 
         private void SaveSession(string fileName1)
@@ -472,14 +472,14 @@ namespace PerseusLib.Wpf
             return si;
         }
 
-        private void FillSessionInfo(SessionInfo si)
+        private bool FillSessionInfo(SessionInfo si)
         {
             if (MultiTabControl.HasChildControls)
             {
                 MessageBoxResult dr = MessageBox.Show("Are you sure that you want to discard the current session?",
                     "Please confirm...", MessageBoxButton.OKCancel);
                 if (dr == MessageBoxResult.Cancel)
-                    return;
+                    return false;
                 MultiTabControl.Clear();
             }
             if (si == null)
@@ -495,7 +495,7 @@ namespace PerseusLib.Wpf
                 dataPropertiesControl.Clear();
                 activityPropertiesControl.Clear();
                 workflowPanel.Invalidate(true);
-                return;
+                return true;
             }
             MatrixData.serial = si.MatrixSerial;
             DocumentData.serial = si.DocumentSerial;
@@ -522,6 +522,7 @@ namespace PerseusLib.Wpf
                 System.Drawing.Color col = dnode.FillColor;
                 MultiTabControl.AddControl(mc, dnode.DisplayName, new SolidColorBrush(System.Windows.Media.Color.FromArgb(col.A, col.R, col.G, col.B)));
             }
+            return true;
         }
 
         // standard activities
@@ -1339,7 +1340,8 @@ namespace PerseusLib.Wpf
             if (ret == true)
             {
                 string fileName1 = ofd.FileName;
-                LoadSession(fileName1);
+                if (!LoadSession(fileName1))
+                    return;
                 string rawName = Path.GetFileNameWithoutExtension(fileName1);
                 if (!rawName.Equals(fileName))
                 {

@@ -27,11 +27,11 @@ namespace PerseusLib.Data.Network
                 // returns an empty array for them.
                 if (rowVal.Length > 0)
                 {
-                    ushort[] rowValInts = new ushort[rowVal.Length];
-                    for (int j = 0; j < rowValInts.Length; j++)
+                    List<ushort> rowValInts = new List<ushort>();
+                    for (int j = 0; j < rowVal.Length; j++)
                     {
                         string val = (rowVal[j]);
-                        // Null and blank entries are skipped, leaving code 0 in their slot.
+                        // Null and blank entries are skipped and get no code.
                         if (val == null)
                         {
                             continue;
@@ -57,15 +57,15 @@ namespace PerseusLib.Data.Network
                             }
                             currentNum++;
                         }
-                        rowValInts[j] = categoryValuesInv[val];
+                        rowValInts.Add(categoryValuesInv[val]);
                     }
                     if (index < 0)
                     {
-                        items[i].AddCategoryColumnVal(rowValInts);
+                        items[i].AddCategoryColumnVal(rowValInts.ToArray());
                     }
                     else
                     {
-                        items[i].SetCategoryColumnVal(index, rowValInts);
+                        items[i].SetCategoryColumnVal(index, rowValInts.ToArray());
                     }
                 }
             }
