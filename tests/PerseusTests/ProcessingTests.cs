@@ -62,6 +62,11 @@ namespace PerseusTests {
                     Assert.Equal(expected[i, j], mdata[i, j], 4);
                 }
             }
+            // One cluster leaves no merge to cut between; the table is left as it was.
+            mdata = Matrix(new float[,] { { 1, 2 }, { 2, 1 }, { 3, 3 } });
+            pinfo = Process(Plugins.Get<IMatrixProcessing>("Cluster normalization"), mdata, p => p.GetIntParam("Number of clusters").Value = 1);
+            Assert.NotNull(pinfo.ErrString);
+            Assert.Equal(1, mdata[0, 0]);
         }
 
         [Fact]

@@ -36,6 +36,9 @@ namespace PerseusTests {
             int row = Array.IndexOf(items.StringColumns[1], "c");
             Assert.Equal("c;d", items.StringColumns[0][row]);
             Assert.Equal(new[] { "+", "+", "" }, items.StringColumns.Skip(2).Select(c => c[row]));
+            // Rows left over lead with their most frequent id: y stands in two of them, x in one.
+            items = Assert.Single(Run(new[] { Ids("x;y", "y"), Ids("z") }, out pinfo).Item2);
+            Assert.Equal("y", items.StringColumns[1][Array.IndexOf(items.StringColumns[0], "x;y")]);
         }
     }
 }

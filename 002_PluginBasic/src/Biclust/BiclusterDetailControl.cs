@@ -50,9 +50,13 @@ namespace PluginBasic.Biclust {
         }
 
         private void UpdateRow(int cluster, int rowSize, int colSize) {
-            // Rows are looked up by position, so row i must still hold cluster i in the order
-            // FillClusters added them.
-            DataRow2 row = clusterTable.GetRow(cluster);
+            // Rows are looked up by their cluster, as a search lists its rows in place of the
+            // clusters; a cluster that is not listed is left out.
+            int m = ClusterIndex(cluster);
+            if (m < 0) {
+                return;
+            }
+            DataRow2 row = clusterTable.GetRow(m);
             row["Number of rows"] = rowSize;
             row["Number of columns"] = colSize;
         }
@@ -64,8 +68,7 @@ namespace PluginBasic.Biclust {
         }
 
         /// <summary>
-        /// Only updates counts and never adds rows. rows and columns must have the same length, and
-        /// neither may be longer than the table.
+        /// Only updates counts and never adds rows. rows and columns must have the same length.
         /// </summary>
         internal void UpdateClusters(int[][] rows, int[][] columns) {
             for (int i = 0; i < rows.Length; i++) {

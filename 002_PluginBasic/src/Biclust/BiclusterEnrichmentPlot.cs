@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Windows.Forms;
 using BaseLib.Forms.Scroll;
 using BaseLib.Forms.Table;
@@ -77,9 +78,9 @@ namespace PluginBasic.Biclust {
                 for (int j = 0; j < b.Length; j++) {
                     // Type names a category column that InitMemberTable added to memberTable.
                     string val = (string)memberTable.GetRow(j)[type];
-                    // This is a substring test on the ';'-joined cell, so a term matches any
-                    // member value that contains its name.
-                    if (val.Contains(name)) {
+                    // The ';'-joined cell is split, so a term matches only a member value equal to
+                    // its name.
+                    if (Array.IndexOf(val.Split(';'), name) >= 0) {
                         b[j] = true;
                     }
                 }
@@ -226,9 +227,10 @@ namespace PluginBasic.Biclust {
 
         public double Fdr {
             get {
-                // Parsed with the current culture on every read. Throws FormatException for text
-                // that isn't a number, such as an empty box.
-                return double.Parse(fdrTextBox.Text);
+                // Parsed with the invariant culture on every read, as the box's default 0.04 is
+                // written. Throws FormatException for text that isn't a number, such as an empty
+                // box.
+                return double.Parse(fdrTextBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture);
             }
         }
 

@@ -74,6 +74,8 @@ namespace PluginBasic.Hclust
 			set
 			{
 				selectionColor = value;
+				// The cached main view shows the selected profiles in the old colour.
+				InvalidateBackgroundImages();
 				Invalidate(true);
 			}
 		}

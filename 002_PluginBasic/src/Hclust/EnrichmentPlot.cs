@@ -9,6 +9,7 @@ namespace PluginBasic.Hclust
     using System.Collections.Generic;
     using System.ComponentModel;
     using System.Drawing;
+    using System.Globalization;
     using System.Windows.Forms;
 
     public class EnrichmentPlot : UserControl
@@ -62,9 +63,8 @@ namespace PluginBasic.Hclust
         }
 
         /// <summary>
-        /// Selects every member row whose cell in the category's column contains the category name.
-        /// The match is a substring test, so a name found inside a longer term in the same cell
-        /// also selects the row.
+        /// Selects every member row whose cell in the category's column holds the category name
+        /// among its ';'-joined values.
         /// </summary>
         private void EnrichTableViewSelectionChanged(object sender, EventArgs e)
 		{
@@ -80,7 +80,7 @@ namespace PluginBasic.Hclust
                 for (int j = 0; j < rowSel.Length; j++)
                 {
                     string s = (string) memberTable.GetRow(j)[type];
-                    if (s.Contains(name))
+                    if (Array.IndexOf(s.Split(';'), name) >= 0)
                     {
                         rowSel[j] = true;
                     }
@@ -247,8 +247,9 @@ namespace PluginBasic.Hclust
 
         public double Fdr
         {
-            // Parsed with the current culture; empty or non-numeric text throws FormatException.
-            get { return Double.Parse(fdrTextBox.Text); }
+            // Parsed with the invariant culture, as the box's default 0.04 is written; empty or
+            // non-numeric text throws FormatException.
+            get { return Double.Parse(fdrTextBox.Text, NumberStyles.Float, CultureInfo.InvariantCulture); }
         }
 
         public void ClearEnrichment()

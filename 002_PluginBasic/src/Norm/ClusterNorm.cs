@@ -74,6 +74,11 @@ namespace PluginBasic.Norm {
         public void ProcessData(IMatrixData mdata, Parameters param, ref IMatrixData[] supplTables,
             ref IDocumentData[] documents, ProcessInfo processInfo) {
             int nclu = param.GetIntParam("Number of clusters").Value;
+            // The cut below needs at least two clusters and one merge more than it keeps.
+            if (nclu < 2 || nclu >= mdata.RowCount) {
+                processInfo.ErrString = "The number of clusters must be at least 2 and below the number of rows.";
+                return;
+            }
 
             float[,] data = mdata.ExpressionValues;
             int nrow = data.GetLength(0), ncol = data.GetLength(1);

@@ -296,13 +296,13 @@ namespace PluginBasic.Profile {
 		/// layout on screen. FileMode.CreateNew throws if the file already exists.
 		/// </summary>
 		public void ExportPdf(string filename) {
-			FileStream fileStream = new FileStream(filename, FileMode.CreateNew);
+			using FileStream fileStream = new FileStream(filename, FileMode.CreateNew);
 			Util.PdfGraphicsExposed pdfGraphicsExposed = new Util.PdfGraphicsExposed(filename, Width, Height);
 
 			pdfGraphicsExposed.SetClippingMask(Width - RowHeaderWidth, Height, RowHeaderWidth, 0);
 			CreateColumnViewBitmap(pdfGraphicsExposed, VisibleX, Width - RowHeaderWidth);
 
-			pdfGraphicsExposed.SetClippingMask(Height - ColumnHeaderHeight, ColumnHeaderHeight, 0, ColumnHeaderHeight);
+			pdfGraphicsExposed.SetClippingMask(RowHeaderWidth, Height - ColumnHeaderHeight, 0, ColumnHeaderHeight);
 			PaintRowView(pdfGraphicsExposed, VisibleY, Height);
 
 			pdfGraphicsExposed.SetClippingMask(Width, Height, RowHeaderWidth, ColumnHeaderHeight);

@@ -522,6 +522,8 @@ namespace PluginBasic.Profile
         private void RefreshButtonClick(object sender, EventArgs e)
         {
             int[] clpr = this.GetClosestProfiles();
+            if (clpr == null)
+                return;
             this.profilesTableView.SetSelectedRows(clpr);
         }
 
@@ -534,8 +536,13 @@ namespace PluginBasic.Profile
                 dist = new CorrelationDistance();
             else
                 dist = new EuclideanDistance();
-            // A non-numeric entry makes int.Parse throw a FormatException.
-            int v = int.Parse(this.howManyTextBox.Text);
+            // An entry that is not a count is reported, and nothing is selected anew.
+            int v;
+            if (!int.TryParse(this.howManyTextBox.Text, out v) || v < 0)
+            {
+                MessageBox.Show("Please enter the number of profiles to select.");
+                return null;
+            }
             float[] prof = this.GetReferenceProfile();
             double[] dists = new double[this.plotResult.matrixData.RowCount];
             for (int i = 0; i < dists.Length; i++)
@@ -623,25 +630,19 @@ namespace PluginBasic.Profile
             {
                 if (bb)
                 {
-                    if (n > 0)
-                    {
-                        // For the n-th smallest real distance, z counts the null distances sorted
-                        // before the next real one. z/nsamples is then the expected number of null
-                        // hits per permutation, and dividing by n gives the estimated FDR.
-                        // Example: with nsamples = 200, n = 4 and z = 60, the q-value is 60 / 4 /
-                        // 200 = 0.075.
-                        qv[n - 1] = (double) z/n/nsamples;
-                    }
                     n++;
+                    // For the n-th smallest real distance, z counts the null distances sorted
+                    // before it. z/nsamples is then the expected number of null hits per
+                    // permutation, and dividing by n gives the estimated FDR.
+                    // Example: with nsamples = 200, n = 4 and z = 60, the q-value is 60 / 4 /
+                    // 200 = 0.075.
+                    qv[n - 1] = (double) z/n/nsamples;
                 }
                 else
                 {
                     z++;
                 }
             }
-            // The largest real distance has no next real one, so its z takes in every null distance.
-            if (n > 0)
-                qv[n - 1] = (double) z/n/nsamples;
             // Once a q-value reaches 1, every later rank is set to 1, so q-values never fall back
             // below 1 further down the ranking.
             bool b = false;

@@ -460,9 +460,9 @@ namespace PluginBasic.Scatter
                 {
                     continue;
                 }
-                // The symbol cycles with the point's row index i, not with the mapped value. For
-                // example, with 10 symbol names, point 23 gets type 3.
-                int type = i % SymbolType.allNames.Length;
+                // The symbol cycles with the mapped value, as the colour does, so the points of one
+                // category share a symbol. For example, with 10 symbol names, value 23 gets type 3.
+                int type = index % SymbolType.allNames.Length;
                 Result.pointsTable.SetEntry(i, Result.typeIndex, type);
             }
             pointsTableView.Invalidate(true);

@@ -433,7 +433,7 @@ namespace PluginBasic.Scatter {
             row["y err down"] = double.NaN;
             row["labels"] = "";
             table.AddRow(row);
-            polygonSummaryTableView.Invalidate(true);
+            selectedPolygonTableView.Invalidate(true);
         }
 
         /// <summary>

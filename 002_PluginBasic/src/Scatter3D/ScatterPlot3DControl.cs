@@ -529,6 +529,10 @@ namespace PluginBasic.Scatter3D
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                colorsForm.Dispose();
+            }
             base.Dispose(disposing);
         }
 

@@ -81,12 +81,16 @@ namespace PluginBasic.ScatterMulti
 
     internal void InvalidatePlots()
     {
+      foreach (Bitmap bitmap in this.bitmapCache.Values.Concat(this.bitmapCacheSelected.Values))
+        bitmap.Dispose();
       this.bitmapCache.Clear();
       this.bitmapCacheSelected.Clear();
     }
 
     internal void InvalidateSelectionPlots()
     {
+      foreach (Bitmap bitmap in this.bitmapCacheSelected.Values)
+        bitmap.Dispose();
       this.bitmapCacheSelected.Clear();
     }
 

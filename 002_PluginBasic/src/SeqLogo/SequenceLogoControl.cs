@@ -274,6 +274,7 @@ namespace PluginBasic.SeqLogo
             // The old table is detached before InitializeComponent2 attaches its replacement, so
             // only one grid is shown.
             panel1.Controls.Remove(tablePanel);
+            tablePanel.Dispose();
             InitializeComponent2();
             SetSizes();
             panel1.ResumeLayout();
@@ -289,6 +290,7 @@ namespace PluginBasic.SeqLogo
             ncols--;
             panel1.SuspendLayout();
             panel1.Controls.Remove(tablePanel);
+            tablePanel.Dispose();
             InitializeComponent2();
             SetSizes();
             panel1.ResumeLayout();

@@ -112,6 +112,7 @@ namespace PluginBasic.SeqLogo
                 {
                     Brush bgBrush = new SolidBrush(bgCol);
                     g.FillRectangle(bgBrush, ix1, 0, ix2 - ix1, Height);
+                    bgBrush.Dispose();
                 }
                 var fractions = new float[20];
                 for (int j = 0; j < fractions.Length; j++)

@@ -260,8 +260,8 @@ namespace PluginBasic.Venn {
 
         /// <summary>
         /// Picks the leading id for a leftover row. A sole id is returned as is. Otherwise ids are
-        /// ranked by occCount through ArrayUtils.Order and the first is taken. Ids absent from
-        /// occCount count as 0.
+        /// ranked by occCount through ArrayUtils.Order and the most frequent, ranked last, is
+        /// taken. Ids absent from occCount count as 0.
         /// </summary>
         private static string GetBestId(IList<string> ids, IDictionary<string, int> occCount) {
             if (ids.Count == 0) {
@@ -275,7 +275,7 @@ namespace PluginBasic.Venn {
                 count[i] = occCount.ContainsKey(ids[i]) ? occCount[ids[i]] : 0;
             }
             int[] ind = ArrayUtils.Order(count);
-            return ids[ind[0]];
+            return ids[ind[ind.Length - 1]];
         }
 
         /// <summary>
