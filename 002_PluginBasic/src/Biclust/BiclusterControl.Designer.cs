@@ -14,6 +14,12 @@ namespace PluginBasic.Biclust {
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}
+			// The colour, search and annealing forms are owned by this control alone.
+			if (disposing) {
+				colorsForm.Dispose();
+				searchForm?.Dispose();
+				annealingForm?.Dispose();
+			}
 			base.Dispose(disposing);
 		}
 

@@ -330,9 +330,10 @@ namespace PluginBasic.Biclust {
 			try {
 				base.OnResize(e);
 				rowClusterDetailControl.ResizeMe(e);
-				// Moving the splitter by one pixel forces a relayout. The setter throws if the
-				// distance falls outside the allowed range, which is ignored.
+				// Moving the splitter by one pixel and back forces a relayout. The setter throws if
+				// the distance falls outside the allowed range, which is ignored.
 				splitContainer1.SplitterDistance = splitContainer1.SplitterDistance + 1; // trigger resize
+				splitContainer1.SplitterDistance -= 1;
 			} catch (Exception) {
 			}
 		}

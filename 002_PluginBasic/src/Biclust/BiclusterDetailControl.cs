@@ -207,9 +207,10 @@ namespace PluginBasic.Biclust {
 
         public void ResizeMe(EventArgs eventArgs) {
             PerformLayout();
-            // Each call widens the upper pane by one pixel, and the change makes the split
-            // container lay out its panels again.
+            // Widening the upper pane by one pixel and back makes the split container lay out its
+            // panels again.
             splitContainer2.SplitterDistance += 1; // hack
+            splitContainer2.SplitterDistance -= 1;
         }
 
         public void ClearEnrichment() {

@@ -388,10 +388,11 @@ namespace PluginBasic.Hclust {
 			try {
 				base.OnResize(e);
 				rowClusterDetailControl.ResizeMe(e);
-				// Moving the splitter by one pixel on every resize forces the split panels to lay
-				// out again. The setter can throw when the distance no longer fits, which is why
-				// this block catches.
+				// Moving the splitter by one pixel and back on every resize forces the split panels
+				// to lay out again. The setter can throw when the distance no longer fits, which is
+				// why this block catches.
 				splitContainer1.SplitterDistance += 1;
+				splitContainer1.SplitterDistance -= 1;
 			} catch (Exception) {
 				// swallow
 			}
@@ -408,6 +409,11 @@ namespace PluginBasic.Hclust {
 		protected override void Dispose(bool disposing) {
 			if (disposing && components != null) {
 				components.Dispose();
+			}
+			// The colour and search forms are owned by this control alone.
+			if (disposing) {
+				colorsForm.Dispose();
+				searchForm?.Dispose();
 			}
 			base.Dispose(disposing);
 		}

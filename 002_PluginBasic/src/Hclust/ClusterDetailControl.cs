@@ -182,8 +182,10 @@ namespace PluginBasic.Hclust {
 
         public void ResizeMe(EventArgs eventArgs) {
             PerformLayout();
-            // Moving the splitter by one pixel makes the split container lay out its panels again.
+            // Moving the splitter by one pixel and back makes the split container lay out its
+            // panels again.
             splitContainer2.SplitterDistance += 1;
+            splitContainer2.SplitterDistance -= 1;
         }
 
         public void ClearEnrichment() {

@@ -99,7 +99,7 @@ namespace PluginBasic.Hclust
 
 		private void SelectionColorButtonClick(object sender, EventArgs e)
 		{
-			var d = new ColorDialog();
+			using var d = new ColorDialog();
 			if (d.ShowDialog() != DialogResult.OK) return;
 			clusterProfilePlot.SelectionColor = d.Color;
 			selectionColorButton.BackColor = d.Color;
@@ -124,6 +124,10 @@ namespace PluginBasic.Hclust
 			if (disposing && (components != null))
 			{
 				components.Dispose();
+			}
+			if (disposing)
+			{
+				colorsForm.Dispose();
 			}
 			base.Dispose(disposing);
 		}

@@ -134,6 +134,7 @@ namespace PluginBasic.Hclust
 			PaintGridLines(g, width, height);
 			PaintProfiles(g, width);
 			bufferGraphics.SmoothingMode = SmoothingMode.Default;
+			bufferGraphics.Dispose();
 		}
 
 		public void CreateMainViewVector(IGraphics g, int x, int y, int width, int height)
@@ -191,6 +192,7 @@ namespace PluginBasic.Hclust
 				var x2 = (int) ((i + 1 - startColumn + 0.5) * f);
 				PaintProfile(g, profile[i], profile[i + 1], x1, x2, p);
 			}
+			p.Dispose();
 		}
 
 		private void PaintProfiles(IGraphics g, int width)
@@ -257,6 +259,7 @@ namespace PluginBasic.Hclust
 			columnViewBuffer = new Bitmap(width, ColumnHeaderHeight);
 			Graphics bufferGraphics = Graphics.FromImage(columnViewBuffer);
 			CreateColumnView(new CGraphics(bufferGraphics), x, width);
+			bufferGraphics.Dispose();
 		}
 
 		public void CreateColumnView(IGraphics g, int x, int width)
@@ -285,7 +288,10 @@ namespace PluginBasic.Hclust
 				// When set, colorInd needs an entry for each column index drawn.
 				Brush c = columnColors != null ? new SolidBrush(columnColors[i]) : Brushes.Black;
 				g.DrawString(t, font, c, new Point(x, 0), f);
+				if (columnColors != null) c.Dispose();
 			}
+			font.Dispose();
+			f.Dispose();
 		}
 
 		public override void InvalidateBackgroundImages()
@@ -348,6 +354,7 @@ namespace PluginBasic.Hclust
 				selection[i] = Array.BinarySearch(sel, i)>=0;
 			}
 			// Only the main view shows the selection, so the column header buffer is kept.
+			if (mainViewBuffer != null) mainViewBuffer.Dispose();
 			mainViewBuffer = null;
 			Invalidate(true);
 		}

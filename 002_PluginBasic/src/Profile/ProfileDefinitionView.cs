@@ -111,6 +111,7 @@ namespace PluginBasic.Profile {
 		public void PaintRowView(IGraphics g, int y, int height) {
 			Brush brush = new SolidBrush(Color.White);
 			g.FillRectangle(brush, 0f, 0f, RowHeaderWidth, height);
+			brush.Dispose();
 		}
 
 
@@ -132,6 +133,8 @@ namespace PluginBasic.Profile {
 			cGraphics.FillRectangle(brush, 0f, 0f, width, height);
 			PaintGridLines(cGraphics, width, height);
 			PaintProfiles(cGraphics, width);
+			brush.Dispose();
+			graphics.Dispose();
 		}
 
 		private void PaintProfile(IGraphics g, float p1, float p2, int x1, int x2, Pen p) {
@@ -204,6 +207,9 @@ namespace PluginBasic.Profile {
 					}
 				}
 			}
+			p.Dispose();
+			p2.Dispose();
+			brush.Dispose();
 		}
 
 		private void PaintProfiles(IGraphics g, int width) {
@@ -242,6 +248,7 @@ namespace PluginBasic.Profile {
 			columnViewBuffer = new Bitmap(width, ColumnHeaderHeight);
 			System.Drawing.Graphics graphics = System.Drawing.Graphics.FromImage(columnViewBuffer);
 			CreateColumnViewBitmap(new CGraphics(graphics), x, width);
+			graphics.Dispose();
 		}
 
 		public void CreateColumnViewBitmap(IGraphics g, int x, int width) {
@@ -272,7 +279,10 @@ namespace PluginBasic.Profile {
 					string s = columnNames[i];
 					Brush brush = new SolidBrush(ProfilePlotControl.GetColumnColor(i));
 					g.DrawString(s, font, brush, new Point(x, 0), format);
+					brush.Dispose();
 				}
+				font.Dispose();
+				format.Dispose();
 			}
 		}
 

@@ -561,6 +561,7 @@ namespace PluginBasic.Scatter {
             var form = new PolygonPropertiesForm(name, lineColor, lineWidth, lineStyle, symbolColor, symbolType, symbolSize, horizErr, vertErr, errWidth, errSize);
             if (form.ShowDialog()==DialogResult.OK) {
                 Result.polygonSummaryTable.SetEntry(r, Result.polygonNameIndex,form.PolygonName);
+                Result.polygonNames[r] = form.PolygonName;
                 Result.polygonSummaryTable.SetEntry(r, Result.polygonLineColorIndex, form.LineColor);
                 Result.polygonSummaryTable.SetEntry(r, Result.polygonLineWidthIndex, form.LineWidth);
                 Result.polygonSummaryTable.SetEntry(r, Result.polygonLineStyleIndex,form.LineStyle);
@@ -606,6 +607,8 @@ namespace PluginBasic.Scatter {
                 if (err == null) {
                     Result.equationsTable.SetEntry(r, Result.equationNameIndex, equation);
                     Result.SetEquation(f, r);
+                } else {
+                    MessageBox.Show(err);
                 }
                 Result.equationsTable.SetEntry(r, Result.equationColorIndex, form.LineColor);
                 Result.equationsTable.SetEntry(r, Result.equationWidthIndex, form.LineWidth);

@@ -636,6 +636,8 @@ namespace PluginBasic.ScatterMulti {
                     if (message == null) {
 						result.equationsTable.SetEntry(row, result.equationNameIndex, s);
 						result.SetEquation(parsed, row);
+					} else {
+						MessageBox.Show(message);
 					}
                     result.equationsTable.SetEntry(row, result.equationColorIndex, f.LineColor);
                     result.equationsTable.SetEntry(row, result.equationWidthIndex, f.LineWidth);

@@ -121,7 +121,8 @@ namespace PluginBasic.ScatterMulti
 
     protected override void OnPaintMainView(IGraphics g, int x, int y, int width, int height)
     {
-        g.FillRectangle((System.Drawing.Brush)new SolidBrush(this.plotBg), 0.0f, 0.0f, (float)width, (float)height);
+        using (System.Drawing.Brush background = new SolidBrush(this.plotBg))
+            g.FillRectangle(background, 0.0f, 0.0f, (float)width, (float)height);
         int num1 = 0;
         // When the grid is shorter than the view, num1 pushes it down to the bottom edge. For
         // example, height 500 and TotalHeight 300 give num1 200. Click handling applies the same
@@ -135,6 +136,7 @@ namespace PluginBasic.ScatterMulti
             g.DrawLine(pen, 0.0f, (float)(index * this.Result.plotSize - y + num1), (float)width, (float)(index * this.Result.plotSize - y + num1));
         for (int index = 0; index <= this.Result.cols.Length; ++index)
             g.DrawLine(pen, (float)(index * this.Result.plotSize - x), (float)num1, (float)(index * this.Result.plotSize - x), (float)(height + num1));
+        pen.Dispose();
 
         // Picks the cells overlapping the view, with an exclusive end. The start steps back one
         // extra cell so a partly scrolled-out plot is still painted. For example, plotSize 100, y
@@ -244,7 +246,8 @@ namespace PluginBasic.ScatterMulti
 
             if (correlationString != null)
             {
-                g.DrawString(correlationString, font, new SolidBrush(correlationStringColor), (float)(xm), (float)(ym));
+                using (SolidBrush brush = new SolidBrush(correlationStringColor))
+                    g.DrawString(correlationString, font, brush, (float)(xm), (float)(ym));
             }
 
 
@@ -253,7 +256,8 @@ namespace PluginBasic.ScatterMulti
             return;
 
         // Inset by 1 px and shrunk by 2 so the frame stays inside the cell's square.
-        g.DrawRectangle(new Pen(selectionPlotColor), (float)xm + 1, (float)ym + 1, (float)Result.plotSize - 2, (float)Result.plotSize - 2);
+        using (Pen pen = new Pen(selectionPlotColor))
+            g.DrawRectangle(pen, (float)xm + 1, (float)ym + 1, (float)Result.plotSize - 2, (float)Result.plotSize - 2);
     }
 
     /// <summary>
@@ -488,7 +492,9 @@ namespace PluginBasic.ScatterMulti
       // Uses the same bottom offset as painting so the clicked pixel maps to the cell drawn there.
       int num2 = (this.VisibleX + e.X) / this.Result.plotSize;
       int num3 = (this.VisibleY + e.Y - num1) / this.Result.plotSize;
-      if (num3 < 0 || num2 < 0 || (num3 >= this.Result.rows.Length || num2 >= this.Result.cols.Length))
+      // A click in the empty band above a short grid lies before row 0, though the division
+      // rounds it to 0.
+      if (this.VisibleY + e.Y < num1 || num3 < 0 || num2 < 0 || (num3 >= this.Result.rows.Length || num2 >= this.Result.cols.Length))
         return;
       Tuple<int, int> tuple = new Tuple<int, int>(num3, num2);
       // Cells without a table row, such as the diagonal, clear the selection instead.
