@@ -13,10 +13,9 @@ namespace PerseusLib.Data {
     /// </summary>
     internal class SessionBinder : SerializationBinder {
         private static readonly HashSet<string> frameworkTypes = new HashSet<string> {
-            "System.Object", "System.String", "System.Decimal", "System.DateTime", "System.TimeSpan", "System.Tuple`2",
-            "System.Collections.Generic.List`1", "System.Collections.Generic.Dictionary`2", "System.Collections.Generic.HashSet`1",
-            "System.Collections.Generic.KeyValuePair`2", "System.Collections.Generic.GenericEqualityComparer`1",
-            "System.Collections.Generic.ObjectEqualityComparer`1", "System.Collections.Generic.EnumEqualityComparer`1",
+            "System.Object", "System.String", "System.TimeSpan", "System.Tuple`2", "System.Collections.Generic.List`1",
+            "System.Collections.Generic.Dictionary`2", "System.Collections.Generic.HashSet`1",
+            "System.Collections.Generic.GenericEqualityComparer`1", "System.Collections.Generic.ObjectEqualityComparer`1",
             "System.Drawing.Color", "System.Drawing.Bitmap", "System.DelegateSerializationHolder",
             "System.DelegateSerializationHolder+DelegateEntry", "System.Reflection.MemberInfoSerializationHolder"
         };
