@@ -26,10 +26,10 @@ namespace PerseusLib.Data.Document
         {
             // Throws InvalidCastException for any IData that is not a DocumentData; a null mdata
             // passes the cast and fails on the Text check.
-            DocumentData ddMData = (DocumentData)mdata;
+            DocumentData document = (DocumentData)mdata;
 
             // Null or empty text leaves the control unchanged.
-            if (ddMData.Text == null || ddMData.Text.Count < 1)
+            if (document.Text == null || document.Text.Count < 1)
             {
                 return;
             }
@@ -38,7 +38,7 @@ namespace PerseusLib.Data.Document
             StringBuilder sb = new StringBuilder();
 
             // Iterate through the list and append each string to the StringBuilder
-            foreach (string s in ddMData.Text)
+            foreach (string s in document.Text)
             {
                 // Pieces are joined with no separator, so any line breaks must already be in the
                 // strings.

@@ -66,7 +66,7 @@ public class DocumentData:InternalData,IDocumentData{
 		// Pre-increments the shared static counter and gives the new value to Id, so the first
 		// instance is numbered 1. The counter is neither synchronized nor reset, so instances
 		// built on parallel threads may share a number.
-		Id = serial = serial + 1;
+		Id = ++serial;
 	}
 
 	public override DataType2 DataType2{

@@ -20,7 +20,7 @@ public class ImageData:InternalData,IImageData{
 	public ImageData(){
 		// The static counter is separate from DocumentData.serial, so documents and images are
 		// numbered independently and their Ids can repeat each other.
-		Id = serial = serial + 1;
+		Id = ++serial;
 	}
 
 	public override DataType2 DataType2{

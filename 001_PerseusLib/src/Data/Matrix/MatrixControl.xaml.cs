@@ -31,7 +31,7 @@ namespace PerseusLib.Data.Matrix {
             table.GetRowData = delegate(int row) {
                 var rowData = new List<object>();
                 for (int col = 0; col < mdata.ExpressionColumnCount; col++)
-                    rowData.Add(NumUtils.RoundSignificantDigits((double) mdata[row, col], 6));
+                    rowData.Add(NumUtils.RoundSignificantDigits(mdata[row, col], 6));
                 for (int col = 0; col < mdata.CategoryColumnCount; col++)
                     rowData.Add(StringUtils.Concat(";", mdata.GetCategoryColumnEntryAt(col, row) ?? new string[0]));
                 for (int col = 0; col < mdata.NumericColumnCount; col++)

@@ -166,8 +166,8 @@ namespace PerseusLib.Data.Matrix {
         public List<string[][]> CategoryColumns {
             set {
                 this.categoryColumnData.Clear();
-                foreach (string[][] strArray in value) {
-                    this.categoryColumnData.Add(new CategoryVector(strArray));
+                foreach (string[][] vals in value) {
+                    this.categoryColumnData.Add(new CategoryVector(vals));
                 }
             }
         }
@@ -175,8 +175,8 @@ namespace PerseusLib.Data.Matrix {
         public List<string[][]> CategoryRows {
             set {
                 this.categoryRowData.Clear();
-                foreach (string[][] strArray in value) {
-                    this.categoryRowData.Add(new CategoryVector(strArray));
+                foreach (string[][] vals in value) {
+                    this.categoryRowData.Add(new CategoryVector(vals));
                 }
             }
         }
@@ -409,7 +409,7 @@ namespace PerseusLib.Data.Matrix {
         /// creation order within the process. The counter is not thread-safe.
         /// </summary>
         public MatrixData() {
-            this.Id = serial = serial + 1;
+            this.Id = ++serial;
         }
 
         public IDocumentData CreateNewDocument() {
@@ -557,9 +557,9 @@ namespace PerseusLib.Data.Matrix {
         /// Copies names into a new list so the clone's lists do not follow later edits to the
         /// source lists.
         /// </summary>
-        private static List<string> CloneX(IEnumerable<string> x) {
+        private static List<string> CloneNames(IEnumerable<string> names) {
             List<string> list = new List<string>();
-            foreach (string item in x) {
+            foreach (string item in names) {
                 list.Add(item);
             }
             return list;
@@ -569,9 +569,9 @@ namespace PerseusLib.Data.Matrix {
         /// Gives a list of empty strings of the same length as the input, e.g. 3 names give { "",
         /// "", "" }.
         /// </summary>
-        private static List<string> GetEmpty(List<string> x) {
+        private static List<string> GetEmpty(List<string> names) {
             List<string> list = new List<string>();
-            for (int i = 0; i < x.Count; i++) {
+            for (int i = 0; i < names.Count; i++) {
                 list.Add("");
             }
             return list;
@@ -636,15 +636,15 @@ namespace PerseusLib.Data.Matrix {
         }
 
         public override IData CreateNewInstance() {
-            MatrixData data1 = new MatrixData();
-            data1.Clear();
-            return data1;
+            MatrixData data = new MatrixData();
+            data.Clear();
+            return data;
         }
 
         internal override UIElement CreateControl(out Action<IData> setData) {
-            MatrixControl control1 = new MatrixControl();
-            setData = new Action<IData>(control1.SetData);
-            return control1;
+            MatrixControl control = new MatrixControl();
+            setData = control.SetData;
+            return control;
         }
 
         public override object Clone() {
@@ -657,20 +657,20 @@ namespace PerseusLib.Data.Matrix {
                 QualityName = this.QualityName,
                 QualityBiggerIsBetter = this.QualityBiggerIsBetter,
                 IsImputed = (bool[,])this.IsImputed.Clone(),
-                ExpressionColumnNames = CloneX(this.ExpressionColumnNames),
-                CategoryColumnNames = CloneX(this.CategoryColumnNames),
-                NumericColumnNames = CloneX(this.NumericColumnNames),
-                MultiNumericColumnNames = CloneX(this.MultiNumericColumnNames),
-                StringColumnNames = CloneX(this.StringColumnNames),
-                ExpressionColumnDescriptions = CloneX(this.ExpressionColumnDescriptions),
-                CategoryColumnDescriptions = CloneX(this.CategoryColumnDescriptions),
-                NumericColumnDescriptions = CloneX(this.NumericColumnDescriptions),
-                MultiNumericColumnDescriptions = CloneX(this.MultiNumericColumnDescriptions),
-                StringColumnDescriptions = CloneX(this.StringColumnDescriptions),
-                CategoryRowNames = CloneX(this.CategoryRowNames),
-                CategoryRowDescriptions = CloneX(this.CategoryRowDescriptions),
-                NumericRowNames = CloneX(this.NumericRowNames),
-                NumericRowDescriptions = CloneX(this.NumericRowDescriptions),
+                ExpressionColumnNames = CloneNames(this.ExpressionColumnNames),
+                CategoryColumnNames = CloneNames(this.CategoryColumnNames),
+                NumericColumnNames = CloneNames(this.NumericColumnNames),
+                MultiNumericColumnNames = CloneNames(this.MultiNumericColumnNames),
+                StringColumnNames = CloneNames(this.StringColumnNames),
+                ExpressionColumnDescriptions = CloneNames(this.ExpressionColumnDescriptions),
+                CategoryColumnDescriptions = CloneNames(this.CategoryColumnDescriptions),
+                NumericColumnDescriptions = CloneNames(this.NumericColumnDescriptions),
+                MultiNumericColumnDescriptions = CloneNames(this.MultiNumericColumnDescriptions),
+                StringColumnDescriptions = CloneNames(this.StringColumnDescriptions),
+                CategoryRowNames = CloneNames(this.CategoryRowNames),
+                CategoryRowDescriptions = CloneNames(this.CategoryRowDescriptions),
+                NumericRowNames = CloneNames(this.NumericRowNames),
+                NumericRowDescriptions = CloneNames(this.NumericRowDescriptions),
                 CategoryColumns = new List<string[][]>()
             };
             // Copies fields held by the base type before the column data below; it runs after the
@@ -680,36 +680,30 @@ namespace PerseusLib.Data.Matrix {
             // setter in the initializer only cleared it; calling the setter again would clear it a
             // second time.
             foreach (CategoryVector vector in this.categoryColumnData) {
-                CategoryVector categoryColumnDatum = vector;
-                CategoryVector vector3 = (CategoryVector)categoryColumnDatum.Clone();
-                data.categoryColumnData.Add(vector3);
+                data.categoryColumnData.Add((CategoryVector)vector.Clone());
             }
             data.NumericColumns = new List<double[]>();
-            foreach (double[] numArray in this.NumericColumns) {
-                double[] numericColumn = numArray;
+            foreach (double[] numericColumn in this.NumericColumns) {
                 data.NumericColumns.Add((double[])numericColumn.Clone());
             }
             data.StringColumns = new List<string[]>();
-            foreach (string[] strArray in this.StringColumns) {
-                data.StringColumns.Add((string[])strArray.Clone());
+            foreach (string[] stringColumn in this.StringColumns) {
+                data.StringColumns.Add((string[])stringColumn.Clone());
             }
             data.MultiNumericColumns = new List<double[][]>();
             // Only the outer array is copied here, so each row's inner double[] is still shared
             // with the source table; writing into it changes both tables.
-            foreach (double[][] numArray2 in this.MultiNumericColumns) {
-                data.MultiNumericColumns.Add((double[][])numArray2.Clone());
+            foreach (double[][] multiNumericColumn in this.MultiNumericColumns) {
+                data.MultiNumericColumns.Add((double[][])multiNumericColumn.Clone());
             }
             // Assigning an empty list clears categoryRowData on the clone, which is already empty
             // for a new instance, so the vectors added next are the only rows kept.
             data.CategoryRows = new List<string[][]>();
-            foreach (CategoryVector vector2 in this.categoryRowData) {
-                CategoryVector categoryRowDatum = vector2;
-                CategoryVector vector4 = (CategoryVector)categoryRowDatum.Clone();
-                data.categoryRowData.Add(vector4);
+            foreach (CategoryVector vector in this.categoryRowData) {
+                data.categoryRowData.Add((CategoryVector)vector.Clone());
             }
             data.NumericRows = new List<double[]>();
-            foreach (double[] numArray3 in this.NumericRows) {
-                double[] numericRow = numArray3;
+            foreach (double[] numericRow in this.NumericRows) {
                 data.NumericRows.Add((double[])numericRow.Clone());
             }
             return data;
@@ -728,17 +722,17 @@ namespace PerseusLib.Data.Matrix {
                 this.QualityValues = ArrayUtils.ExtractRows<float>(this.QualityValues, rows);
             }
             this.IsImputed = ArrayUtils.ExtractRows<bool>(this.IsImputed, rows);
-            for (int j = 0; j < this.CategoryColumnCount; j++) {
-                this.categoryColumnData[j] = this.categoryColumnData[j].SubArray(rows);
+            for (int i = 0; i < this.CategoryColumnCount; i++) {
+                this.categoryColumnData[i] = this.categoryColumnData[i].SubArray(rows);
             }
-            for (int k = 0; k < this.NumericColumns.Count; k++) {
-                this.NumericColumns[k] = ArrayUtils.SubArray<double>(this.NumericColumns[k], rows);
+            for (int i = 0; i < this.NumericColumns.Count; i++) {
+                this.NumericColumns[i] = ArrayUtils.SubArray<double>(this.NumericColumns[i], rows);
             }
-            for (int m = 0; m < this.MultiNumericColumns.Count; m++) {
-                this.MultiNumericColumns[m] = ArrayUtils.SubArray<double[]>(this.MultiNumericColumns[m], rows);
+            for (int i = 0; i < this.MultiNumericColumns.Count; i++) {
+                this.MultiNumericColumns[i] = ArrayUtils.SubArray<double[]>(this.MultiNumericColumns[i], rows);
             }
-            for (int n = 0; n < this.StringColumns.Count; n++) {
-                this.StringColumns[n] = ArrayUtils.SubArray<string>(this.StringColumns[n], rows);
+            for (int i = 0; i < this.StringColumns.Count; i++) {
+                this.StringColumns[i] = ArrayUtils.SubArray<string>(this.StringColumns[i], rows);
             }
         }
 
@@ -755,11 +749,11 @@ namespace PerseusLib.Data.Matrix {
             this.IsImputed = ArrayUtils.ExtractColumns<bool>(this.IsImputed, cols);
             this.ExpressionColumnNames = ArrayUtils.SubList<string>(this.ExpressionColumnNames, cols);
             this.ExpressionColumnDescriptions = ArrayUtils.SubList<string>(this.ExpressionColumnDescriptions, cols);
-            for (int j = 0; j < this.CategoryRowCount; j++) {
-                this.categoryRowData[j] = this.categoryRowData[j].SubArray(cols);
+            for (int i = 0; i < this.CategoryRowCount; i++) {
+                this.categoryRowData[i] = this.categoryRowData[i].SubArray(cols);
             }
-            for (int k = 0; k < this.NumericRows.Count; k++) {
-                this.NumericRows[k] = ArrayUtils.SubArray<double>(this.NumericRows[k], cols);
+            for (int i = 0; i < this.NumericRows.Count; i++) {
+                this.NumericRows[i] = ArrayUtils.SubArray<double>(this.NumericRows[i], cols);
             }
         }
 
@@ -769,7 +763,7 @@ namespace PerseusLib.Data.Matrix {
         /// AddCategoryColumn).
         /// </summary>
         public bool ColumnNameIsTaken(string name) {
-            return ((((this.NumericColumnNames.Contains(name) || this.StringColumnNames.Contains(name)) || this.ExpressionColumnNames.Contains(name)) || this.CategoryColumnNames.Contains(name)) || this.MultiNumericColumnNames.Contains(name));
+            return this.NumericColumnNames.Contains(name) || this.StringColumnNames.Contains(name) || this.ExpressionColumnNames.Contains(name) || this.CategoryColumnNames.Contains(name) || this.MultiNumericColumnNames.Contains(name);
         }
 
         public void RemoveNumericColumnAt(int index) {
@@ -834,19 +828,19 @@ namespace PerseusLib.Data.Matrix {
         /// column names.
         /// </summary>
         public float[] GetExpressionRow(int row) {
-            float[] numArray = new float[this.ExpressionColumnCount];
-            for (int i = 0; i < numArray.Length; i++) {
-                numArray[i] = this.ExpressionValues[row, i];
+            float[] values = new float[this.ExpressionColumnCount];
+            for (int i = 0; i < values.Length; i++) {
+                values[i] = this.ExpressionValues[row, i];
             }
-            return numArray;
+            return values;
         }
 
         public float[] GetExpressionColumn(int col) {
-            float[] numArray = new float[this.RowCount];
-            for (int i = 0; i < numArray.Length; i++) {
-                numArray[i] = this.ExpressionValues[i, col];
+            float[] values = new float[this.RowCount];
+            for (int i = 0; i < values.Length; i++) {
+                values[i] = this.ExpressionValues[i, col];
             }
-            return numArray;
+            return values;
         }
 
         /// <summary>
@@ -854,35 +848,35 @@ namespace PerseusLib.Data.Matrix {
         /// first.
         /// </summary>
         public float[] GetQualityRow(int row) {
-            float[] numArray = new float[this.ExpressionColumnCount];
-            for (int i = 0; i < numArray.Length; i++) {
-                numArray[i] = this.QualityValues[row, i];
+            float[] values = new float[this.ExpressionColumnCount];
+            for (int i = 0; i < values.Length; i++) {
+                values[i] = this.QualityValues[row, i];
             }
-            return numArray;
+            return values;
         }
 
         public float[] GetQualityColumn(int col) {
-            float[] numArray = new float[this.RowCount];
-            for (int i = 0; i < numArray.Length; i++) {
-                numArray[i] = this.QualityValues[i, col];
+            float[] values = new float[this.RowCount];
+            for (int i = 0; i < values.Length; i++) {
+                values[i] = this.QualityValues[i, col];
             }
-            return numArray;
+            return values;
         }
 
         public bool[] GetIsImputednRow(int row) {
-            bool[] flagArray = new bool[this.ExpressionColumnCount];
-            for (int i = 0; i < flagArray.Length; i++) {
-                flagArray[i] = this.IsImputed[row, i];
+            bool[] values = new bool[this.ExpressionColumnCount];
+            for (int i = 0; i < values.Length; i++) {
+                values[i] = this.IsImputed[row, i];
             }
-            return flagArray;
+            return values;
         }
 
         public bool[] GetIsImputedColumn(int col) {
-            bool[] flagArray = new bool[this.RowCount];
-            for (int i = 0; i < flagArray.Length; i++) {
-                flagArray[i] = this.IsImputed[i, col];
+            bool[] values = new bool[this.RowCount];
+            for (int i = 0; i < values.Length; i++) {
+                values[i] = this.IsImputed[i, col];
             }
-            return flagArray;
+            return values;
         }
 
         /// <summary>
@@ -894,7 +888,7 @@ namespace PerseusLib.Data.Matrix {
                 if (this.ExpressionValues == null) {
                     return float.NaN;
                 }
-                if ((((i < 0) || (j < 0)) || (i >= this.ExpressionValues.GetLength(0))) || (j >= this.ExpressionValues.GetLength(1))) {
+                if (i < 0 || j < 0 || i >= this.ExpressionValues.GetLength(0) || j >= this.ExpressionValues.GetLength(1)) {
                     return float.NaN;
                 }
                 return this.ExpressionValues[i, j];
@@ -920,11 +914,11 @@ namespace PerseusLib.Data.Matrix {
         /// Each input must implement IMatrixData, or the cast throws InvalidCastException.
         /// </summary>
         private static IMatrixData[] CastData(IList<InternalData> inputData) {
-            IMatrixData[] dataArray = new IMatrixData[inputData.Count];
-            for (int i = 0; i < dataArray.Length; i++) {
-                dataArray[i] = (IMatrixData)inputData[i];
+            IMatrixData[] data = new IMatrixData[inputData.Count];
+            for (int i = 0; i < data.Length; i++) {
+                data[i] = (IMatrixData)inputData[i];
             }
-            return dataArray;
+            return data;
         }
 
         internal override Bitmap WorkflowImage {
@@ -950,7 +944,7 @@ namespace PerseusLib.Data.Matrix {
 
         internal override ActivityNode CreateProcessingNode(int numSupplTables) {
             return new ProcessingNode(numSupplTables) {
-                FillColor = Color.FromArgb(0xff, 240, 0xff, 240),
+                FillColor = Color.FromArgb(255, 240, 255, 240),
                 LineColor = Color.ForestGreen,
                 DataType = this.DataType2
             };
@@ -963,7 +957,7 @@ namespace PerseusLib.Data.Matrix {
 
         internal override ActivityNode CreateMultiProcessingNode(int numSupplTables) {
             return new MultiProcessingNode(numSupplTables) {
-                FillColor = Color.FromArgb(0xff, 240, 0xff, 240),
+                FillColor = Color.FromArgb(255, 240, 255, 240),
                 LineColor = Color.ForestGreen,
                 DataType = this.DataType2
             };
@@ -975,10 +969,10 @@ namespace PerseusLib.Data.Matrix {
         /// </summary>
         public override Func<Tuple<IMatrixData[], IDocumentData[]>> CreateLoadAction(IUpload upload, Parameters parameters, ProcessInfo pinfo) {
             return delegate {
-                IMatrixData[] dataArray = null;
-                IDocumentData[] dataArray2 = null;
-                ((IMatrixUpload)upload).LoadData(this, parameters, ref dataArray, ref dataArray2, pinfo);
-                return new Tuple<IMatrixData[], IDocumentData[]>(dataArray, dataArray2);
+                IMatrixData[] supplTables = null;
+                IDocumentData[] documents = null;
+                ((IMatrixUpload)upload).LoadData(this, parameters, ref supplTables, ref documents, pinfo);
+                return new Tuple<IMatrixData[], IDocumentData[]>(supplTables, documents);
             };
         }
 
@@ -988,19 +982,19 @@ namespace PerseusLib.Data.Matrix {
 
         internal override Func<Tuple<IMatrixData[], IDocumentData[]>> CreateProcessingAction(IProcessing processing, Parameters parameters, ProcessInfo pinfo) {
             return delegate {
-                IMatrixData[] dataArray = null;
-                IDocumentData[] dataArray2 = null;
-                ((IMatrixProcessing)processing).ProcessData(this, parameters, ref dataArray, ref dataArray2, pinfo);
-                return new Tuple<IMatrixData[], IDocumentData[]>(dataArray, dataArray2);
+                IMatrixData[] supplTables = null;
+                IDocumentData[] documents = null;
+                ((IMatrixProcessing)processing).ProcessData(this, parameters, ref supplTables, ref documents, pinfo);
+                return new Tuple<IMatrixData[], IDocumentData[]>(supplTables, documents);
             };
         }
 
         internal override Func<Tuple<IMatrixData[], IDocumentData[]>> CreateFromMatrixAction(IMatrixData inData, IFromMatrix processing, Parameters parameters, ProcessInfo pinfo) {
             return delegate {
-                IMatrixData[] dataArray = null;
-                IDocumentData[] dataArray2 = null;
-                ((IMatrixFromMatrix)processing).ProcessData(inData, this, parameters, ref dataArray, ref dataArray2, pinfo);
-                return new Tuple<IMatrixData[], IDocumentData[]>(dataArray, dataArray2);
+                IMatrixData[] supplTables = null;
+                IDocumentData[] documents = null;
+                ((IMatrixFromMatrix)processing).ProcessData(inData, this, parameters, ref supplTables, ref documents, pinfo);
+                return new Tuple<IMatrixData[], IDocumentData[]>(supplTables, documents);
             };
         }
 
@@ -1010,9 +1004,9 @@ namespace PerseusLib.Data.Matrix {
         /// </summary>
         internal override Func<Tuple<InternalData, IMatrixData[], IDocumentData[]>> CreateMultiProcessingAction(IMultiProcessing processing, InternalData[] data, Parameters parameters, ProcessInfo pinfo) {
             return delegate {
-                IMatrixData[] dataArray = null;
-                IDocumentData[] dataArray2 = null;
-                return new Tuple<InternalData, IMatrixData[], IDocumentData[]>((InternalData)((IMatrixMultiProcessing)processing).ProcessData(CastData(data), parameters, ref dataArray, ref dataArray2, pinfo), dataArray, dataArray2);
+                IMatrixData[] supplTables = null;
+                IDocumentData[] documents = null;
+                return new Tuple<InternalData, IMatrixData[], IDocumentData[]>((InternalData)((IMatrixMultiProcessing)processing).ProcessData(CastData(data), parameters, ref supplTables, ref documents, pinfo), supplTables, documents);
             };
         }
 
@@ -1030,7 +1024,7 @@ namespace PerseusLib.Data.Matrix {
 
         internal override ActivityNode CreateAnalysisNode() {
             return new AnalysisNode {
-                FillColor = Color.FromArgb(0xff, 0, 0xff, 240),
+                FillColor = Color.FromArgb(255, 0, 255, 240),
                 LineColor = Color.ForestGreen,
                 DataType = this.DataType2
             };

@@ -30,7 +30,7 @@ namespace PerseusLib.Data.Network
                     List<ushort> rowValInts = new List<ushort>();
                     for (int j = 0; j < rowVal.Length; j++)
                     {
-                        string val = (rowVal[j]);
+                        string val = rowVal[j];
                         // Null and blank entries are skipped and get no code.
                         if (val == null)
                         {
@@ -92,8 +92,7 @@ namespace PerseusLib.Data.Network
         public string[][] GetCategoryData(IList<NetworkItem> items, int index)
         {
             string[][] result = new string[items.Count][];
-            int i;
-            for (i = 0; (i < result.Length); i++)
+            for (int i = 0; i < result.Length; i++)
             {
                 result[i] = GetAt(i, items, index);
             }
@@ -107,7 +106,7 @@ namespace PerseusLib.Data.Network
         public string[][] GetSubData(int[] indices, IList<NetworkItem> items, int index)
         {
             string[][] result = new string[indices.Length][];
-            for (int i = 0; (i < result.Length); i++)
+            for (int i = 0; i < result.Length; i++)
             {
                 result[i] = GetAt(indices[i], items, index);
             }

@@ -373,14 +373,14 @@ namespace PerseusLib.Data.Network {
         /// NetworkCategoryVectorData built against the current Nodes array, so the list of these
         /// objects must stay parallel to NodeCategoryColumnNames.
         /// </summary>
-        public void NodeAddCategoryColumn(string name1, string description, String[][] vals) {
+        public void NodeAddCategoryColumn(string name, string description, String[][] vals) {
             // A new column is built with -1 as the last argument, whereas NodeSetCategoryColumnAt
             // passes the slot's own index.
             nodeCategoryColumnData.Add(new NetworkCategoryVectorData(vals, Nodes, -1));
-            while (NodeCategoryColumnNames.Contains(name1)) {
-                name1 += "_";
+            while (NodeCategoryColumnNames.Contains(name)) {
+                name += "_";
             }
-            NodeCategoryColumnNames.Add(name1);
+            NodeCategoryColumnNames.Add(name);
             NodeCategoryColumnDescriptions.Add(description);
         }
 
@@ -748,12 +748,12 @@ namespace PerseusLib.Data.Network {
         /// As with nodes, category data lives in separate column objects built against the current
         /// Edges array, and a new column passes -1.
         /// </summary>
-        public void EdgeAddCategoryColumn(string name1, string description, String[][] vals) {
+        public void EdgeAddCategoryColumn(string name, string description, String[][] vals) {
             edgeCategoryColumnData.Add(new NetworkCategoryVectorData(vals, Edges, -1));
-            while (EdgeCategoryColumnNames.Contains(name1)) {
-                name1 += "_";
+            while (EdgeCategoryColumnNames.Contains(name)) {
+                name += "_";
             }
-            EdgeCategoryColumnNames.Add(name1);
+            EdgeCategoryColumnNames.Add(name);
             EdgeCategoryColumnDescriptions.Add(description);
         }
 
@@ -912,10 +912,10 @@ namespace PerseusLib.Data.Network {
         /// </summary>
         internal override Func<Tuple<IMatrixData[], IDocumentData[]>> CreateProcessingAction(IProcessing processing, Parameters parameters, ProcessInfo pinfo) {
             return () => {
-                IMatrixData[] inMatrixData = null;
-                IDocumentData[] inDocData = null;
-                ((INetworkProcessing)processing).ProcessData(this, parameters, ref inMatrixData, ref inDocData, pinfo);
-                return new Tuple<IMatrixData[], IDocumentData[]>(inMatrixData, inDocData);
+                IMatrixData[] outMatrixData = null;
+                IDocumentData[] outDocData = null;
+                ((INetworkProcessing)processing).ProcessData(this, parameters, ref outMatrixData, ref outDocData, pinfo);
+                return new Tuple<IMatrixData[], IDocumentData[]>(outMatrixData, outDocData);
             };
         }
 
@@ -940,8 +940,8 @@ namespace PerseusLib.Data.Network {
             return () => {
                 IMatrixData[] outMatrixData = null;
                 IDocumentData[] outDocData = null;
-                InternalData inData = (InternalData)((INetworkMultiProcessing)processing).ProcessData(CastData(data), parameters, ref outMatrixData, ref outDocData, pinfo);
-                return new Tuple<InternalData, IMatrixData[], IDocumentData[]>(inData, outMatrixData, outDocData);
+                InternalData outData = (InternalData)((INetworkMultiProcessing)processing).ProcessData(CastData(data), parameters, ref outMatrixData, ref outDocData, pinfo);
+                return new Tuple<InternalData, IMatrixData[], IDocumentData[]>(outData, outMatrixData, outDocData);
             };
         }
 
@@ -967,10 +967,10 @@ namespace PerseusLib.Data.Network {
         /// </summary>
         public override Func<Tuple<IMatrixData[], IDocumentData[]>> CreateLoadAction(IUpload upload, Parameters parameters, ProcessInfo pinfo) {
             return () => {
-                IMatrixData[] inMatrixData = null;
-                IDocumentData[] inDocData = null;
-                ((INetworkUpload)upload).LoadData(this, parameters, ref inMatrixData, ref inDocData, pinfo);
-                return new Tuple<IMatrixData[], IDocumentData[]>(inMatrixData, inDocData);
+                IMatrixData[] outMatrixData = null;
+                IDocumentData[] outDocData = null;
+                ((INetworkUpload)upload).LoadData(this, parameters, ref outMatrixData, ref outDocData, pinfo);
+                return new Tuple<IMatrixData[], IDocumentData[]>(outMatrixData, outDocData);
             };
         }
 

@@ -23,7 +23,7 @@ namespace PerseusLib.Data.Sequence {
 		public SequenceData() {
 			// Each new instance takes the next counter value as its id: the first gets 1, the
 			// second 2, and a clone gets a fresh id rather than the source's.
-			Id = serial = serial + 1;
+			Id = ++serial;
 		}
 
 		/// <summary>

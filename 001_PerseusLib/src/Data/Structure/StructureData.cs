@@ -117,11 +117,11 @@ namespace PerseusLib.Data.Structure
 			return delegate
 			{
 				// The plug-in fills these through ref parameters and may leave them null, so
-				// callers of the tuple must allow null supplementary tables and annotation rows.
+				// callers of the tuple must allow null supplementary tables and documents.
 				IMatrixData[] supplTables = null;
-				IDocumentData[] annotationRows = null;
-				((IStructureProcessing)processing).ProcessData(this, parameters, ref supplTables, ref annotationRows, pinfo);
-				return Tuple.Create(supplTables, annotationRows);
+				IDocumentData[] documents = null;
+				((IStructureProcessing)processing).ProcessData(this, parameters, ref supplTables, ref documents, pinfo);
+				return Tuple.Create(supplTables, documents);
 			};
 		}
 
@@ -130,9 +130,9 @@ namespace PerseusLib.Data.Structure
 			return delegate
 			{
 				IMatrixData[] supplTables = null;
-				IDocumentData[] annotationRows = null;
-				((IStructureFromMatrix)processing).ProcessData(inData, this, parameters, ref supplTables, ref annotationRows, pinfo);
-				return Tuple.Create(supplTables, annotationRows);
+				IDocumentData[] documents = null;
+				((IStructureFromMatrix)processing).ProcessData(inData, this, parameters, ref supplTables, ref documents, pinfo);
+				return Tuple.Create(supplTables, documents);
 			};
 		}
 
@@ -141,11 +141,11 @@ namespace PerseusLib.Data.Structure
 			return delegate
 			{
 				IMatrixData[] supplTables = null;
-				IDocumentData[] annotationRows = null;
+				IDocumentData[] documents = null;
 				// The plug-in's result is cast to InternalData, so a multi-processing plug-in must
 				// return an object derived from InternalData or the cast throws.
-				var outputData = (InternalData)((IStructureMultiProcessing)processing).ProcessData(CastData(data), parameters, ref supplTables, ref annotationRows, pinfo);
-				return Tuple.Create(outputData, supplTables, annotationRows);
+				var outputData = (InternalData)((IStructureMultiProcessing)processing).ProcessData(CastData(data), parameters, ref supplTables, ref documents, pinfo);
+				return Tuple.Create(outputData, supplTables, documents);
 			};
 		}
 
@@ -164,9 +164,9 @@ namespace PerseusLib.Data.Structure
 			return delegate
 			{
 				IMatrixData[] supplTables = null;
-				IDocumentData[] annotationRows = null;
-				((IStructureUpload)upload).LoadData(this, parameters, ref supplTables, ref annotationRows, pinfo);
-				return Tuple.Create(supplTables, annotationRows);
+				IDocumentData[] documents = null;
+				((IStructureUpload)upload).LoadData(this, parameters, ref supplTables, ref documents, pinfo);
+				return Tuple.Create(supplTables, documents);
 			};
 		}
 
