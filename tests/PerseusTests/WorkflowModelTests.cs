@@ -62,10 +62,10 @@ namespace PerseusTests {
             pnode.thread.Join();
             DataNode outNode = model.GetDataNode(added[0].Id, DataType2.Matrix);
             Select(inputNode);
-            model.CompleteSetectionDownstream();
+            model.CompleteSelectionDownstream();
             Assert.Equal(new WorkflowNode[] { inputNode, pnode, outNode }.ToHashSet(), model.selectedNodes.ToHashSet());
             Select(outNode);
-            model.CompleteSetectionUpstream();
+            model.CompleteSelectionUpstream();
             Assert.Equal(3, model.selectedNodes.Count);
         }
 

@@ -109,11 +109,11 @@ namespace PerseusLib.Workflow
             }
             // Component k is analysis k - 1; with Width 100 and 3 analyses, offset 60 gives 60 /
             // 100 * 4 = 2.4, so 2.
-            int selectedComponent = (int)((double)(x1 - x) / Width * (AnalysisCount + 1.0));
+            int component = (int)((double)(x1 - x) / Width * (AnalysisCount + 1.0));
             // Clamped since points at the edges can map outside 0..AnalysisCount.
-            selectedComponent = System.Math.Max(selectedComponent, 0);
-            selectedComponent = System.Math.Min(selectedComponent, AnalysisCount);
-            return selectedComponent;
+            component = System.Math.Max(component, 0);
+            component = System.Math.Min(component, AnalysisCount);
+            return component;
         }
 
         internal void AddAnalysis(string name, Bitmap buttonImage, BaseLib.Param.Parameters parameters, System.TimeSpan timeSpan)

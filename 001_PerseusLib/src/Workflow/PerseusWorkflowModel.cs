@@ -49,13 +49,11 @@ namespace PerseusLib.Workflow
         /// </summary>
         internal void CancelSelectedActivity(Action<string> errMsg, Func<string, bool> confirm)
         {
-            ThreadSafeHashSet<WorkflowNode> nodes = selectedNodes;
-
-            if (nodes.Count == 0 || nodes.Count > 1)
+            if (selectedNodes.Count == 0 || selectedNodes.Count > 1)
                 errMsg("Please select exactly one activity node.");
             else
             {
-                WorkflowNode node = nodes.ToArray()[0];
+                WorkflowNode node = selectedNodes.ToArray()[0];
                 if (!(node is ActivityNode)) errMsg("Please select an activity node.");
                 else
                 {
@@ -95,9 +93,9 @@ namespace PerseusLib.Workflow
             foreach (WorkflowNode node in nodes)
             {
                 if (!(node is DataNode)) continue;
-                DataNode inpNode = (DataNode)node;
-                if (inpNode.DataType != type) continue;
-                if (inpNode.id == id)
+                DataNode dataNode = (DataNode)node;
+                if (dataNode.DataType != type) continue;
+                if (dataNode.id == id)
                 {
                     selectedNodes.Add(node);
                     FireSelectionChange(false, selectedIndex);
@@ -121,10 +119,10 @@ namespace PerseusLib.Workflow
                 // special case of deletion of an analysis trace from a data table
                 if (selectedNodes.Count == 1)
                 {
-                    WorkflowNode nodeD = selectedNodes.ToArray()[0];
-                    if (nodeD is DataNode)
+                    WorkflowNode selectedNode = selectedNodes.ToArray()[0];
+                    if (selectedNode is DataNode)
                     {
-                        DataNode node = (DataNode)nodeD;
+                        DataNode node = (DataNode)selectedNode;
                         int selectedComponent = node.selectedComponent;
                         // Component 0 is the table itself, so only values above 0 refer to an
                         // analysis trace stored in output slot selectedComponent.
@@ -163,29 +161,27 @@ namespace PerseusLib.Workflow
                 // Edges are gathered into a set first, because an edge between two selected nodes
                 // is reached from both ends and must be removed only once.
                 HashSet<WorkflowEdge> allEdges = new HashSet<WorkflowEdge>();
-                HashSet<WorkflowNode> selectedNodes1 = new HashSet<WorkflowNode>();
+                HashSet<WorkflowNode> removedNodes = new HashSet<WorkflowNode>();
                 // remove data
                 foreach (WorkflowNode node in selectedNodes)
                 {
                     foreach (WorkflowEdge edge in node.inputEdges)
                     {
-                        WorkflowEdge edge2 = edge;
-                        if (edge2 != null)
-                            allEdges.Add(edge2);
+                        if (edge != null)
+                            allEdges.Add(edge);
                     }
                     foreach (List<WorkflowEdge> edges in node.outputEdges)
                     {
                         foreach (WorkflowEdge edge in edges)
                         {
-                            WorkflowEdge edge2 = edge;
-                            if (edge2 != null)
-                                allEdges.Add(edge2);
+                            if (edge != null)
+                                allEdges.Add(edge);
                         }
                     }
                     // Nodes leave the graph here, but they stay in selectedNodes until the loop
                     // ends, because that set is the one being enumerated.
                     nodes.Remove(node);
-                    selectedNodes1.Add(node);
+                    removedNodes.Add(node);
                     if (node is DataNode)
                     {
                         DataNode dataNode = (DataNode)node;
@@ -196,7 +192,7 @@ namespace PerseusLib.Workflow
                 }
                 GC.Collect();
                 // remove nodes
-                foreach (WorkflowNode node in selectedNodes1)
+                foreach (WorkflowNode node in removedNodes)
                 {
                     selectedNodes.Remove(node);
                 }
@@ -303,23 +299,23 @@ namespace PerseusLib.Workflow
             enode.y = inNode.y + inNode.Height + 19;
             enode.name = export.Name;
             ProcessInfo pinfo = new ProcessInfo(settings, setStatusString, setProgress, 1, null);
-            WorkflowEdge edge1 = dataIn.CreateWorkflowEdge();
-            inNode.AddEdgeToOutput(edge1, 0);
-            edge1.fromNode = inNode;
-            edge1.fromOutputIndex = 0;
-            edge1.toNode = enode;
-            edge1.toInputIndex = 0;
-            enode.SetEdgeToInput(edge1, 0);
-            edges.Add(edge1);
+            WorkflowEdge inEdge = dataIn.CreateWorkflowEdge();
+            inNode.AddEdgeToOutput(inEdge, 0);
+            inEdge.fromNode = inNode;
+            inEdge.fromOutputIndex = 0;
+            inEdge.toNode = enode;
+            inEdge.toInputIndex = 0;
+            enode.SetEdgeToInput(inEdge, 0);
+            edges.Add(inEdge);
             AddNode(enode);
             enode.status = ActivityNodeStatus.NotStarted;
             enode.cleanup = delegate
             {
                 RemoveNode(enode);
-                RemoveEdge(edge1);
+                RemoveEdge(inEdge);
             };
             enode.processInfo = pinfo;
-            enode.thread = new Thread(delegate () { Export1(dataIn.CreateExportAction(export, parameters, pinfo), enode, parameters, invalidateGraphics, errMsg); });
+            enode.thread = new Thread(delegate () { RunExport(dataIn.CreateExportAction(export, parameters, pinfo), enode, parameters, invalidateGraphics, errMsg); });
             return enode;
         }
 
@@ -373,14 +369,14 @@ namespace PerseusLib.Workflow
             pnode.x = inNode.x;
             pnode.y = inNode.y + inNode.Height + 19;
             pnode.name = processing.Name;
-            WorkflowEdge edge1 = dataIn.CreateWorkflowEdge();
-            inNode.AddEdgeToOutput(edge1, 0);
-            edge1.fromNode = inNode;
-            edge1.fromOutputIndex = 0;
-            edge1.toNode = pnode;
-            edge1.toInputIndex = 0;
-            pnode.SetEdgeToInput(edge1, 0);
-            edges.Add(edge1);
+            WorkflowEdge inEdge = dataIn.CreateWorkflowEdge();
+            inNode.AddEdgeToOutput(inEdge, 0);
+            inEdge.fromNode = inNode;
+            inEdge.fromOutputIndex = 0;
+            inEdge.toNode = pnode;
+            inEdge.toInputIndex = 0;
+            pnode.SetEdgeToInput(inEdge, 0);
+            edges.Add(inEdge);
             AddNode(pnode);
             // Reserves output slots for the main table plus every supplementary table and
             // document, so the later AddEdgeToOutput calls have a slot to fill.
@@ -389,11 +385,11 @@ namespace PerseusLib.Workflow
             pnode.cleanup = delegate
             {
                 RemoveNode(pnode);
-                RemoveEdge(edge1);
+                RemoveEdge(inEdge);
             };
             pnode.processInfo = pinfo;
             Func<Tuple<IMatrixData[], IDocumentData[]>> func = dataOut.CreateProcessingAction(processing, parameters, pinfo);
-            pnode.thread = new Thread(delegate () { Process1(func, pnode, dataOut, parameters, addData, invalidateGraphics, errMsg); });
+            pnode.thread = new Thread(delegate () { RunProcess(func, pnode, dataOut, parameters, addData, invalidateGraphics, errMsg); });
             return pnode;
         }
 
@@ -417,21 +413,21 @@ namespace PerseusLib.Workflow
             pnode.y = inNode.y + inNode.Height + 19;
             pnode.name = analysis.Name;
             var pinfo = new ProcessInfo(settings, setStatusString, setProgress, analysis.GetMaxThreads(parameters), null);
-            WorkflowEdge edge1 = dataIn.CreateWorkflowEdge();
-            inNode.AddEdgeToOutput(edge1, 0);
-            edge1.fromNode = inNode;
-            edge1.fromOutputIndex = 0;
-            edge1.toNode = pnode;
-            edge1.toInputIndex = 0;
-            pnode.SetEdgeToInput(edge1, 0);
-            edges.Add(edge1);
+            WorkflowEdge inEdge = dataIn.CreateWorkflowEdge();
+            inNode.AddEdgeToOutput(inEdge, 0);
+            inEdge.fromNode = inNode;
+            inEdge.fromOutputIndex = 0;
+            inEdge.toNode = pnode;
+            inEdge.toInputIndex = 0;
+            pnode.SetEdgeToInput(inEdge, 0);
+            edges.Add(inEdge);
             AddNode(pnode);
             pnode.EnsureOutput(0);
             pnode.status = ActivityNodeStatus.NotStarted;
             pnode.cleanup = delegate
             {
                 RemoveNode(pnode);
-                RemoveEdge(edge1);
+                RemoveEdge(inEdge);
             };
             pnode.processInfo = pinfo;
             Func<IAnalysisResult> func = dataIn.CreateAnalysisAction(analysis, parameters, pinfo);
@@ -448,19 +444,19 @@ namespace PerseusLib.Workflow
         /// </summary>
         public void AddDataFromAnalysis(InternalData data, DataNode inNode, int resultIndex)
         {
-            WorkflowEdge edge1 = data.CreateWorkflowEdge();
-            inNode.AddEdgeToOutput(edge1, 1 + resultIndex);
-            edge1.fromNode = inNode;
-            edge1.fromOutputIndex = 1 + resultIndex;
+            WorkflowEdge edge = data.CreateWorkflowEdge();
+            inNode.AddEdgeToOutput(edge, 1 + resultIndex);
+            edge.fromNode = inNode;
+            edge.fromOutputIndex = 1 + resultIndex;
             DataNode pnode = data.CreateDataNode();
             pnode.x = inNode.x;
             pnode.y = inNode.y + inNode.Height + 19;
-            edge1.toNode = pnode;
-            edge1.toInputIndex = 0;
-            pnode.SetEdgeToInput(edge1, 0);
+            edge.toNode = pnode;
+            edge.toInputIndex = 0;
+            pnode.SetEdgeToInput(edge, 0);
             pnode.EnsureOutput(0);
             AddNode(pnode);
-            edges.Add(edge1);
+            edges.Add(edge);
         }
 
 
@@ -484,21 +480,21 @@ namespace PerseusLib.Workflow
             pnode.x = inNode.x;
             pnode.y = inNode.y + inNode.Height + 19;
             pnode.name = processing.Name;
-            WorkflowEdge edge1 = dataIn.CreateWorkflowEdge();
-            inNode.AddEdgeToOutput(edge1, 0);
-            edge1.fromNode = inNode;
-            edge1.fromOutputIndex = 0;
-            edge1.toNode = pnode;
-            edge1.toInputIndex = 0;
-            pnode.SetEdgeToInput(edge1, 0);
-            edges.Add(edge1);
+            WorkflowEdge inEdge = dataIn.CreateWorkflowEdge();
+            inNode.AddEdgeToOutput(inEdge, 0);
+            inEdge.fromNode = inNode;
+            inEdge.fromOutputIndex = 0;
+            inEdge.toNode = pnode;
+            inEdge.toInputIndex = 0;
+            pnode.SetEdgeToInput(inEdge, 0);
+            edges.Add(inEdge);
             AddNode(pnode);
             pnode.EnsureOutput(processing.NumSupplTables + processing.NumDocuments);
             pnode.status = ActivityNodeStatus.NotStarted;
             pnode.cleanup = delegate
             {
                 RemoveNode(pnode);
-                RemoveEdge(edge1);
+                RemoveEdge(inEdge);
             };
             pnode.processInfo = pinfo;
 
@@ -520,25 +516,25 @@ namespace PerseusLib.Workflow
             pnode.x = inNode.x;
             pnode.y = inNode.y + inNode.Height + 19;
             pnode.name = processing.Name;
-            WorkflowEdge edge1 = dataIn.CreateWorkflowEdge();
-            inNode.AddEdgeToOutput(edge1, 0);
-            edge1.fromNode = inNode;
-            edge1.fromOutputIndex = 0;
-            edge1.toNode = pnode;
-            edge1.toInputIndex = 0;
-            pnode.SetEdgeToInput(edge1, 0);
-            edges.Add(edge1);
+            WorkflowEdge inEdge = dataIn.CreateWorkflowEdge();
+            inNode.AddEdgeToOutput(inEdge, 0);
+            inEdge.fromNode = inNode;
+            inEdge.fromOutputIndex = 0;
+            inEdge.toNode = pnode;
+            inEdge.toInputIndex = 0;
+            pnode.SetEdgeToInput(inEdge, 0);
+            edges.Add(inEdge);
             AddNode(pnode);
             pnode.EnsureOutput(processing.NumSupplTables + processing.NumDocuments);
             pnode.status = ActivityNodeStatus.NotStarted;
             pnode.cleanup = delegate
             {
                 RemoveNode(pnode);
-                RemoveEdge(edge1);
+                RemoveEdge(inEdge);
             };
             pnode.processInfo = pinfo;
             Func<Tuple<IMatrixData[], IDocumentData[]>> func = dataOut.CreateFromMatrixAction(dataIn, processing, parameters, pinfo);
-            pnode.thread = new Thread(delegate () { FromMatrix1(func, pnode, dataOut, parameters, addData, invalidateGraphics, errMsg); });
+            pnode.thread = new Thread(delegate () { RunFromMatrix(func, pnode, dataOut, parameters, addData, invalidateGraphics, errMsg); });
             return pnode;
         }
 
@@ -547,28 +543,27 @@ namespace PerseusLib.Workflow
             Action<InternalData, bool> addData, Action invalidateGraphics, Settings settings, Action<string> setStatusString,
             Action<int> setProgress, Action<string> errMsg, DataType2 type)
         {
-            int N = data.Length;
             ActivityNode pnode = data[0].CreateMultiProcessingNode(processing.NumSupplTables);
-            WorkflowEdge[] E = new WorkflowEdge[N];
-            DataNode[] inNode = new DataNode[N];
-            for (int i = 0; i < E.Length; i++)
+            WorkflowEdge[] inEdges = new WorkflowEdge[data.Length];
+            DataNode[] inNodes = new DataNode[data.Length];
+            for (int i = 0; i < inEdges.Length; i++)
             {
-                E[i] = new WorkflowEdge();
-                E[i].DataType = DataType2.Matrix;
-                inNode[i] = GetDataNode(data[i].Id, data[i].DataType2);
-                inNode[i].AddEdgeToOutput(E[i], 0);
-                E[i].fromNode = inNode[i];
-                E[i].fromOutputIndex = 0;
-                E[i].toNode = pnode;
-                E[i].toInputIndex = i;
-                pnode.SetEdgeToInput(E[i], i);
-                edges.Add(E[i]);
+                inEdges[i] = new WorkflowEdge();
+                inEdges[i].DataType = DataType2.Matrix;
+                inNodes[i] = GetDataNode(data[i].Id, data[i].DataType2);
+                inNodes[i].AddEdgeToOutput(inEdges[i], 0);
+                inEdges[i].fromNode = inNodes[i];
+                inEdges[i].fromOutputIndex = 0;
+                inEdges[i].toNode = pnode;
+                inEdges[i].toInputIndex = i;
+                pnode.SetEdgeToInput(inEdges[i], i);
+                edges.Add(inEdges[i]);
             }
 
             ProcessInfo pinfo = new ProcessInfo(settings, setStatusString, setProgress, processing.GetMaxThreads(parameters), null);
             pnode.parameters = parameters;
-            pnode.x = inNode[0].x;
-            pnode.y = inNode[0].y + inNode[0].Height + 19;
+            pnode.x = inNodes[0].x;
+            pnode.y = inNodes[0].y + inNodes[0].Height + 19;
             pnode.name = processing.Name;
             AddNode(pnode);
             pnode.EnsureOutput(processing.NumSupplTables + processing.NumDocuments);
@@ -576,12 +571,12 @@ namespace PerseusLib.Workflow
             pnode.cleanup = delegate
             {
                 RemoveNode(pnode);
-                foreach (WorkflowEdge edge in E) RemoveEdge(edge);
+                foreach (WorkflowEdge edge in inEdges) RemoveEdge(edge);
             };
             pnode.processInfo = pinfo;
             Func<Tuple<InternalData, IMatrixData[], IDocumentData[]>> func = data[0].CreateMultiProcessingAction(processing,
                 data, parameters, pinfo);
-            pnode.thread = new Thread(delegate () { MultiProcess1(func, pnode, parameters, addData, invalidateGraphics, errMsg); });
+            pnode.thread = new Thread(delegate () { RunMultiProcess(func, pnode, parameters, addData, invalidateGraphics, errMsg); });
             return pnode;
         }
 
@@ -592,7 +587,7 @@ namespace PerseusLib.Workflow
         /// example, if the smallest x after the move is 10, all nodes move right by 20. The canvas
         /// then grows to keep a 100 pixel margin past the furthest node, but it never shrinks.
         /// </summary>
-        internal void ShiftSetectedNodes(int deltaX, int deltaY)
+        internal void ShiftSelectedNodes(int deltaX, int deltaY)
         {
             int minX = int.MaxValue;
             int minY = int.MaxValue;
@@ -684,15 +679,15 @@ namespace PerseusLib.Workflow
                 node.x += w;
         }
 
-        internal void CompleteSetectionDownstream()
+        internal void CompleteSelectionDownstream()
         {
-            CompleteSetectionDownstream(selectedNodes);
+            CompleteSelectionDownstream(selectedNodes);
         }
 
 
-        internal void CompleteSetectionUpstream()
+        internal void CompleteSelectionUpstream()
         {
-            CompleteSetectionUpstream(selectedNodes);
+            CompleteSelectionUpstream(selectedNodes);
         }
 
 
@@ -705,8 +700,8 @@ namespace PerseusLib.Workflow
             {
                 if (node is ActivityNode)
                 {
-                    ActivityNode node1 = (ActivityNode)node;
-                    if (node1.status == ActivityNodeStatus.Running)
+                    ActivityNode activityNode = (ActivityNode)node;
+                    if (activityNode.status == ActivityNodeStatus.Running)
                         return true;
                 }
             }
@@ -767,9 +762,9 @@ namespace PerseusLib.Workflow
 
         private WorkflowNode GetIntersectingNode(WorkflowNode node)
         {
-            foreach (WorkflowNode node1 in nodes)
+            foreach (WorkflowNode other in nodes)
             {
-                if (node1.Intersects(node)) return node1;
+                if (other.Intersects(node)) return other;
             }
             return null;
         }
@@ -828,13 +823,13 @@ namespace PerseusLib.Workflow
             addData(data, false);
             if (supplTables != null)
             {
-                foreach (InternalData data1 in supplTables)
-                    addData(data1, true);
+                foreach (InternalData supplTable in supplTables)
+                    addData(supplTable, true);
             }
             if (documents != null)
             {
-                foreach (InternalData data1 in documents)
-                    addData(data1, true);
+                foreach (InternalData document in documents)
+                    addData(document, true);
             }
         }
 
@@ -843,7 +838,7 @@ namespace PerseusLib.Workflow
         /// Thread body for a processing step. It uses the same exception and abort handling as
         /// Upload, then registers the pre-cloned output table and any supplementary results.
         /// </summary>
-        private void Process1(Func<Tuple<IMatrixData[], IDocumentData[]>> func,
+        private void RunProcess(Func<Tuple<IMatrixData[], IDocumentData[]>> func,
             ActivityNode pnode, InternalData dataOut, Parameters parameters, Action<InternalData, bool> addData,
             Action invalidateGraphics, Action<string> errMsg)
         {
@@ -902,9 +897,9 @@ namespace PerseusLib.Workflow
 
 
         /// <summary>
-        /// Thread body for a from-matrix step. Its handling and registration match Process1.
+        /// Thread body for a from-matrix step. Its handling and registration match RunProcess.
         /// </summary>
-        private void FromMatrix1(Func<Tuple<IMatrixData[], IDocumentData[]>> func, ActivityNode pnode, InternalData dataOut, Parameters parameters,
+        private void RunFromMatrix(Func<Tuple<IMatrixData[], IDocumentData[]>> func, ActivityNode pnode, InternalData dataOut, Parameters parameters,
             Action<InternalData, bool> addData, Action invalidateGraphics, Action<string> errMsg)
         {
             IMatrixData[] supplTables = null;
@@ -965,13 +960,13 @@ namespace PerseusLib.Workflow
         /// Thread body for a multi-input step. The main table registered here is the one the action
         /// returned.
         /// </summary>
-        private void MultiProcess1(Func<Tuple<InternalData, IMatrixData[], IDocumentData[]>> func, ActivityNode pnode,
+        private void RunMultiProcess(Func<Tuple<InternalData, IMatrixData[], IDocumentData[]>> func, ActivityNode pnode,
             Parameters parameters,
             Action<InternalData, bool> addData, Action invalidateGraphics, Action<string> errMsg)
         {
             IMatrixData[] supplTables = null;
             IDocumentData[] documents = null;
-            InternalData result1;
+            InternalData outData;
             bool result;
             if (BuildType.debug)
             {
@@ -979,7 +974,7 @@ namespace PerseusLib.Workflow
                     func,
                     pnode,
                     parameters,
-                    out result1,
+                    out outData,
                     ref supplTables,
                     ref documents,
                     invalidateGraphics,
@@ -994,7 +989,7 @@ namespace PerseusLib.Workflow
                         func,
                         pnode,
                         parameters,
-                        out result1,
+                        out outData,
                         ref supplTables,
                         ref documents,
                         invalidateGraphics,
@@ -1010,7 +1005,7 @@ namespace PerseusLib.Workflow
                     return;
                 }
             }
-            addData(result1, false);
+            addData(outData, false);
             if (supplTables != null)
             {
                 foreach (InternalData data in supplTables)
@@ -1029,7 +1024,7 @@ namespace PerseusLib.Workflow
         /// an analysis adds no data node of its own.
         /// </summary>
         private void Analyze(Func<IAnalysisResult> func, ActivityNode pnode, InternalData dataIn,
-            IActivity analysis, Parameters parameters, Action<IAnalysisResult > processResult,
+            IActivity analysis, Parameters parameters, Action<IAnalysisResult> processResult,
             Action invalidateGraphics, Action<string> errMsg, DataType2 type)
         {
             if (BuildType.debug)
@@ -1117,14 +1112,13 @@ namespace PerseusLib.Workflow
             ChangeSize(inNode);
             processResult(result);
             invalidate();
-            return;
         }
 
 
         /// <summary>
         /// Thread body for an export. Its exception handling matches the other steps.
         /// </summary>
-        private static void Export1(Action action,
+        private static void RunExport(Action action,
             ActivityNode pnode, Parameters parameters,
             Action invalidateGraphics, Action<string> errMsg)
         {
@@ -1191,7 +1185,6 @@ namespace PerseusLib.Workflow
             pnode.status = ActivityNodeStatus.Done;
             pnode.timeSpan = elapsed;
             invalidate();
-            return;
         }
 
 
@@ -1202,13 +1195,13 @@ namespace PerseusLib.Workflow
         /// the supplementary tables, then the documents.
         /// </summary>
         private bool MultiProcess(Func<Tuple<InternalData, IMatrixData[], IDocumentData[]>> func,
-            ActivityNode pnode, Parameters parameters, out InternalData result1,
+            ActivityNode pnode, Parameters parameters, out InternalData outData,
             ref IMatrixData[] supplTables, ref IDocumentData[] documents,
             Action invalidate, Action<string> errMsg)
         {
             if (parameters == null)
             {
-                result1 = null;
+                outData = null;
                 pnode.cleanup();
                 invalidate();
                 return false;
@@ -1217,7 +1210,7 @@ namespace PerseusLib.Workflow
             pnode.status = ActivityNodeStatus.Running;
             invalidate();
             Tuple<InternalData, IMatrixData[], IDocumentData[]> result = func();
-            result1 = result.Item1;
+            outData = result.Item1;
             supplTables = result.Item2;
             documents = result.Item3;
             TimeSpan elapsed = DateTime.Now - tm;
@@ -1230,20 +1223,20 @@ namespace PerseusLib.Workflow
             }
             pnode.status = ActivityNodeStatus.Done;
             pnode.timeSpan = elapsed;
-            DataNode outNode = result1.CreateDataNode();
+            DataNode outNode = outData.CreateDataNode();
             outNode.x = pnode.x;
             outNode.y = pnode.y + pnode.Height + 19;
-            WorkflowEdge edge2 = new WorkflowEdge();
-            edge2.DataType = DataType2.Matrix;
-            pnode.AddEdgeToOutput(edge2, 0);
-            edge2.fromNode = pnode;
-            edge2.fromOutputIndex = 0;
-            edge2.toNode = outNode;
-            edge2.toInputIndex = 0;
-            outNode.SetEdgeToInput(edge2, 0);
+            WorkflowEdge outEdge = new WorkflowEdge();
+            outEdge.DataType = DataType2.Matrix;
+            pnode.AddEdgeToOutput(outEdge, 0);
+            outEdge.fromNode = pnode;
+            outEdge.fromOutputIndex = 0;
+            outEdge.toNode = outNode;
+            outEdge.toInputIndex = 0;
+            outNode.SetEdgeToInput(outEdge, 0);
             outNode.EnsureOutput(0);
             AddNode(outNode);
-            edges.Add(edge2);
+            edges.Add(outEdge);
             int numSuppl = 0;
             DataNode[] supplNodes = new DataNode[0];
             if (supplTables != null && supplTables.Length > 0)
@@ -1258,17 +1251,17 @@ namespace PerseusLib.Workflow
                     // each 10 pixels right of the previous one.
                     supplNodes[i].x = (i == 0 ? pnode.x : supplNodes[i - 1].x + supplNodes[i - 1].Width + 10);
                     supplNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Matrix;
-                    pnode.AddEdgeToOutput(edge3, i + 1);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1;
-                    edge3.toNode = supplNodes[i];
-                    edge3.toInputIndex = 0;
-                    supplNodes[i].SetEdgeToInput(edge3, 0);
+                    WorkflowEdge supplEdge = new WorkflowEdge();
+                    supplEdge.DataType = DataType2.Matrix;
+                    pnode.AddEdgeToOutput(supplEdge, i + 1);
+                    supplEdge.fromNode = pnode;
+                    supplEdge.fromOutputIndex = i + 1;
+                    supplEdge.toNode = supplNodes[i];
+                    supplEdge.toInputIndex = 0;
+                    supplNodes[i].SetEdgeToInput(supplEdge, 0);
                     supplNodes[i].EnsureOutput(0);
                     AddNode(supplNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(supplEdge);
                 }
             }
             if (documents != null && documents.Length > 0)
@@ -1284,19 +1277,19 @@ namespace PerseusLib.Workflow
                     docNodes[i] = data.CreateDataNode();
                     docNodes[i].x = x;
                     docNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Document;
+                    WorkflowEdge docEdge = new WorkflowEdge();
+                    docEdge.DataType = DataType2.Document;
                     // Documents are indexed after the supplementary tables. With numSuppl = 2,
                     // document 0 goes to output slot 3.
-                    pnode.AddEdgeToOutput(edge3, i + 1 + numSuppl);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1 + numSuppl;
-                    edge3.toNode = docNodes[i];
-                    edge3.toInputIndex = 0;
-                    docNodes[i].SetEdgeToInput(edge3, 0);
+                    pnode.AddEdgeToOutput(docEdge, i + 1 + numSuppl);
+                    docEdge.fromNode = pnode;
+                    docEdge.fromOutputIndex = i + 1 + numSuppl;
+                    docEdge.toNode = docNodes[i];
+                    docEdge.toInputIndex = 0;
+                    docNodes[i].SetEdgeToInput(docEdge, 0);
                     docNodes[i].EnsureOutput(0);
                     AddNode(docNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(docEdge);
                 }
             }
             invalidate();
@@ -1331,16 +1324,16 @@ namespace PerseusLib.Workflow
             DataNode outNode = dataOut.CreateDataNode();
             outNode.x = pnode.x;
             outNode.y = pnode.y + pnode.Height + 19;
-            WorkflowEdge edge2 = dataOut.CreateWorkflowEdge();
-            pnode.AddEdgeToOutput(edge2, 0);
-            edge2.fromNode = pnode;
-            edge2.fromOutputIndex = 0;
-            edge2.toNode = outNode;
-            edge2.toInputIndex = 0;
-            outNode.SetEdgeToInput(edge2, 0);
+            WorkflowEdge outEdge = dataOut.CreateWorkflowEdge();
+            pnode.AddEdgeToOutput(outEdge, 0);
+            outEdge.fromNode = pnode;
+            outEdge.fromOutputIndex = 0;
+            outEdge.toNode = outNode;
+            outEdge.toInputIndex = 0;
+            outNode.SetEdgeToInput(outEdge, 0);
             outNode.EnsureOutput(0);
             AddNode(outNode);
-            edges.Add(edge2);
+            edges.Add(outEdge);
             int numSuppl = 0;
             DataNode[] supplNodes = new DataNode[0];
             if (supplTables != null && supplTables.Length > 0)
@@ -1353,17 +1346,17 @@ namespace PerseusLib.Workflow
                     supplNodes[i] = data.CreateDataNode();
                     supplNodes[i].x = (i == 0 ? pnode.x : supplNodes[i - 1].x + supplNodes[i - 1].Width + 10);
                     supplNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Matrix;
-                    pnode.AddEdgeToOutput(edge3, i + 1);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1;
-                    edge3.toNode = supplNodes[i];
-                    edge3.toInputIndex = 0;
-                    supplNodes[i].SetEdgeToInput(edge3, 0);
+                    WorkflowEdge supplEdge = new WorkflowEdge();
+                    supplEdge.DataType = DataType2.Matrix;
+                    pnode.AddEdgeToOutput(supplEdge, i + 1);
+                    supplEdge.fromNode = pnode;
+                    supplEdge.fromOutputIndex = i + 1;
+                    supplEdge.toNode = supplNodes[i];
+                    supplEdge.toInputIndex = 0;
+                    supplNodes[i].SetEdgeToInput(supplEdge, 0);
                     supplNodes[i].EnsureOutput(0);
                     AddNode(supplNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(supplEdge);
                 }
             }
             if (documents != null && documents.Length > 0)
@@ -1379,17 +1372,17 @@ namespace PerseusLib.Workflow
                     docNodes[i] = data.CreateDataNode();
                     docNodes[i].x = x;
                     docNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Document;
-                    pnode.AddEdgeToOutput(edge3, i + 1 + numSuppl);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1 + numSuppl;
-                    edge3.toNode = docNodes[i];
-                    edge3.toInputIndex = 0;
-                    docNodes[i].SetEdgeToInput(edge3, 0);
+                    WorkflowEdge docEdge = new WorkflowEdge();
+                    docEdge.DataType = DataType2.Document;
+                    pnode.AddEdgeToOutput(docEdge, i + 1 + numSuppl);
+                    docEdge.fromNode = pnode;
+                    docEdge.fromOutputIndex = i + 1 + numSuppl;
+                    docEdge.toNode = docNodes[i];
+                    docEdge.toInputIndex = 0;
+                    docNodes[i].SetEdgeToInput(docEdge, 0);
                     docNodes[i].EnsureOutput(0);
                     AddNode(docNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(docEdge);
                 }
             }
             invalidate();
@@ -1439,17 +1432,17 @@ namespace PerseusLib.Workflow
             DataNode outNode = dataOut.CreateDataNode();
             outNode.x = pnode.x;
             outNode.y = pnode.y + pnode.Height + 19;
-            WorkflowEdge edge2 = new WorkflowEdge();
-            edge2.DataType = DataType2.Matrix;
-            pnode.AddEdgeToOutput(edge2, 0);
-            edge2.fromNode = pnode;
-            edge2.fromOutputIndex = 0;
-            edge2.toNode = outNode;
-            edge2.toInputIndex = 0;
-            outNode.SetEdgeToInput(edge2, 0);
+            WorkflowEdge outEdge = new WorkflowEdge();
+            outEdge.DataType = DataType2.Matrix;
+            pnode.AddEdgeToOutput(outEdge, 0);
+            outEdge.fromNode = pnode;
+            outEdge.fromOutputIndex = 0;
+            outEdge.toNode = outNode;
+            outEdge.toInputIndex = 0;
+            outNode.SetEdgeToInput(outEdge, 0);
             outNode.EnsureOutput(0);
             AddNode(outNode);
-            edges.Add(edge2);
+            edges.Add(outEdge);
             int numSuppl = 0;
             DataNode[] supplNodes = new DataNode[0];
             if (supplTables != null && supplTables.Length > 0)
@@ -1462,17 +1455,17 @@ namespace PerseusLib.Workflow
                     supplNodes[i] = data.CreateDataNode();
                     supplNodes[i].x = (i == 0 ? pnode.x : supplNodes[i - 1].x + supplNodes[i - 1].Width + 10);
                     supplNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Matrix;
-                    pnode.AddEdgeToOutput(edge3, i + 1);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1;
-                    edge3.toNode = supplNodes[i];
-                    edge3.toInputIndex = 0;
-                    supplNodes[i].SetEdgeToInput(edge3, 0);
+                    WorkflowEdge supplEdge = new WorkflowEdge();
+                    supplEdge.DataType = DataType2.Matrix;
+                    pnode.AddEdgeToOutput(supplEdge, i + 1);
+                    supplEdge.fromNode = pnode;
+                    supplEdge.fromOutputIndex = i + 1;
+                    supplEdge.toNode = supplNodes[i];
+                    supplEdge.toInputIndex = 0;
+                    supplNodes[i].SetEdgeToInput(supplEdge, 0);
                     supplNodes[i].EnsureOutput(0);
                     AddNode(supplNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(supplEdge);
                 }
             }
             if (documents != null && documents.Length > 0)
@@ -1491,17 +1484,17 @@ namespace PerseusLib.Workflow
                     docNodes[i] = data.CreateDataNode();
                     docNodes[i].x = x;
                     docNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Document;
-                    pnode.AddEdgeToOutput(edge3, i + 1 + numSuppl);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1 + numSuppl;
-                    edge3.toNode = docNodes[i];
-                    edge3.toInputIndex = 0;
-                    docNodes[i].SetEdgeToInput(edge3, 0);
+                    WorkflowEdge docEdge = new WorkflowEdge();
+                    docEdge.DataType = DataType2.Document;
+                    pnode.AddEdgeToOutput(docEdge, i + 1 + numSuppl);
+                    docEdge.fromNode = pnode;
+                    docEdge.fromOutputIndex = i + 1 + numSuppl;
+                    docEdge.toNode = docNodes[i];
+                    docEdge.toInputIndex = 0;
+                    docNodes[i].SetEdgeToInput(docEdge, 0);
                     docNodes[i].EnsureOutput(0);
                     AddNode(docNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(docEdge);
                 }
             }
             invalidate();
@@ -1544,17 +1537,17 @@ namespace PerseusLib.Workflow
             DataNode outNode = dataOut.CreateDataNode();
             outNode.x = pnode.x;
             outNode.y = pnode.y + pnode.Height + 19;
-            WorkflowEdge edge2 = new WorkflowEdge();
-            edge2.DataType = DataType2.Matrix;
-            pnode.AddEdgeToOutput(edge2, 0);
-            edge2.fromNode = pnode;
-            edge2.fromOutputIndex = 0;
-            edge2.toNode = outNode;
-            edge2.toInputIndex = 0;
-            outNode.SetEdgeToInput(edge2, 0);
+            WorkflowEdge outEdge = new WorkflowEdge();
+            outEdge.DataType = DataType2.Matrix;
+            pnode.AddEdgeToOutput(outEdge, 0);
+            outEdge.fromNode = pnode;
+            outEdge.fromOutputIndex = 0;
+            outEdge.toNode = outNode;
+            outEdge.toInputIndex = 0;
+            outNode.SetEdgeToInput(outEdge, 0);
             outNode.EnsureOutput(0);
             AddNode(outNode);
-            edges.Add(edge2);
+            edges.Add(outEdge);
             int numSuppl = 0;
             DataNode[] supplNodes = new DataNode[0];
             if (supplTables != null && supplTables.Length > 0)
@@ -1567,17 +1560,17 @@ namespace PerseusLib.Workflow
                     supplNodes[i] = data.CreateDataNode();
                     supplNodes[i].x = (i == 0 ? pnode.x : supplNodes[i - 1].x + supplNodes[i - 1].Width + 10);
                     supplNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Matrix;
-                    pnode.AddEdgeToOutput(edge3, i + 1);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1;
-                    edge3.toNode = supplNodes[i];
-                    edge3.toInputIndex = 0;
-                    supplNodes[i].SetEdgeToInput(edge3, 0);
+                    WorkflowEdge supplEdge = new WorkflowEdge();
+                    supplEdge.DataType = DataType2.Matrix;
+                    pnode.AddEdgeToOutput(supplEdge, i + 1);
+                    supplEdge.fromNode = pnode;
+                    supplEdge.fromOutputIndex = i + 1;
+                    supplEdge.toNode = supplNodes[i];
+                    supplEdge.toInputIndex = 0;
+                    supplNodes[i].SetEdgeToInput(supplEdge, 0);
                     supplNodes[i].EnsureOutput(0);
                     AddNode(supplNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(supplEdge);
                 }
             }
             if (documents != null && documents.Length > 0)
@@ -1593,17 +1586,17 @@ namespace PerseusLib.Workflow
                     docNodes[i] = data.CreateDataNode();
                     docNodes[i].x = x;
                     docNodes[i].y = pnode.y + pnode.Height + 19;
-                    WorkflowEdge edge3 = new WorkflowEdge();
-                    edge3.DataType = DataType2.Document;
-                    pnode.AddEdgeToOutput(edge3, i + 1 + numSuppl);
-                    edge3.fromNode = pnode;
-                    edge3.fromOutputIndex = i + 1 + numSuppl;
-                    edge3.toNode = docNodes[i];
-                    edge3.toInputIndex = 0;
-                    docNodes[i].SetEdgeToInput(edge3, 0);
+                    WorkflowEdge docEdge = new WorkflowEdge();
+                    docEdge.DataType = DataType2.Document;
+                    pnode.AddEdgeToOutput(docEdge, i + 1 + numSuppl);
+                    docEdge.fromNode = pnode;
+                    docEdge.fromOutputIndex = i + 1 + numSuppl;
+                    docEdge.toNode = docNodes[i];
+                    docEdge.toInputIndex = 0;
+                    docNodes[i].SetEdgeToInput(docEdge, 0);
                     docNodes[i].EnsureOutput(0);
                     AddNode(docNodes[i]);
-                    edges.Add(edge3);
+                    edges.Add(docEdge);
                 }
             }
             invalidate();
@@ -1633,16 +1626,16 @@ namespace PerseusLib.Workflow
         /// Ids are matched together with the data type, so one id may occur once per type. Throws
         /// if there is no match, so callers may use the result without a null check.
         /// </summary>
-        public DataNode GetDataNode(int uuid, DataType2 type)
+        public DataNode GetDataNode(int id, DataType2 type)
         {
             foreach (WorkflowNode node in nodes)
             {
                 if (!(node is DataNode)) continue;
-                DataNode node1 = (DataNode)node;
-                if (node1.DataType != type) continue;
-                if (uuid == node1.id) return node1;
+                DataNode dataNode = (DataNode)node;
+                if (dataNode.DataType != type) continue;
+                if (id == dataNode.id) return dataNode;
             }
-            throw new Exception("Data node does not exist: " + uuid);
+            throw new Exception("Data node does not exist: " + id);
         }
 
 
@@ -1652,9 +1645,9 @@ namespace PerseusLib.Workflow
             foreach (WorkflowNode node in nodes)
             {
                 if (!(node is DataNode)) continue;
-                DataNode node1 = (DataNode)node;
-                if (node1.DataType != type) continue;
-                result.Add(node1);
+                DataNode dataNode = (DataNode)node;
+                if (dataNode.DataType != type) continue;
+                result.Add(dataNode);
             }
             return result.ToArray();
         }
@@ -1666,9 +1659,9 @@ namespace PerseusLib.Workflow
             foreach (WorkflowNode node in selectedNodes)
             {
                 if (!(node is DataNode)) continue;
-                DataNode node1 = (DataNode)node;
-                if (node1.DataType != type) continue;
-                result.Add(node1);
+                DataNode dataNode = (DataNode)node;
+                if (dataNode.DataType != type) continue;
+                result.Add(dataNode);
             }
             return result.ToArray();
         }
@@ -1680,8 +1673,8 @@ namespace PerseusLib.Workflow
             foreach (WorkflowNode node in selectedNodes)
             {
                 if (!(node is DataNode)) continue;
-                DataNode node1 = (DataNode)node;
-                result.Add(node1);
+                DataNode dataNode = (DataNode)node;
+                result.Add(dataNode);
             }
             return result.ToArray();
         }
@@ -1691,19 +1684,19 @@ namespace PerseusLib.Workflow
         /// Returns early if everything is already selected. Otherwise it adds all descendants of
         /// the selected nodes to the given set.
         /// </summary>
-        private void CompleteSetectionDownstream(ISet<WorkflowNode> selectedNodes1)
+        private void CompleteSelectionDownstream(ISet<WorkflowNode> selection)
         {
-            if (selectedNodes1.Count == nodes.Count) return;
-            foreach (WorkflowNode node in selectedNodes1.ToArray())
-                SelectChildren(node, selectedNodes1);
+            if (selection.Count == nodes.Count) return;
+            foreach (WorkflowNode node in selection.ToArray())
+                SelectChildren(node, selection);
         }
 
 
-        internal void CompleteSetectionUpstream(ISet<WorkflowNode> selectedNodes1)
+        internal void CompleteSelectionUpstream(ISet<WorkflowNode> selection)
         {
-            if (selectedNodes1.Count == nodes.Count) return;
-            foreach (WorkflowNode node in selectedNodes1.ToArray())
-                SelectParents(node, selectedNodes1);
+            if (selection.Count == nodes.Count) return;
+            foreach (WorkflowNode node in selection.ToArray())
+                SelectParents(node, selection);
         }
 
 
@@ -1740,11 +1733,11 @@ namespace PerseusLib.Workflow
         private bool SelectionIsDownstreamComplete()
         {
             if (selectedNodes.Count == nodes.Count || selectedNodes.Count == 0) return true;
-            ThreadSafeHashSet<WorkflowNode> selectedNodes1 = new ThreadSafeHashSet<WorkflowNode>();
+            ThreadSafeHashSet<WorkflowNode> completed = new ThreadSafeHashSet<WorkflowNode>();
             foreach (WorkflowNode node in selectedNodes)
-                selectedNodes1.Add(node);
-            CompleteSetectionDownstream(selectedNodes1);
-            return (selectedNodes1.Count == selectedNodes.Count);
+                completed.Add(node);
+            CompleteSelectionDownstream(completed);
+            return completed.Count == selectedNodes.Count;
         }
 
 
@@ -1754,11 +1747,11 @@ namespace PerseusLib.Workflow
         private bool SelectionIsUpstreamComplete()
         {
             if (selectedNodes.Count == nodes.Count || selectedNodes.Count == 0) return true;
-            ThreadSafeHashSet<WorkflowNode> selectedNodes1 = new ThreadSafeHashSet<WorkflowNode>();
+            ThreadSafeHashSet<WorkflowNode> completed = new ThreadSafeHashSet<WorkflowNode>();
             foreach (WorkflowNode node in selectedNodes)
-                selectedNodes1.Add(node);
-            CompleteSetectionUpstream(selectedNodes1);
-            return (selectedNodes1.Count == selectedNodes.Count);
+                completed.Add(node);
+            CompleteSelectionUpstream(completed);
+            return completed.Count == selectedNodes.Count;
         }
     }
 }

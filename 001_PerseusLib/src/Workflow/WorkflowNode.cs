@@ -52,8 +52,8 @@ namespace PerseusLib.Workflow {
             // Ports are spread evenly across the width, each centred in its own slot. With width
             // 100 and 2 inputs, the slot is 50 and the ports sit at x+25 and x+75. This needs at
             // least one input, because the count is the divisor.
-            var width2 = (double) this.Width/this.InputCount;
-            return (int) Math.Round(this.x + (index + 0.5)*width2);
+            var slotWidth = (double) this.Width/this.InputCount;
+            return (int) Math.Round(this.x + (index + 0.5)*slotWidth);
         }
 
         /// <summary>
@@ -64,8 +64,8 @@ namespace PerseusLib.Workflow {
         }
 
         internal int GetOutputPosX(int index) {
-            var width2 = (double) this.Width/this.OutputCount;
-            return (int) Math.Round(this.x + (index + 0.5)*width2);
+            var slotWidth = (double) this.Width/this.OutputCount;
+            return (int) Math.Round(this.x + (index + 0.5)*slotWidth);
         }
 
         internal int GetOutputPosY(int index) {

@@ -1295,13 +1295,13 @@ namespace PerseusLib.Wpf
 
         private void CompleteDownstreamButton_OnClick(object sender, RoutedEventArgs e)
         {
-            workflowModel.CompleteSetectionDownstream();
+            workflowModel.CompleteSelectionDownstream();
             workflowPanel.Invalidate(true);
         }
 
         private void CompleteUpstreamButton_OnClick(object sender, RoutedEventArgs e)
         {
-            workflowModel.CompleteSetectionUpstream();
+            workflowModel.CompleteSelectionUpstream();
             workflowPanel.Invalidate(true);
         }
 

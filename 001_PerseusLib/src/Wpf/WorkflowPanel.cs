@@ -220,7 +220,7 @@ namespace PerseusLib.Wpf
             Point p = ToModel(e.Location);
             if (dragStart.HasValue)
             {
-                Model.ShiftSetectedNodes(p.X - dragStart.Value.X, p.Y - dragStart.Value.Y);
+                Model.ShiftSelectedNodes(p.X - dragStart.Value.X, p.Y - dragStart.Value.Y);
                 dragStart = p;
                 Invalidate(true);
             }
