@@ -29,15 +29,15 @@ namespace PerseusLib
 			var uploads = GetPluginsOfType<IUpload>(activities);
 			if (uploads.Any())
 			{
-				var txt = new ToolStripMenuItem
+				var toolStripMenuItem = new ToolStripMenuItem
 				{
 					Size = new Size(164, 22),
 					Text = "&Load"
 				};
-				menuItem.DropDownItems.Add(txt);
+				menuItem.DropDownItems.Add(toolStripMenuItem);
 				foreach (var upload in uploads)
 				{
-					AddActivity(upload, clickUpload, strip, txt);
+					AddActivity(upload, clickUpload, strip, toolStripMenuItem);
 				}
 				// Each group ends its toolbar buttons with a separator, added even when none of
 				// its activities has a button.
@@ -63,8 +63,8 @@ namespace PerseusLib
 				AddSubMenuRemaining(toolStripMenuItem, processings, clickProcessing, strip);
 				strip.Items.Add(new ToolStripSeparator());
 			}
-			var analysises = GetPluginsOfType<IAnalysis>(activities);
-			if (analysises.Any())
+			var analyses = GetPluginsOfType<IAnalysis>(activities);
+			if (analyses.Any())
 			{
 				var toolStripMenuItem = new ToolStripMenuItem
 				{
@@ -72,13 +72,13 @@ namespace PerseusLib
 					Text = "&Analysis"
 				};
 				menuItem.DropDownItems.Add(toolStripMenuItem);
-				var headings = GetAllHeadings(analysises, analysisHeadingFile);
+				var headings = GetAllHeadings(analyses, analysisHeadingFile);
 				foreach (var heading in headings)
 				{
-					AddToSubMenu(heading, toolStripMenuItem, GetActivitiesByHeading(heading, analysises),
+					AddToSubMenu(heading, toolStripMenuItem, GetActivitiesByHeading(heading, analyses),
 						clickAnalysis, strip);
 				}
-				AddSubMenuRemaining(toolStripMenuItem, analysises, clickAnalysis, strip);
+				AddSubMenuRemaining(toolStripMenuItem, analyses, clickAnalysis, strip);
 				strip.Items.Add(new ToolStripSeparator());
 			}
 			var multiProcessings = GetPluginsOfType<IMultiProcessing>(activities);
@@ -116,7 +116,7 @@ namespace PerseusLib
 			}
 		}
 
-		public static void AddActivity(IActivity activity, EventHandler click, ToolStrip toolStrip1, ToolStripDropDownItem item)
+		public static void AddActivity(IActivity activity, EventHandler click, ToolStrip strip, ToolStripDropDownItem item)
 		{
 			var toolStripMenuItem = new ToolStripMenuItem
 			{
@@ -138,7 +138,7 @@ namespace PerseusLib
 					Text = activity.Name
 				};
 				toolStripButton.Click += click;
-				toolStrip1.Items.Add(toolStripButton);
+				strip.Items.Add(toolStripButton);
 			}
 		}
 
@@ -180,9 +180,9 @@ namespace PerseusLib
 		public static T GetPluginByName<T>(string name) where T : IActivity
 		{
 			// Returns the first match in display-rank order.
-			foreach (var dataProc in from dataProc in GetPlugins<T>() where dataProc.Name.Equals(name) select dataProc)
+			foreach (var plugin in from plugin in GetPlugins<T>() where plugin.Name.Equals(name) select plugin)
 			{
-				return dataProc;
+				return plugin;
 			}
 			throw new System.Exception("Never get here.");
 		}
@@ -191,7 +191,7 @@ namespace PerseusLib
 		{
 			if (e.Data.GetDataPresent(DataFormats.FileDrop))
 			{
-				string[] files = (string[])(e.Data.GetData(DataFormats.FileDrop, false));
+				string[] files = (string[])e.Data.GetData(DataFormats.FileDrop, false);
 				files = GetValidFiles(files);
 				e.Effects = files.Length > 0 ? System.Windows.DragDropEffects.Copy : System.Windows.DragDropEffects.None;
 				return;
@@ -245,12 +245,12 @@ namespace PerseusLib
 		/// <summary>
 		/// Empty and null headings are left out; each heading appears once before sorting.
 		/// </summary>
-		public static string[] GetAllHeadings(IList<IActivityWithHeading> processings, string filename)
+		public static string[] GetAllHeadings(IList<IActivityWithHeading> activities, string filename)
 		{
 			var set = new HashSet<string>();
-			foreach (var dataProc in processings)
+			foreach (var activity in activities)
 			{
-				string heading = dataProc.Heading;
+				string heading = activity.Heading;
 				if (!string.IsNullOrEmpty(heading))
 				{
 					set.Add(heading);
@@ -296,12 +296,12 @@ namespace PerseusLib
 			}
 		}
 
-		public static void AddSubMenuRemaining(ToolStripDropDownItem processingToolStripMenuItem, IEnumerable<IActivityWithHeading> activities,
+		public static void AddSubMenuRemaining(ToolStripDropDownItem parent, IEnumerable<IActivityWithHeading> activities,
 			EventHandler click, ToolStrip strip)
 		{
 			foreach (var activity in GetActivitiesWithoutHeading(activities))
 			{
-				AddActivity(activity, click, strip, processingToolStripMenuItem);
+				AddActivity(activity, click, strip, parent);
 			}
 		}
 
@@ -311,9 +311,9 @@ namespace PerseusLib
 			// Both prefixes are applied to the same folder, ignoring case as Windows does; a file
 			// matching both would be listed twice.
 			string[] dlls = System.IO.Directory.GetFiles(path, "*.dll");
-			string[] files = dlls.Where(f => System.IO.Path.GetFileName(f).ToUpperInvariant().StartsWith("PLUGIN")).ToArray();
-			string[] files1 = dlls.Where(f => System.IO.Path.GetFileName(f).ToUpperInvariant().StartsWith("PERSEUSPLUGIN")).ToArray();
-			return files.Concat(files1);
+			string[] pluginFiles = dlls.Where(f => System.IO.Path.GetFileName(f).ToUpperInvariant().StartsWith("PLUGIN")).ToArray();
+			string[] perseusPluginFiles = dlls.Where(f => System.IO.Path.GetFileName(f).ToUpperInvariant().StartsWith("PERSEUSPLUGIN")).ToArray();
+			return pluginFiles.Concat(perseusPluginFiles);
 		}
 
 		static T[] GetPlugins<T>() where T : IActivity
@@ -344,10 +344,10 @@ namespace PerseusLib
 						// Every type gets a parameterless instance attempt; types that are
 						// abstract, lack such a constructor or throw while constructing are
 						// silently ignored.
-						var getInstance = Activator.CreateInstance(type);
-						if (getInstance is T)
+						var instance = Activator.CreateInstance(type);
+						if (instance is T)
 						{
-							plugins.Add((T)getInstance);
+							plugins.Add((T)instance);
 						}
 					}
 					catch (Exception)
@@ -361,15 +361,15 @@ namespace PerseusLib
 		/// <summary>
 		/// Orders by ascending DisplayRank.
 		/// </summary>
-		static T[] Sort<T>(IList<T> w) where T : IActivity
+		static T[] Sort<T>(IList<T> plugins) where T : IActivity
 		{
-			var ranks = new float[w.Count];
-			for (int i = 0; i < w.Count; i++)
+			var ranks = new float[plugins.Count];
+			for (int i = 0; i < plugins.Count; i++)
 			{
-				ranks[i] = w[i].DisplayRank;
+				ranks[i] = plugins[i].DisplayRank;
 			}
 			var order = ranks.Order();
-			return w.SubArray(order);
+			return plugins.SubArray(order);
 		}
 
 		/// <summary>
@@ -377,12 +377,12 @@ namespace PerseusLib
 		/// first position. Headings not listed get int.MaxValue and so come after all listed ones.
 		/// With no file the order is unchanged.
 		/// </summary>
-		static string[] SortHeading(string[] h, string filename)
+		static string[] SortHeading(string[] headings, string filename)
 		{
 			var file = FileUtils.GetConfigPath() + filename;
 			if (!System.IO.File.Exists(file))
 			{
-				return h;
+				return headings;
 			}
 			var sr = new System.IO.StreamReader(file);
 			string line;
@@ -399,13 +399,13 @@ namespace PerseusLib
 				i++;
 			}
 			sr.Close();
-			var true_order = new int[h.Length];
-			for (int j = 0; j < true_order.Length; j++)
+			var ranks = new int[headings.Length];
+			for (int j = 0; j < ranks.Length; j++)
 			{
-				true_order[j] = trueOrder.ContainsKey(h[j]) ? trueOrder[h[j]] : int.MaxValue;
+				ranks[j] = trueOrder.ContainsKey(headings[j]) ? trueOrder[headings[j]] : int.MaxValue;
 			}
-			var order = true_order.Order();
-			return h.SubArray(order);
+			var order = ranks.Order();
+			return headings.SubArray(order);
 		}
 
 		public static IEnumerable<IActivity> GetActivitiesByHeading(string heading, IEnumerable<IActivityWithHeading> activities)
