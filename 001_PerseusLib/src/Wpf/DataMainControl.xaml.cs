@@ -37,7 +37,7 @@ namespace PerseusLib.Wpf
 
         public DataType2 DataType { get { return Data.DataType2; } }
         public int Id { get { return Data.Id; } }
-        public void SetResultConrol(IAnalysisResult result, Action<InternalData> newData)
+        public void SetResultControl(IAnalysisResult result, Action<InternalData> newData)
         {
             results.Add(result);
             var page = AddTabPage(result.Heading);

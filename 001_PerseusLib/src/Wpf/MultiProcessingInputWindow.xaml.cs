@@ -31,19 +31,19 @@ public partial class MultiProcessingInputWindow : Window
 	/// count is fixed, so Add and Remove are hidden; otherwise Remove starts disabled because the
 	/// table starts at MinNumInput rows.
 	/// </summary>
-	public void Init(IMultiProcessing processing1, DataType2 type1, DataNode[] dataNodes, PerseusMainWindow mainForm1)
+	public void Init(IMultiProcessing processing, DataType2 type, DataNode[] dataNodes, PerseusMainWindow mainForm)
 	{
-		processing = processing1;
-		mainForm = mainForm1;
-		type = type1;
-		base.Title = processing1.Name + " - select input";
+		this.processing = processing;
+		this.mainForm = mainForm;
+		this.type = type;
+		Title = processing.Name + " - select input";
 		// The buttons may still be disabled or hidden from an earlier use of the window.
 		OkButton.IsEnabled = AddButton.IsEnabled = true;
 		AddButton.Visibility = RemoveButton.Visibility = Visibility.Visible;
-		InputTableView.TableModel = CreateTable(processing1, dataNodes);
+		InputTableView.TableModel = CreateTable(processing, dataNodes);
 		InputTableView.MultiSelect = false;
 		InputTableView.Sortable = false;
-		if (processing1.MinNumInput == processing1.MaxNumInput)
+		if (processing.MinNumInput == processing.MaxNumInput)
 		{
 			AddButton.Visibility = Visibility.Hidden;
 			RemoveButton.Visibility = Visibility.Hidden;
@@ -54,16 +54,16 @@ public partial class MultiProcessingInputWindow : Window
 		}
 	}
 
-	internal DataTable2 CreateTable(IMultiProcessing processing1, DataNode[] dataNodes)
+	internal DataTable2 CreateTable(IMultiProcessing processing, DataNode[] dataNodes)
 	{
 		dataNodes = SortNodes(dataNodes);
 		table = new DataTable2("InputTable", "");
 		table.AddColumn("Input name", 200, ColumnType.String, "", Visibility.Visible);
 		table.AddColumn("Input data", 200, ColumnType.String, "", Visibility.Visible);
-		for (int i = 0; i < processing1.MinNumInput; i++)
+		for (int i = 0; i < processing.MinNumInput; i++)
 		{
 			DataRow2 row = table.NewRow();
-			row["Input name"] = processing1.GetInputName(i);
+			row["Input name"] = processing.GetInputName(i);
 			if (dataNodes.Length != 0)
 			{
 				// Data sets are assigned in name order and wrap around: three slots and two data
@@ -86,12 +86,12 @@ public partial class MultiProcessingInputWindow : Window
 	/// </summary>
 	private static DataNode[] SortNodes(IList<DataNode> dataNodes)
 	{
-		string[] array = new string[dataNodes.Count];
-		for (int i = 0; i < array.Length; i++)
+		string[] names = new string[dataNodes.Count];
+		for (int i = 0; i < names.Length; i++)
 		{
-			array[i] = dataNodes[i].name;
+			names[i] = dataNodes[i].name;
 		}
-		int[] indices = BaseLib.Util.ArrayUtils.Order(array);
+		int[] indices = BaseLib.Util.ArrayUtils.Order(names);
 		return BaseLib.Util.ArrayUtils.SubArray(dataNodes, indices);
 	}
 
@@ -101,19 +101,19 @@ public partial class MultiProcessingInputWindow : Window
 		// it counts as a cancel.
 		e.Cancel = true;
 		Ok = false;
-		base.Visibility = Visibility.Hidden;
+		Visibility = Visibility.Hidden;
 	}
 
 	private void CancelButtonClick(object sender, EventArgs e)
 	{
 		Ok = false;
-		base.Visibility = Visibility.Hidden;
+		Visibility = Visibility.Hidden;
 	}
 
 	private void OkButtonClick(object sender, EventArgs e)
 	{
 		Ok = true;
-		base.Visibility = Visibility.Hidden;
+		Visibility = Visibility.Hidden;
 		// Column 1 is "Input data"; the chosen names are passed in row order.
 		mainForm.ContinueMultiProcessing(processing, table.GetStringValuesInColumn(1), type);
 	}

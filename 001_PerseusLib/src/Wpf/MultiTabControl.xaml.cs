@@ -25,19 +25,19 @@ namespace PerseusLib.Wpf{
 		/// </summary>
 		private int activeRow;
 		private int activeColumn;
-		private Action lh;
+		private Action selectionChanged;
 		/// <summary>
 		/// The public event only adds and removes handlers on the private delegate, so
 		/// FireSelectionChange can raise it from inside the class.
 		/// </summary>
 		public event Action SelectionChanged{
-			add{lh += value;}
-			remove{lh -= value;}
+			add{selectionChanged += value;}
+			remove{selectionChanged -= value;}
 		}
 
 		public MultiTabControl(){
 			InitializeComponent();
-			InitializeComponent1();
+			InitializeTabControls();
 		}
 
 
@@ -52,19 +52,19 @@ namespace PerseusLib.Wpf{
 		/// </summary>
 		public System.Windows.UIElement[] Children{
 			get{
-				List<System.Windows.UIElement> l = new List<System.Windows.UIElement>();
+				List<System.Windows.UIElement> children = new List<System.Windows.UIElement>();
 				foreach (List<TabControl> tcs in tabControls){
 					foreach (TabControl tc in tcs){
 						foreach (TabItem tab in tc.Items){
-							l.Add((System.Windows.UIElement) tab.Content);
+							children.Add((System.Windows.UIElement) tab.Content);
 						}
 					}
 				}
-				return l.ToArray();
+				return children.ToArray();
 			}
 		}
 		internal void FireSelectionChange(){
-			if (lh != null) lh();
+			if (selectionChanged != null) selectionChanged();
 		}
 		public bool HasChildControls{
 			get{
@@ -101,10 +101,10 @@ namespace PerseusLib.Wpf{
 		/// group becomes active. For counts [[2,1],[1,0]] it lands in row 1, column 1.
 		/// </summary>
 		public void AddControl(System.Windows.UIElement c, string title, System.Windows.Media.Brush fillBrush){
-			int r, co;
-			TabControl tc = GetNextTabControl(out r, out co);
-			activeRow = r;
-			activeColumn = co;
+			int row, col;
+			TabControl tc = GetNextTabControl(out row, out col);
+			activeRow = row;
+			activeColumn = col;
 			TabItem tp = CreateTabPage(title, fillBrush);
 			tp.Content = c;
 			tc.Items.Add(tp);
@@ -213,8 +213,8 @@ namespace PerseusLib.Wpf{
 		{
 			List<TabControl> newColumn = new List<TabControl>();
 			for (int i = 0; i < nrows; i++) {
-				TabControl tp = CreateTabControl();
-				newColumn.Add(tp);
+				TabControl tc = CreateTabControl();
+				newColumn.Add(tc);
 			}
 			for (int i = 0; i < nrows; i++) {
 				tabControls[i].Add(newColumn[i]);
@@ -251,7 +251,7 @@ namespace PerseusLib.Wpf{
 			AdjustSplitters();
 		}
 
-		private void InitializeComponent1(){
+		private void InitializeTabControls(){
 			TabControl tc = CreateTabControl();
 			tabControls = new List<List<TabControl>>();
 			tabControls.Add(new List<TabControl>());
@@ -369,12 +369,10 @@ namespace PerseusLib.Wpf{
 				RemoveLastColumn();
 			while (nrows > 1)
 				RemoveLastRow();
-			return;
 		}
 		private void MoveControl(int sourceRow, int sourceCol, int destRow, int destCol){
 			TabControl source = tabControls[sourceRow][sourceCol];
 			TabItem tb = (TabItem) source.SelectedItem;
-			System.Windows.UIElement c = (System.Windows.UIElement) tb.Content;
 			activeRow = destRow;
 			activeColumn = destCol;
 			TabControl dest = tabControls[destRow][destCol];
@@ -409,7 +407,7 @@ namespace PerseusLib.Wpf{
 				Margin = new System.Windows.Thickness(-2),
 			};
 			if (background != null) {
-				tp.Header = (object) new System.Windows.Controls.TextBlock
+				tp.Header = new System.Windows.Controls.TextBlock
 				{
 					Text = text,
 					Background = background,

@@ -77,14 +77,14 @@ namespace PerseusLib.Wpf
             dataPropertiesControl = new DataPropertiesControl();
             workflowPanel = new WorkflowPanel {Dock = System.Windows.Forms.DockStyle.Fill, MainWindow = this};
 
-            I1.Source = WpfUtils.LoadBitmap(Properties.Resources.relayoutButton_Image);
-            I2.Source = WpfUtils.LoadBitmap(Properties.Resources.cancelButton_Image);
-            I3.Source = WpfUtils.LoadBitmap(Properties.Resources.removeNodesButton_Image);
-            I4.Source = WpfUtils.LoadBitmap(Properties.Resources.downstreamSelectionButton_Image);
-            I5.Source = WpfUtils.LoadBitmap(Properties.Resources.upstreamSelectionButton_Image);
-            I6.Source = WpfUtils.LoadBitmap(Properties.Resources.exportGraphicsButton_Image);
-            H1.Source = WpfUtils.GetHelpBitmap();
-            H2.Source = WpfUtils.GetMinMaxRibbonBitmap();
+            RelayoutImage.Source = WpfUtils.LoadBitmap(Properties.Resources.relayoutButton_Image);
+            CancelImage.Source = WpfUtils.LoadBitmap(Properties.Resources.cancelButton_Image);
+            RemoveNodesImage.Source = WpfUtils.LoadBitmap(Properties.Resources.removeNodesButton_Image);
+            DownstreamSelectionImage.Source = WpfUtils.LoadBitmap(Properties.Resources.downstreamSelectionButton_Image);
+            UpstreamSelectionImage.Source = WpfUtils.LoadBitmap(Properties.Resources.upstreamSelectionButton_Image);
+            ExportGraphicsImage.Source = WpfUtils.LoadBitmap(Properties.Resources.exportGraphicsButton_Image);
+            HelpImage.Source = WpfUtils.GetHelpBitmap();
+            MinMaxRibbonImage.Source = WpfUtils.GetMinMaxRibbonBitmap();
             HelpMenuItem.ImageSource = WpfUtils.GetHelpBitmap();
             SaveMenuItem.ImageSource = WpfUtils.GetSaveBitmap();
             SaveAsMenuItem.ImageSource = WpfUtils.GetSaveAsBitmap();
@@ -136,8 +136,8 @@ namespace PerseusLib.Wpf
                     Content = activityPropertiesControl,
                     HorizontalScrollBarVisibility = ScrollBarVisibility.Visible
                 });
-                var an = (ActivityNode)selectedNode;
-                activityPropertiesControl.Init(an.parameters, an.TypeName, an.name, an.timeSpan);
+                var activityNode = (ActivityNode)selectedNode;
+                activityPropertiesControl.Init(activityNode.parameters, activityNode.TypeName, activityNode.name, activityNode.timeSpan);
             }
             else
             {
@@ -157,8 +157,8 @@ namespace PerseusLib.Wpf
                     // data node
                     PropertiesGrid.Children.Clear();
                     DataMainControl mc = GetDataNodeControl(dNode.id, dNode.DataType);
-                    IData dataForm = mc != null ? mc.Data : null;
-                    dataPropertiesControl.Init(dataForm, dNode);
+                    IData data = mc != null ? mc.Data : null;
+                    dataPropertiesControl.Init(data, dNode);
                     PropertiesGrid.Children.Add(dataPropertiesControl);
                 }
                 else
@@ -324,11 +324,11 @@ namespace PerseusLib.Wpf
         {
             foreach (var uiElt in MultiTabControl.Children)
             {
-                var p = (DataMainControl)uiElt;
-                if (p.DataType != type)
+                var control = (DataMainControl)uiElt;
+                if (control.DataType != type)
                     continue;
-                if (p.Id == id)
-                    return p;
+                if (control.Id == id)
+                    return control;
             }
             return null;
         }
@@ -398,9 +398,9 @@ namespace PerseusLib.Wpf
 
         }
 
-        private bool LoadSession(string fileName1)
+        private bool LoadSession(string path)
         {
-            var fs = new FileStream(fileName1, FileMode.Open);
+            var fs = new FileStream(path, FileMode.Open);
             var formatter = new BinaryFormatter { Binder = new SessionBinder() };
             SessionInfo si;
             try
@@ -421,10 +421,10 @@ namespace PerseusLib.Wpf
             return FillSessionInfo(si);
         }
 
-        private void SaveSession(string fileName1)
+        private void SaveSession(string path)
         {
             SessionInfo si = CreateSessionInfo();
-            var fs = new FileStream(fileName1, FileMode.Create);
+            var fs = new FileStream(path, FileMode.Create);
             var formatter = new BinaryFormatter();
             try
             {
@@ -509,13 +509,12 @@ namespace PerseusLib.Wpf
             {
                 DataMainControl mc = new DataMainControl(dInfo.Data);
                 mc.SetStatusLabel(SetStatusString);
-                DataInfo info = dInfo;
-                DataNode dnode = workflowModel.GetDataNode(info.Data.Id, info.Data.DataType2);
+                DataNode dnode = workflowModel.GetDataNode(dInfo.Data.Id, dInfo.Data.DataType2);
                 for (int i = 0; i < dInfo.Results.Count; i++)
                 {
                     IAnalysisResult result = dInfo.Results[i];
-                    int i1 = i;
-                    mc.SetResultConrol(result, data => SetResultControl(data, dnode, i1));
+                    int resultIndex = i;
+                    mc.SetResultControl(result, data => SetResultControl(data, dnode, resultIndex));
                 }
                 mc.Margin = new Thickness(0);
                 mc.Padding = new Thickness(0);
@@ -534,134 +533,134 @@ namespace PerseusLib.Wpf
         {
             if (!activities.Any())
                 return;
-            RibbonTab rt = new RibbonTab {Header = tabHeader, ContextMenu = null};
-            ribbon.Items.Add(rt);
+            RibbonTab ribbonTab = new RibbonTab {Header = tabHeader, ContextMenu = null};
+            ribbon.Items.Add(ribbonTab);
 
             IEnumerable<IUpload> uploads = activities.GetPluginsOfType<IUpload>();
             if (uploads.Any())
             {
-                var hn = new RibbonGroup {Header = "Load", ContextMenu = null};
+                var ribbonGroup = new RibbonGroup {Header = "Load", ContextMenu = null};
                 var bitmap = WpfUtils.LoadBitmap(Properties.Resources.import);
-                hn.SmallImageSource = bitmap;
-                hn.LargeImageSource = bitmap;
-                rt.Items.Add(hn);
+                ribbonGroup.SmallImageSource = bitmap;
+                ribbonGroup.LargeImageSource = bitmap;
+                ribbonTab.Items.Add(ribbonGroup);
                 List<RibbonButton> addedButtons = new List<RibbonButton>();
                 foreach (IUpload upload in uploads)
                 {
-                    RibbonButton b = AddActivity(upload, clickUpload, hn, null);
+                    RibbonButton b = AddActivity(upload, clickUpload, ribbonGroup, null);
                     if (b != null)
                         addedButtons.Add(b);
                 }
-                AddButtons(addedButtons, hn, 0);
+                AddButtons(addedButtons, ribbonGroup, 0);
             }
 
             IProcessing[] processings = activities.GetPluginsOfType<IProcessing>();
             if (processings.Any())
             {
-                var hn = new RibbonGroup {Header = "Processing", ContextMenu = null};
+                var ribbonGroup = new RibbonGroup {Header = "Processing", ContextMenu = null};
                 var bitmap = WpfUtils.LoadBitmap(Properties.Resources.processing);
-                hn.SmallImageSource = bitmap;
-                hn.LargeImageSource = bitmap;
-                rt.Items.Add(hn);
+                ribbonGroup.SmallImageSource = bitmap;
+                ribbonGroup.LargeImageSource = bitmap;
+                ribbonTab.Items.Add(ribbonGroup);
                 List<RibbonButton> addedButtons = new List<RibbonButton>();
                 foreach (string heading in PerseusUtil.GetAllHeadings(processings, processingHeadingFile))
                 {
-                    addedButtons.AddRange(AddToSubMenu(heading, hn, PerseusUtil.GetActivitiesByHeading(heading, processings), clickProcessing));
+                    addedButtons.AddRange(AddToSubMenu(heading, ribbonGroup, PerseusUtil.GetActivitiesByHeading(heading, processings), clickProcessing));
                 }
                 IEnumerable<IActivity> remaining = PerseusUtil.GetActivitiesWithoutHeading(processings);
-                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickProcessing, hn));
-                AddButtons(addedButtons, hn, PerseusUtil.GetAllHeadings(processings, processingHeadingFile).Length + (remaining.Any()?1:0));
+                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickProcessing, ribbonGroup));
+                AddButtons(addedButtons, ribbonGroup, PerseusUtil.GetAllHeadings(processings, processingHeadingFile).Length + (remaining.Any()?1:0));
             }
 
 
             IFromMatrix[] fromMatrix = activities.GetPluginsOfType<IFromMatrix>();
             if (fromMatrix.Any())
             {
-                var hn = new RibbonGroup {Header = "From matrix", ContextMenu = null};
+                var ribbonGroup = new RibbonGroup {Header = "From matrix", ContextMenu = null};
                 var bitmap = WpfUtils.LoadBitmap(Properties.Resources.processing);
-                hn.SmallImageSource = bitmap;
-                hn.LargeImageSource = bitmap;
-                rt.Items.Add(hn);
+                ribbonGroup.SmallImageSource = bitmap;
+                ribbonGroup.LargeImageSource = bitmap;
+                ribbonTab.Items.Add(ribbonGroup);
                 List<RibbonButton> addedButtons = new List<RibbonButton>();
                 foreach (string heading in PerseusUtil.GetAllHeadings(fromMatrix, fromMatrixHeadingFile))
                 {
-                    addedButtons.AddRange(AddToSubMenu(heading, hn, PerseusUtil.GetActivitiesByHeading(heading, fromMatrix), clickFromMatrix));
+                    addedButtons.AddRange(AddToSubMenu(heading, ribbonGroup, PerseusUtil.GetActivitiesByHeading(heading, fromMatrix), clickFromMatrix));
                 }
                 IEnumerable<IActivity> remaining = PerseusUtil.GetActivitiesWithoutHeading(fromMatrix);
-                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickFromMatrix, hn));
-                AddButtons(addedButtons, hn, PerseusUtil.GetAllHeadings(fromMatrix, fromMatrixHeadingFile).Length + (remaining.Any() ? 1 : 0));
+                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickFromMatrix, ribbonGroup));
+                AddButtons(addedButtons, ribbonGroup, PerseusUtil.GetAllHeadings(fromMatrix, fromMatrixHeadingFile).Length + (remaining.Any() ? 1 : 0));
             }
 
             IToMatrix[] toMatrix = activities.GetPluginsOfType<IToMatrix>();
             if (toMatrix.Any())
             {
-                var hn = new RibbonGroup { Header = "To matrix", ContextMenu = null };
+                var ribbonGroup = new RibbonGroup { Header = "To matrix", ContextMenu = null };
                 var bitmap = WpfUtils.LoadBitmap(Properties.Resources.processing);
-                hn.SmallImageSource = bitmap;
-                hn.LargeImageSource = bitmap;
-                rt.Items.Add(hn);
+                ribbonGroup.SmallImageSource = bitmap;
+                ribbonGroup.LargeImageSource = bitmap;
+                ribbonTab.Items.Add(ribbonGroup);
                 List<RibbonButton> addedButtons = new List<RibbonButton>();
                 foreach (string heading in PerseusUtil.GetAllHeadings(toMatrix, toMatrixHeadingFile))
                 {
-                    addedButtons.AddRange(AddToSubMenu(heading, hn, PerseusUtil.GetActivitiesByHeading(heading, toMatrix), clickToMatrix));
+                    addedButtons.AddRange(AddToSubMenu(heading, ribbonGroup, PerseusUtil.GetActivitiesByHeading(heading, toMatrix), clickToMatrix));
                 }
                 IEnumerable<IActivity> remaining = PerseusUtil.GetActivitiesWithoutHeading(toMatrix);
-                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickToMatrix, hn));
-                AddButtons(addedButtons, hn, PerseusUtil.GetAllHeadings(toMatrix, toMatrixHeadingFile).Length + (remaining.Any() ? 1 : 0));
+                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickToMatrix, ribbonGroup));
+                AddButtons(addedButtons, ribbonGroup, PerseusUtil.GetAllHeadings(toMatrix, toMatrixHeadingFile).Length + (remaining.Any() ? 1 : 0));
             }
 
             IAnalysis[] analyses = activities.GetPluginsOfType<IAnalysis>();
             if (analyses.Any())
             {
-                var hn = new RibbonGroup {Header = "Analysis", ContextMenu = null};
+                var ribbonGroup = new RibbonGroup {Header = "Analysis", ContextMenu = null};
                 var bitmap = WpfUtils.LoadBitmap(Properties.Resources.multProc);
-                hn.SmallImageSource = bitmap;
-                hn.LargeImageSource = bitmap;
-                rt.Items.Add(hn);
+                ribbonGroup.SmallImageSource = bitmap;
+                ribbonGroup.LargeImageSource = bitmap;
+                ribbonTab.Items.Add(ribbonGroup);
                 List<RibbonButton> addedButtons = new List<RibbonButton>();
                 foreach (string heading in PerseusUtil.GetAllHeadings(analyses, analysisHeadingFile))
                 {
-                    addedButtons.AddRange(AddToSubMenu(heading, hn, PerseusUtil.GetActivitiesByHeading(heading, analyses), clickAnalysis));
+                    addedButtons.AddRange(AddToSubMenu(heading, ribbonGroup, PerseusUtil.GetActivitiesByHeading(heading, analyses), clickAnalysis));
                 }
                 IEnumerable<IActivity> remaining = PerseusUtil.GetActivitiesWithoutHeading(analyses);
-                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickAnalysis, hn));
-                AddButtons(addedButtons, hn, PerseusUtil.GetAllHeadings(analyses, analysisHeadingFile).Length + (remaining.Any() ? 1 : 0));
+                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickAnalysis, ribbonGroup));
+                AddButtons(addedButtons, ribbonGroup, PerseusUtil.GetAllHeadings(analyses, analysisHeadingFile).Length + (remaining.Any() ? 1 : 0));
             }
 
             IMultiProcessing[] multis = activities.GetPluginsOfType<IMultiProcessing>();
             if (multis.Any())
             {
-                var hn = new RibbonGroup { Header = "Multi-proc.", ContextMenu = null };
+                var ribbonGroup = new RibbonGroup { Header = "Multi-proc.", ContextMenu = null };
                 var bitmap = WpfUtils.LoadBitmap(Properties.Resources.multiProc);
-                hn.SmallImageSource = bitmap;
-                hn.LargeImageSource = bitmap;
-                rt.Items.Add(hn);
+                ribbonGroup.SmallImageSource = bitmap;
+                ribbonGroup.LargeImageSource = bitmap;
+                ribbonTab.Items.Add(ribbonGroup);
                 List<RibbonButton> addedButtons = new List<RibbonButton>();
                 foreach (string heading in PerseusUtil.GetAllHeadings(multis, multiProcessingHeadingFile))
                 {
-                    addedButtons.AddRange(AddToSubMenu(heading, hn, PerseusUtil.GetActivitiesByHeading(heading, multis), clickMultiProcessing));
+                    addedButtons.AddRange(AddToSubMenu(heading, ribbonGroup, PerseusUtil.GetActivitiesByHeading(heading, multis), clickMultiProcessing));
                 }
                 IEnumerable<IActivity> remaining = PerseusUtil.GetActivitiesWithoutHeading(multis);
-                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickMultiProcessing, hn));
-                AddButtons(addedButtons, hn, PerseusUtil.GetAllHeadings(multis, multiProcessingHeadingFile).Length + (remaining.Any() ? 1 : 0));
+                addedButtons.AddRange(AddSubMenuRemaining(remaining, clickMultiProcessing, ribbonGroup));
+                AddButtons(addedButtons, ribbonGroup, PerseusUtil.GetAllHeadings(multis, multiProcessingHeadingFile).Length + (remaining.Any() ? 1 : 0));
             }
 
             IEnumerable<IExport> exports = activities.GetPluginsOfType<IExport>();
             if (exports.Any())
             {
-                var hn = new RibbonGroup { Header = "Export", ContextMenu = null };
+                var ribbonGroup = new RibbonGroup { Header = "Export", ContextMenu = null };
                 var bitmap = WpfUtils.LoadBitmap(Properties.Resources.export);
-                hn.SmallImageSource = bitmap;
-                hn.LargeImageSource = bitmap;
-                rt.Items.Add(hn);
+                ribbonGroup.SmallImageSource = bitmap;
+                ribbonGroup.LargeImageSource = bitmap;
+                ribbonTab.Items.Add(ribbonGroup);
                 List<RibbonButton> addedButtons = new List<RibbonButton>();
                 foreach (IExport export in exports)
                 {
-                    RibbonButton b = AddActivity(export, clickExport, hn, null);
+                    RibbonButton b = AddActivity(export, clickExport, ribbonGroup, null);
                     if (b != null)
                         addedButtons.Add(b);
                 }
-                AddButtons(addedButtons, hn, 0);
+                AddButtons(addedButtons, ribbonGroup, 0);
             }
         }
 
@@ -682,23 +681,23 @@ namespace PerseusLib.Wpf
                 AddRemainingButtons(buttons, rg);
                 return;
             }
-            RibbonButton[] arr1, arr2;
-            Split(buttons, out arr1, out arr2, 5);
-            AddButtonRow(arr1, rg);
-            if (arr2.Length == 0)
+            RibbonButton[] firstRow, rest;
+            Split(buttons, out firstRow, out rest, 5);
+            AddButtonRow(firstRow, rg);
+            if (rest.Length == 0)
                 return;
             if (remainingButtons == 1)
             {
-                AddRemainingButtons(arr2, rg);
+                AddRemainingButtons(rest, rg);
             }
             else
             {
-                RibbonButton[] arr3, arr4;
-                Split(arr2, out arr3, out arr4, 5);
-                AddButtonRow(arr3, rg);
-                if (arr4.Length == 0)
+                RibbonButton[] secondRow, remainder;
+                Split(rest, out secondRow, out remainder, 5);
+                AddButtonRow(secondRow, rg);
+                if (remainder.Length == 0)
                     return;
-                AddRemainingButtons(arr4, rg);
+                AddRemainingButtons(remainder, rg);
             }
         }
 
@@ -1091,13 +1090,13 @@ namespace PerseusLib.Wpf
 
         private void Upload(IUpload upload, InternalData data, string file)
         {
-            Parameters param = GetParameters((IUpload)upload, file);
+            Parameters param = GetParameters(upload, file);
             if (param == null)
                 return;
             var pi = new ProcessInfo(settings, SetStatusString, SetProgress);
             var node = workflowModel.AddUpload(
                 pi, data, upload, param,
-                (data1, suppl) => AddNewData(data1, suppl),
+                (newData, suppl) => AddNewData(newData, suppl),
                 () => Dispatcher.Invoke(new Action(() => workflowPanel.Invalidate(true))),
                 ShowMessage);
 
@@ -1125,12 +1124,12 @@ namespace PerseusLib.Wpf
             if (param == null)
                 return;
 
-            var act = new Action<IAnalysisResult>(delegate(IAnalysisResult result1)
+            var act = new Action<IAnalysisResult>(delegate(IAnalysisResult result)
             {
                 Dispatcher.Invoke(new Action(delegate
                 {
                     workflowPanel.Invalidate(true);
-                    matrixControl.SetResultConrol(result1, data => SetResultControl(data, workflowModel.GetDataNode(mdata.Id, type), resultCount));
+                    matrixControl.SetResultControl(result, data => SetResultControl(data, workflowModel.GetDataNode(mdata.Id, type), resultCount));
                 }));
             });
             var node = workflowModel.AddAnalysis(
@@ -1156,12 +1155,6 @@ namespace PerseusLib.Wpf
                 ShowMessage("There is no suitable data.");
                 return;
             }
-            var names = new string[dataList.Count];
-            for (int i = 0; i < names.Length; i++)
-            {
-                names[i] = dataList[i].Name;
-            }
-            
             StartMultiProcessingInputForm(processing, type, workflowModel.GetSelectedDataNodes(type));
         }
 
@@ -1202,10 +1195,10 @@ namespace PerseusLib.Wpf
             var mdata = new InternalData[names.Count];
             foreach (var control in dataControls)
             {
-                var mk = (DataMainControl)control;
-                if (mk.DataType != type)
+                var dataControl = (DataMainControl)control;
+                if (dataControl.DataType != type)
                     continue;
-                InternalData data = mk.Data;
+                InternalData data = dataControl.Data;
                 if (!map.ContainsKey(data.Name))
                     continue;
                 foreach (int ind in map[data.Name])
@@ -1265,9 +1258,9 @@ namespace PerseusLib.Wpf
             }));
         }
 
-        private void ShowMessage(string x)
+        private void ShowMessage(string message)
         {
-            Dispatcher.Invoke<MessageBoxResult>(() => MessageBox.Show(this, x));
+            Dispatcher.Invoke<MessageBoxResult>(() => MessageBox.Show(this, message));
         }
 
         private void ReLayoutButton_OnClick(object sender, RoutedEventArgs e)
@@ -1316,15 +1309,15 @@ namespace PerseusLib.Wpf
             bool? ret = sfd.ShowDialog();
             if (ret == true)
             {
-                string fileName1 = sfd.FileName;
-                SaveSession(fileName1);
-                string rawName = Path.GetFileNameWithoutExtension(fileName1);
+                string path = sfd.FileName;
+                SaveSession(path);
+                string rawName = Path.GetFileNameWithoutExtension(path);
                 if (!rawName.Equals(fileName))
                 {
                     fileName = rawName;
                     SetTitle();
                 }
-                folderPath = Path.GetDirectoryName(fileName1);
+                folderPath = Path.GetDirectoryName(path);
             }
         }
 
@@ -1339,16 +1332,16 @@ namespace PerseusLib.Wpf
             bool? ret = ofd.ShowDialog();
             if (ret == true)
             {
-                string fileName1 = ofd.FileName;
-                if (!LoadSession(fileName1))
+                string path = ofd.FileName;
+                if (!LoadSession(path))
                     return;
-                string rawName = Path.GetFileNameWithoutExtension(fileName1);
+                string rawName = Path.GetFileNameWithoutExtension(path);
                 if (!rawName.Equals(fileName))
                 {
                     fileName = rawName;
                     SetTitle();
                 }
-                folderPath = Path.GetDirectoryName(fileName1);
+                folderPath = Path.GetDirectoryName(path);
             }
         }
 
@@ -1444,18 +1437,18 @@ namespace PerseusLib.Wpf
                 reader.Close();
 
                 int[] expressionColumnIndices = matrixParam.ExpressionColumnIndices;
-                int[] annotationColumnIndices = matrixParam.CategoryColumnIndices;
-                int[] multiNumericalColumnIndices = matrixParam.NumericalColumnIndices;
+                int[] categoryColumnIndices = matrixParam.CategoryColumnIndices;
+                int[] numericalColumnIndices = matrixParam.NumericalColumnIndices;
                 int[] textColumnIndices = matrixParam.TextColumnIndices;
-                int[] intMatrixColumnIndices = matrixParam.MultiNumericalColumnIndices;
+                int[] multiNumericalColumnIndices = matrixParam.MultiNumericalColumnIndices;
 
                 var internalData = (MatrixData)InternalData.CreateNewInstance(DataType2.Matrix);
                 stream = PerseusPasteMatrixControl.ToStream(tableText);
                 var tr = new StreamReader(stream);
                 var pi = new ProcessInfo(settings, SetStatusString, SetProgress);
                 PerseusUtils.LoadMatrixData(
-                    dict, expressionColumnIndices, annotationColumnIndices, 
-                    multiNumericalColumnIndices, textColumnIndices, intMatrixColumnIndices, 
+                    dict, expressionColumnIndices, categoryColumnIndices, 
+                    numericalColumnIndices, textColumnIndices, multiNumericalColumnIndices, 
                     pi, colNames, internalData, tr,
                     rowCount, "Clipboard", delim, true);
 

@@ -63,7 +63,7 @@ public partial class PerseusPasteMatrixControl : UserControl
 		set
 		{
 			// An empty string gives no items rather than one empty name.
-			MultiListSelector1.items = ((value[0].Length > 0) ? value[0].Split(';') : new string[0]);
+			MultiListSelector1.items = value[0].Length > 0 ? value[0].Split(';') : new string[0];
 			for (int i = 0; i < 5; i++)
 			{
 				foreach (int index in GetIndices(value[i + 1]))
@@ -77,13 +77,13 @@ public partial class PerseusPasteMatrixControl : UserControl
 	private static IEnumerable<int> GetIndices(string s)
 	{
 		// An empty string gives no indices; int.Parse throws on any entry that is not an integer.
-		string[] array = ((s.Length > 0) ? s.Split(';') : new string[0]);
-		int[] array2 = new int[array.Length];
-		for (int i = 0; i < array2.Length; i++)
+		string[] entries = s.Length > 0 ? s.Split(';') : new string[0];
+		int[] indices = new int[entries.Length];
+		for (int i = 0; i < indices.Length; i++)
 		{
-			array2[i] = int.Parse(array[i]);
+			indices[i] = int.Parse(entries[i]);
 		}
-		return array2;
+		return indices;
 	}
 
 	public static Stream ToStream(string str)
@@ -99,18 +99,18 @@ public partial class PerseusPasteMatrixControl : UserControl
 
 	internal void UpdateFile(string text)
 	{
-		char sep = ((!GuessCsv(text)) ? '\t' : ',');
+		char sep = GuessCsv(text) ? ',' : '\t';
 		Dictionary<string, string[]> annotCols = new Dictionary<string, string[]>();
 		StreamReader sr = new StreamReader(ToStream(text));
 		string[] columnNames = TabSep.GetColumnNames(sr, 0, PerseusUtils.commentPrefix, PerseusUtils.commentPrefixExceptions, annotCols, sep);
 		sr.Close();
-		string[] categorySelection2 = null;
+		string[] descriptions = null;
 		string[] texts = null;
 		bool[] visibles = null;
 		// Annotation rows are taken out of annotCols once read.
 		if (annotCols.ContainsKey("Description"))
 		{
-			categorySelection2 = annotCols["Description"];
+			descriptions = annotCols["Description"];
 			annotCols.Remove("Description");
 		}
 		if (annotCols.ContainsKey("Type"))
@@ -120,12 +120,12 @@ public partial class PerseusPasteMatrixControl : UserControl
 		}
 		if (annotCols.ContainsKey("Visible"))
 		{
-			string[] array = annotCols["Visible"];
-			visibles = new bool[array.Length];
+			string[] visibleEntries = annotCols["Visible"];
+			visibles = new bool[visibleEntries.Length];
 			for (int i = 0; i < visibles.Length; i++)
 			{
 				// bool.Parse throws on anything other than "true" or "false".
-				visibles[i] = bool.Parse(array[i]);
+				visibles[i] = bool.Parse(visibleEntries[i]);
 			}
 			annotCols.Remove("Visible");
 		}
