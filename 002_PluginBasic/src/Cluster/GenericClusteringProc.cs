@@ -71,7 +71,7 @@ namespace PluginBasic.Cluster {
             mdata.AddCategoryColumn("Clusters", "", clusterAnnotation);
         }
 
-        public Parameters GetParameters(IMatrixData matrixdData, ref string errorString) {
+        public Parameters GetParameters(IMatrixData mdata, ref string errorString) {
             // "K-means" is the only method offered. The cluster count defaults to 10.
             return new Parameters(new Parameter[] { new SingleChoiceParam("Method") { Values = new[] { "K-means" } }, new IntParam("Number of clusters", 10)});
         }

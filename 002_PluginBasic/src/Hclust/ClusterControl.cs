@@ -157,7 +157,7 @@ namespace PluginBasic.Hclust {
 			clusterHeatMap.Invalidate(true);
 		}
 
-		private void BorderSizeButtonClick(object sender, EventArgs e) {
+		private void PropertiesButtonClick(object sender, EventArgs e) {
 			var props = new ClusterPropertiesForm(clusterHeatMap.RowHeaderWidth, clusterHeatMap.RowNamesWidth,
 				clusterResult.rowColorBarWidth, clusterResult.rowTreeLineWidth,
 				clusterHeatMap.ColumnHeaderHeight, clusterHeatMap.ColumnNamesHeight,
@@ -376,8 +376,8 @@ namespace PluginBasic.Hclust {
 			rowClusterDetailControl.Invalidate(true);
 		}
 
-		internal void ScrollToRow(int ind0) {
-			clusterHeatMap.ScrollToRow(ind0);
+		internal void ScrollToRow(int position) {
+			clusterHeatMap.ScrollToRow(position);
 		}
 
 		internal string GetEntry(int rowInd) {
@@ -516,7 +516,7 @@ namespace PluginBasic.Hclust {
 			this.propertiesButton.Name = "propertiesButton";
 			this.propertiesButton.Size = new System.Drawing.Size(23, 22);
 			this.propertiesButton.Text = "Properties";
-			this.propertiesButton.Click += new System.EventHandler(this.BorderSizeButtonClick);
+			this.propertiesButton.Click += new System.EventHandler(this.PropertiesButtonClick);
 			// 
 			// zoomInButton
 			// 

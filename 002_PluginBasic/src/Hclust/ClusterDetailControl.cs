@@ -56,9 +56,9 @@ namespace PluginBasic.Hclust {
             clusterTable.AddRow(row);
         }
 
-        public void SetHeatMap(ClusterHeatMap heatMap1, ClusterControl clusterControl1, IList<string> stringColNames) {
-            heatMap = heatMap1;
-            clusterControl = clusterControl1;
+        public void SetHeatMap(ClusterHeatMap heatMap, ClusterControl clusterControl, IList<string> stringColNames) {
+            this.heatMap = heatMap;
+            this.clusterControl = clusterControl;
             enrichmentPlot.Init(stringColNames);
         }
 
@@ -122,8 +122,8 @@ namespace PluginBasic.Hclust {
             heatMap.Invalidate(true);
         }
 
-        public void SetData(string[] names, Color[] colorInd, float[][] profiles, Color[] colors, float[] dist) {
-            clusterProfileControl.SetData(names, colorInd, profiles, colors, dist);
+        public void SetData(string[] names, Color[] columnColors, float[][] profiles, Color[] colors, float[] dist) {
+            clusterProfileControl.SetData(names, columnColors, profiles, colors, dist);
         }
 
         public void SetMinMax(float min, float max) {

@@ -66,15 +66,15 @@ namespace PluginBasic.Hclust {
             get { return result.cellBorderColor; }
         }
 
-        internal void SetData(ClusterControl clusterControl1, ClusterResult result1, ColorScale colorScale1, Action<IData> newMatrix1,
-            Action<string> updateStatusLabel1, ClusterDetailControl detailControl1) {
-            clusterControl = clusterControl1;
-            result = result1;
-            detailControl = detailControl1;
+        internal void SetData(ClusterControl clusterControl, ClusterResult result, ColorScale colorScale, Action<IData> newMatrix,
+            Action<string> updateStatusLabel, ClusterDetailControl detailControl) {
+            this.clusterControl = clusterControl;
+            this.result = result;
+            this.detailControl = detailControl;
             rowOrder = result.rowItemOrder ?? ArrayUtils.ConsecutiveInts(0, result.RowCount);
             rowOrderInv = result.rowItemOrderInv ?? ArrayUtils.ConsecutiveInts(0, result.RowCount);
             columnOrderInv = result.columnItemOrderInv ?? ArrayUtils.ConsecutiveInts(0, result.ColumnCount);
-            InitData(colorScale1, newMatrix1, updateStatusLabel1);
+            InitData(colorScale, newMatrix, updateStatusLabel);
             double min, max;
             result.GetMinMaxValue(out min, out max);
             detailControl.SetMinMax((float) min, (float) max);

@@ -56,12 +56,12 @@ namespace PluginBasic.Hclust
 			clusterProfilePlot.Invalidate(true);
 		}
 
-		public void SetData(string[] names, Color[] colorInd, float[][] profiles, Color[] colors, float[] dist)
+		public void SetData(string[] names, Color[] columnColors, float[][] profiles, Color[] colors, float[] dist)
 		{
 			// Stretches the scale 3% past the largest distance. For example, a maximum distance of
 			// 2.0 gives Max = 2.06.
 			colorsForm.ColorScale.Max = ArrayUtils.Max(dist)*1.03;
-			clusterProfilePlot.SetData(names, colorInd, profiles, colors, dist);
+			clusterProfilePlot.SetData(names, columnColors, profiles, colors, dist);
 		}
 
 		public void SetMinMax(float min, float max)

@@ -285,7 +285,7 @@ namespace PluginBasic.Hclust
 				// Shifts the vertical text left so it sits centred on the column line.
 				var x = (int) ((i - startColumn + 0.5)*hf) - (int) (0.6f*font.Height);
 				var t = columnNames[i];
-				// When set, colorInd needs an entry for each column index drawn.
+				// When set, columnColors needs an entry for each column index drawn.
 				Brush c = columnColors != null ? new SolidBrush(columnColors[i]) : Brushes.Black;
 				g.DrawString(t, font, c, new Point(x, 0), f);
 				if (columnColors != null) c.Dispose();
@@ -315,7 +315,7 @@ namespace PluginBasic.Hclust
 			base.OnResize(e);
 		}
 
-		public void SetData(string[] names, Color[] colorInd, float[][] profiles1, Color[] colors1, float[] dist1)
+		public void SetData(string[] names, Color[] columnColors, float[][] profiles, Color[] colors, float[] dist)
 		{
 			// The column range is fixed by the first call, and later calls keep it.
 			if (columnCount == -1)
@@ -325,21 +325,21 @@ namespace PluginBasic.Hclust
 				endColumn = names.Length;
 			}
 			columnNames = names;
-			columnColors = colorInd;
-			profiles = profiles1;
+			this.columnColors = columnColors;
+			this.profiles = profiles;
 			// Any earlier selection is cleared.
 			selection = new bool[profiles.Length];
-			colors = colors1;
-			dist = dist1;
+			this.colors = colors;
+			this.dist = dist;
 
 			InvalidateBackgroundImages();
 			Invalidate(true);
 		}
 
-		public void SetMinMax(float min1, float max1)
+		public void SetMinMax(float min, float max)
 		{
-			min = min1;
-			max = max1;
+			this.min = min;
+			this.max = max;
 		}
 
 		public void SetSelection(int[] sel)

@@ -77,36 +77,36 @@ namespace PluginBasic.Hclust {
         /// cluster.
         /// </summary>
         internal static void CollapseData(ref bool[] cluster, out int size, ref string[][] catData, IEnumerable<int[]> collapse) {
-            List<bool> clin = new List<bool>();
-            List<string[]> cin = new List<string[]>();
-            int size2 = 0;
+            List<bool> newCluster = new List<bool>();
+            List<string[]> newCatData = new List<string[]>();
+            int newSize = 0;
             foreach (int[] c in collapse) {
                 int[] cIn, cOut;
                 Split(c, out cIn, out cOut, cluster);
                 if (cIn.Length > 0) {
-                    size2++;
-                    clin.Add(true);
-                    cin.Add(Combine(cIn, catData));
+                    newSize++;
+                    newCluster.Add(true);
+                    newCatData.Add(Combine(cIn, catData));
                 }
                 if (cOut.Length > 0) {
-                    clin.Add(false);
-                    cin.Add(Combine(cOut, catData));
+                    newCluster.Add(false);
+                    newCatData.Add(Combine(cOut, catData));
                 }
             }
-            cluster = clin.ToArray();
-            catData = cin.ToArray();
-            size = size2;
+            cluster = newCluster.ToArray();
+            catData = newCatData.ToArray();
+            size = newSize;
         }
 
         /// <summary>
         /// A single index returns the same array instance, not a copy. Several indices give the
         /// sorted distinct union of their categories.
         /// </summary>
-        private static string[] Combine(IList<int> cIn, IList<string[]> catData) {
-            if (cIn.Count == 1)
-                return catData[cIn[0]];
+        private static string[] Combine(IList<int> indices, IList<string[]> catData) {
+            if (indices.Count == 1)
+                return catData[indices[0]];
             HashSet<string> categories = new HashSet<string>();
-            foreach (string s in cIn.SelectMany(c => catData[c])) {
+            foreach (string s in indices.SelectMany(c => catData[c])) {
                 categories.Add(s);
             }
             string[] result = categories.ToArray();
@@ -115,16 +115,16 @@ namespace PluginBasic.Hclust {
         }
 
         private static void Split(IEnumerable<int> c, out int[] cIn, out int[] cOut, IList<bool> cluster) {
-            List<int> cin = new List<int>();
-            List<int> cout = new List<int>();
+            List<int> inList = new List<int>();
+            List<int> outList = new List<int>();
             foreach (int i in c) {
                 if (cluster[i])
-                    cin.Add(i);
+                    inList.Add(i);
                 else
-                    cout.Add(i);
+                    outList.Add(i);
             }
-            cIn = cin.ToArray();
-            cOut = cout.ToArray();
+            cIn = inList.ToArray();
+            cOut = outList.ToArray();
         }
 
         /// <summary>
@@ -162,8 +162,8 @@ namespace PluginBasic.Hclust {
             int count = allTerms.Length;
             double[] ps = new double[count];
             double[] enrichments = new double[count];
-            int[] counts1 = new int[count];
-            int[] counts2 = new int[count];
+            int[] totalCounts = new int[count];
+            int[] inClusterCounts = new int[count];
 
             for (int i = 0; i < count; i++) {
                 bool[] has = new bool[indicator.Length];
@@ -176,8 +176,8 @@ namespace PluginBasic.Hclust {
                 int n21;
                 int n22;
                 FisherExactTest.CalcContingency(indicator, has, out n11, out n12, out n21, out n22);
-                counts1[i] = n11 + n21;
-                counts2[i] = n11;
+                totalCounts[i] = n11 + n21;
+                inClusterCounts[i] = n11;
                 // For example, n11=5, n21=5, n12=15, n22=75 gives 5/10/20*100 = 2.5.
                 enrichments[i] = (double)n11 / (n11 + n21) / (n11 + n12) * (n11 + n12 + n21 + n22);
                 ps[i] = FisherExactTest.Test(n11, n12, n21, n22);
@@ -200,14 +200,14 @@ namespace PluginBasic.Hclust {
                 }
             }
             // The same index set is applied to every parallel array so they stay aligned per term.
-            int[] inds2 = keep.ToArray();
-            ps = ps.SubArray(inds2);
-            enrichments = enrichments.SubArray(inds2);
-            counts1 = counts1.SubArray(inds2);
-            counts2 = counts2.SubArray(inds2);
-            qs = qs.SubArray(inds2);
-            allTerms = allTerms.SubArray(inds2);
-            result.Add(clusterId, categoryName, allTerms, ps, enrichments, counts1, counts2, clusterSize, qs);
+            int[] keepInds = keep.ToArray();
+            ps = ps.SubArray(keepInds);
+            enrichments = enrichments.SubArray(keepInds);
+            totalCounts = totalCounts.SubArray(keepInds);
+            inClusterCounts = inClusterCounts.SubArray(keepInds);
+            qs = qs.SubArray(keepInds);
+            allTerms = allTerms.SubArray(keepInds);
+            result.Add(clusterId, categoryName, allTerms, ps, enrichments, totalCounts, inClusterCounts, clusterSize, qs);
         }
 
         /// <summary>
@@ -220,12 +220,12 @@ namespace PluginBasic.Hclust {
             Dictionary<int, Color> result = new Dictionary<int, Color>();
             if (clusters != null) {
                 foreach (int c in clusters.Where(t => t < 0))
-                    AddIt(c, c, nodes, result, cluster2Color);
+                    AddSubtreeColors(c, c, nodes, result, cluster2Color);
             }
             return result;
         }
 
-        private static void AddIt(int c, int value, IList<ClusterNode> nodes, IDictionary<int, Color> result, IDictionary<int, Color> cluster2Color) {
+        private static void AddSubtreeColors(int c, int value, IList<ClusterNode> nodes, IDictionary<int, Color> result, IDictionary<int, Color> cluster2Color) {
             // Missing colours are created and written back into cluster2Color, so the colour stays
             // stable across calls.
             if (!cluster2Color.ContainsKey(value))
@@ -233,10 +233,10 @@ namespace PluginBasic.Hclust {
             result.Add(-1 - c, cluster2Color[value]);
             int left = nodes[-1 - c].left;
             if (left < 0)
-                AddIt(left, value, nodes, result, cluster2Color);
+                AddSubtreeColors(left, value, nodes, result, cluster2Color);
             int right = nodes[-1 - c].right;
             if (right < 0)
-                AddIt(right, value, nodes, result, cluster2Color);
+                AddSubtreeColors(right, value, nodes, result, cluster2Color);
         }
 
         /// <summary>
@@ -301,13 +301,13 @@ namespace PluginBasic.Hclust {
             return clusters;
         }
 
-        private static void Remove(ICollection<int> nodes, IList<ClusterNode> clusterNodes, int i) {
+        private static void Remove(ICollection<int> clusters, IList<ClusterNode> nodes, int i) {
             if (i < 0) {
-                nodes.Remove(i);
-                Remove(nodes, clusterNodes, clusterNodes[-1 - i].left);
-                Remove(nodes, clusterNodes, clusterNodes[-1 - i].right);
+                clusters.Remove(i);
+                Remove(clusters, nodes, nodes[-1 - i].left);
+                Remove(clusters, nodes, nodes[-1 - i].right);
             } else
-                nodes.Remove(i);
+                clusters.Remove(i);
         }
 
         /// <summary>

@@ -11,13 +11,13 @@ namespace PluginBasic.Hclust {
         private ComboBox namesComboBox;
         private Button cancelButton;
         private Button okButton;
-        private Label label1;
+        private Label namesLabel;
         private ComboBox colorBarComboBox;
-        private Label label3;
+        private Label colorBarLabel;
         private ComboBox namesCompleteComboBox;
         private Button legendButton;
         private ComboBox names2CompleteComboBox;
-        private Label label4;
+        private Label names2Label;
         private ComboBox names2ComboBox;
         private IContainer components = null;
 
@@ -80,13 +80,13 @@ namespace PluginBasic.Hclust {
             namesComboBox = new ComboBox();
             cancelButton = new Button();
             okButton = new Button();
-            label1 = new Label();
+            namesLabel = new Label();
             colorBarComboBox = new ComboBox();
-            label3 = new Label();
+            colorBarLabel = new Label();
             namesCompleteComboBox = new ComboBox();
             legendButton = new Button();
             names2CompleteComboBox = new ComboBox();
-            label4 = new Label();
+            names2Label = new Label();
             names2ComboBox = new ComboBox();
             SuspendLayout();
             // 
@@ -121,14 +121,14 @@ namespace PluginBasic.Hclust {
             okButton.UseVisualStyleBackColor = true;
             okButton.Click += OkButtonClick;
             // 
-            // label1
+            // namesLabel
             // 
-            label1.AutoSize = true;
-            label1.Location = new Point(12, 15);
-            label1.Name = "label1";
-            label1.Size = new Size(76, 13);
-            label1.TabIndex = 4;
-            label1.Text = "Column names";
+            namesLabel.AutoSize = true;
+            namesLabel.Location = new Point(12, 15);
+            namesLabel.Name = "namesLabel";
+            namesLabel.Size = new Size(76, 13);
+            namesLabel.TabIndex = 4;
+            namesLabel.Text = "Column names";
             // 
             // colorBarComboBox
             // 
@@ -139,14 +139,14 @@ namespace PluginBasic.Hclust {
             colorBarComboBox.Size = new Size(177, 21);
             colorBarComboBox.TabIndex = 6;
             // 
-            // label3
+            // colorBarLabel
             // 
-            label3.AutoSize = true;
-            label3.Location = new Point(12, 69);
-            label3.Name = "label3";
-            label3.Size = new Size(86, 13);
-            label3.TabIndex = 7;
-            label3.Text = "Column color bar";
+            colorBarLabel.AutoSize = true;
+            colorBarLabel.Location = new Point(12, 69);
+            colorBarLabel.Name = "colorBarLabel";
+            colorBarLabel.Size = new Size(86, 13);
+            colorBarLabel.TabIndex = 7;
+            colorBarLabel.Text = "Column color bar";
             // 
             // namesCompleteComboBox
             // 
@@ -178,14 +178,14 @@ namespace PluginBasic.Hclust {
             names2CompleteComboBox.Size = new Size(136, 21);
             names2CompleteComboBox.TabIndex = 16;
             // 
-            // label4
+            // names2Label
             // 
-            label4.AutoSize = true;
-            label4.Location = new Point(12, 42);
-            label4.Name = "label4";
-            label4.Size = new Size(105, 13);
-            label4.TabIndex = 15;
-            label4.Text = "Addtl. column names";
+            names2Label.AutoSize = true;
+            names2Label.Location = new Point(12, 42);
+            names2Label.Name = "names2Label";
+            names2Label.Size = new Size(105, 13);
+            names2Label.TabIndex = 15;
+            names2Label.Text = "Addtl. column names";
             // 
             // names2ComboBox
             // 
@@ -204,13 +204,13 @@ namespace PluginBasic.Hclust {
             CancelButton = cancelButton;
             ClientSize = new Size(453, 126);
             Controls.Add(names2CompleteComboBox);
-            Controls.Add(label4);
+            Controls.Add(names2Label);
             Controls.Add(names2ComboBox);
             Controls.Add(legendButton);
             Controls.Add(namesCompleteComboBox);
-            Controls.Add(label3);
+            Controls.Add(colorBarLabel);
             Controls.Add(colorBarComboBox);
-            Controls.Add(label1);
+            Controls.Add(namesLabel);
             Controls.Add(okButton);
             Controls.Add(cancelButton);
             Controls.Add(namesComboBox);

@@ -18,8 +18,8 @@ namespace PluginBasic.Hclust
         private DataTable2 memberTable;
         private TableView enrichTableView;
         private TabControl tabControl1;
-        private TabPage tabPage1;
-        private TabPage tabPage2;
+        private TabPage enrichmentTabPage;
+        private TabPage membersTabPage;
         private TableView membersTableView;
         private ToolStrip toolStrip1;
         private ToolStripButton showRowEnrichmentButton;
@@ -27,11 +27,11 @@ namespace PluginBasic.Hclust
         private ToolStripButton exportRowEnrichmentButton;
         private ToolStripTextBox fdrTextBox;
 
-        private ClusterDetailControl fw;
+        private ClusterDetailControl clusterDetailControl;
         public ClusterDetailControl ClusterDetailControl
         {
-            private get { return fw; }
-            set { fw = value; }
+            private get { return clusterDetailControl; }
+            set { clusterDetailControl = value; }
         }
         private IContainer components = null;
 
@@ -202,9 +202,9 @@ namespace PluginBasic.Hclust
                         string[] catValues = r.GetAllValues(catName);
                         // Each type must also be a category column of data, since IndexOf returns
                         // -1 otherwise.
-                        string[] prValues = data.GetCategoryColumnEntryAt(data.CategoryColumnNames.IndexOf(catName), i);
+                        string[] entryValues = data.GetCategoryColumnEntryAt(data.CategoryColumnNames.IndexOf(catName), i);
                         var s = new List<string>();
-                        foreach (var v in prValues)
+                        foreach (var v in entryValues)
                             if (Array.BinarySearch(catValues, v) >= 0)
                                 s.Add(v);
                         // Only the entry's values that belong to the enriched categories of this
@@ -281,8 +281,8 @@ namespace PluginBasic.Hclust
             var resources = new System.ComponentModel.ComponentResourceManager(typeof(EnrichmentPlot));
             this.enrichTableView = new BaseLib.Forms.Table.TableView();
             this.tabControl1 = new System.Windows.Forms.TabControl();
-            this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.tabPage2 = new System.Windows.Forms.TabPage();
+            this.enrichmentTabPage = new System.Windows.Forms.TabPage();
+            this.membersTabPage = new System.Windows.Forms.TabPage();
             this.membersTableView = new BaseLib.Forms.Table.TableView();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.showRowEnrichmentButton = new System.Windows.Forms.ToolStripButton();
@@ -290,8 +290,8 @@ namespace PluginBasic.Hclust
             this.exportRowEnrichmentButton = new System.Windows.Forms.ToolStripButton();
             this.fdrTextBox = new System.Windows.Forms.ToolStripTextBox();
             this.tabControl1.SuspendLayout();
-            this.tabPage1.SuspendLayout();
-            this.tabPage2.SuspendLayout();
+            this.enrichmentTabPage.SuspendLayout();
+            this.membersTabPage.SuspendLayout();
             this.toolStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -314,8 +314,8 @@ namespace PluginBasic.Hclust
             // 
             // tabControl1
             // 
-            this.tabControl1.Controls.Add(this.tabPage1);
-            this.tabControl1.Controls.Add(this.tabPage2);
+            this.tabControl1.Controls.Add(this.enrichmentTabPage);
+            this.tabControl1.Controls.Add(this.membersTabPage);
             this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl1.Location = new System.Drawing.Point(0, 25);
             this.tabControl1.Name = "tabControl1";
@@ -323,27 +323,27 @@ namespace PluginBasic.Hclust
             this.tabControl1.Size = new System.Drawing.Size(611, 404);
             this.tabControl1.TabIndex = 1;
             // 
-            // tabPage1
+            // enrichmentTabPage
             // 
-            this.tabPage1.Controls.Add(this.enrichTableView);
-            this.tabPage1.Location = new System.Drawing.Point(4, 22);
-            this.tabPage1.Name = "tabPage1";
-            this.tabPage1.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPage1.Size = new System.Drawing.Size(603, 378);
-            this.tabPage1.TabIndex = 0;
-            this.tabPage1.Text = "Enrichment";
-            this.tabPage1.UseVisualStyleBackColor = true;
+            this.enrichmentTabPage.Controls.Add(this.enrichTableView);
+            this.enrichmentTabPage.Location = new System.Drawing.Point(4, 22);
+            this.enrichmentTabPage.Name = "enrichmentTabPage";
+            this.enrichmentTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.enrichmentTabPage.Size = new System.Drawing.Size(603, 378);
+            this.enrichmentTabPage.TabIndex = 0;
+            this.enrichmentTabPage.Text = "Enrichment";
+            this.enrichmentTabPage.UseVisualStyleBackColor = true;
             // 
-            // tabPage2
+            // membersTabPage
             // 
-            this.tabPage2.Controls.Add(this.membersTableView);
-            this.tabPage2.Location = new System.Drawing.Point(4, 22);
-            this.tabPage2.Name = "tabPage2";
-            this.tabPage2.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPage2.Size = new System.Drawing.Size(603, 378);
-            this.tabPage2.TabIndex = 1;
-            this.tabPage2.Text = "Members";
-            this.tabPage2.UseVisualStyleBackColor = true;
+            this.membersTabPage.Controls.Add(this.membersTableView);
+            this.membersTabPage.Location = new System.Drawing.Point(4, 22);
+            this.membersTabPage.Name = "membersTabPage";
+            this.membersTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.membersTabPage.Size = new System.Drawing.Size(603, 378);
+            this.membersTabPage.TabIndex = 1;
+            this.membersTabPage.Text = "Members";
+            this.membersTabPage.UseVisualStyleBackColor = true;
             // 
             // membersTableView
             // 
@@ -401,7 +401,7 @@ namespace PluginBasic.Hclust
             this.exportRowEnrichmentButton.Text = "Export enrichment";
             this.exportRowEnrichmentButton.Click += new System.EventHandler(this.ExportRowEnrichmentButtonClick);
             // 
-            // fdrtextBox
+            // fdrTextBox
             // 
             this.fdrTextBox.Name = "fdrTextBox";
             this.fdrTextBox.Size = new System.Drawing.Size(50, 25);
@@ -417,8 +417,8 @@ namespace PluginBasic.Hclust
             this.Name = "EnrichmentPlot";
             this.Size = new System.Drawing.Size(611, 429);
             this.tabControl1.ResumeLayout(false);
-            this.tabPage1.ResumeLayout(false);
-            this.tabPage2.ResumeLayout(false);
+            this.enrichmentTabPage.ResumeLayout(false);
+            this.membersTabPage.ResumeLayout(false);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.ResumeLayout(false);

@@ -117,10 +117,10 @@ namespace PluginBasic.Hclust {
         /// The part every SetData does once the data are in place: the names start from the
         /// usual columns, and a change of the colours draws the cells anew.
         /// </summary>
-        protected void InitData(ColorScale colorScale1, Action<IData> newMatrix1, Action<string> updateStatusLabel1) {
-            colorScale = colorScale1;
-            newMatrix = newMatrix1;
-            updateStatusLabel = updateStatusLabel1;
+        protected void InitData(ColorScale colorScale, Action<IData> newMatrix, Action<string> updateStatusLabel) {
+            this.colorScale = colorScale;
+            this.newMatrix = newMatrix;
+            this.updateStatusLabel = updateStatusLabel;
             rowNameInfo = new RowNameInfo(MatrixData);
             ClusterUtil.PreSelectRowNames(MatrixData, rowNameInfo);
             columnNameInfo = new ColumnNameInfo(MatrixData);
@@ -131,8 +131,8 @@ namespace PluginBasic.Hclust {
             };
         }
 
-        internal void SetStatusLabelUpdate(Action<string> updateStatusLabel1) {
-            updateStatusLabel = updateStatusLabel1;
+        internal void SetStatusLabelUpdate(Action<string> updateStatusLabel) {
+            this.updateStatusLabel = updateStatusLabel;
         }
 
         protected int RowTreeWidth {

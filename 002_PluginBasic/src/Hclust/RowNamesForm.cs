@@ -20,10 +20,10 @@ namespace PluginBasic.Hclust {
         private ComboBox namesCompleteComboBox;
         private ComboBox names2CompleteComboBox;
         private ComboBox descCompleteComboBox;
-        private Label label1;
-        private Label label2;
-        private Label label3;
-        private Label label4;
+        private Label namesLabel;
+        private Label names2Label;
+        private Label descLabel;
+        private Label colorBarLabel;
         private Button cancelButton;
         private Button okButton;
         private IContainer components = null;
@@ -106,10 +106,10 @@ namespace PluginBasic.Hclust {
             descComboBox = NameComboBox("descComboBox", 66, 4);
             descCompleteComboBox = CompleteComboBox("descCompleteComboBox", 66, 5);
             colorBarComboBox = NameComboBox("colorBarComboBox", 93, 6);
-            label1 = NameLabel("label1", "Row names", 12);
-            label2 = NameLabel("label2", "Addtl. row names", 39);
-            label3 = NameLabel("label3", "Descriptions", 66);
-            label4 = NameLabel("label4", "Row color bar", 93);
+            namesLabel = NameLabel("namesLabel", "Row names", 12);
+            names2Label = NameLabel("names2Label", "Addtl. row names", 39);
+            descLabel = NameLabel("descLabel", "Descriptions", 66);
+            colorBarLabel = NameLabel("colorBarLabel", "Row color bar", 93);
             cancelButton = new Button();
             okButton = new Button();
             SuspendLayout();
@@ -145,7 +145,7 @@ namespace PluginBasic.Hclust {
             ClientSize = new Size(453, 156);
             Controls.AddRange(new Control[] {
                 namesComboBox, namesCompleteComboBox, names2ComboBox, names2CompleteComboBox, descComboBox, descCompleteComboBox,
-                colorBarComboBox, label1, label2, label3, label4, okButton, cancelButton
+                colorBarComboBox, namesLabel, names2Label, descLabel, colorBarLabel, okButton, cancelButton
             });
             MaximizeBox = false;
             MinimizeBox = false;

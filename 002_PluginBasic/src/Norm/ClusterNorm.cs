@@ -86,8 +86,7 @@ namespace PluginBasic.Norm {
             for (int i = 0; i < nrow; i++) {
                 double[] a = new double[ncol];
                 for (int j = 0; j < ncol; j++) {
-                    double x = data[i, j];
-                    a[j] = x;
+                    a[j] = data[i, j];
                 }
                 // Each row's mean and standard deviation are kept so the last loop can restore the
                 // row's original scale.
@@ -106,12 +105,12 @@ namespace PluginBasic.Norm {
             // the entry after it. With distances 2.0 and 3.0 it is 2.5. nclu must lie between 2
             // and tree.Length for both indices to exist.
             double cutoff = 0.5 * (tree[tree.Length - nclu + 1].distance + tree[tree.Length - nclu].distance);
-            var clusterMemberships = ClusterUtil.DefineClusters(cutoff, tree);
+            var clusters = ClusterUtil.DefineClusters(cutoff, tree);
 
-            foreach (int memb in clusterMemberships) {
-                int[] rowInds = ClusterUtil.RowIndsFromCluster(memb, start, end, itemOrderInv);
+            foreach (int cluster in clusters) {
+                int[] rowInds = ClusterUtil.RowIndsFromCluster(cluster, start, end, itemOrderInv);
                 int[] numObs = new int[ncol];
-                double[] means2 = new double[ncol];
+                double[] columnMeans = new double[ncol];
                 foreach (int i in rowInds) {
                     for (int j = 0; j < ncol; j++) {
                         float x = data[i, j];
@@ -119,18 +118,18 @@ namespace PluginBasic.Norm {
                         // covers observed entries only.
                         if (float.IsNaN(x))
                             continue;
-                        means2[j] += x;
+                        columnMeans[j] += x;
                         numObs[j]++;
                     }
                 }
                 // A column with no observed values in the cluster divides 0 by 0 and gets a NaN
                 // mean.
                 for (int j = 0; j < ncol; j++)
-                    means2[j] /= numObs[j];
+                    columnMeans[j] /= numObs[j];
                 // Subtraction starts only after all of the cluster's column means are complete.
                 foreach (int i in rowInds)
                     for (int j = 0; j < ncol; j++)
-                        data[i, j] -= (float)means2[j];
+                        data[i, j] -= (float)columnMeans[j];
             }
 
             // This must use the means and deviations from the first pass, before any cluster mean
