@@ -126,7 +126,7 @@ namespace PluginBasic.Biclust {
 			this.propertiesButton.Name = "propertiesButton";
 			this.propertiesButton.Size = new System.Drawing.Size(23, 22);
 			this.propertiesButton.Text = "Properties";
-			this.propertiesButton.Click += new System.EventHandler(this.BorderSizeButtonClick);
+			this.propertiesButton.Click += new System.EventHandler(this.PropertiesButtonClick);
 			// 
 			// zoomInButton
 			// 

@@ -116,18 +116,18 @@ namespace PluginBasic.Biclust {
 		public EnrichmentResult CalcEnrichments(int clusterId, int[] indices, double threshold,
 			bool benjaminiHochberg, int[][] collapse) {
 			var result = new EnrichmentResult(indices);
-			var highlight1 = ClusterUtil.CalcIndicator(indices, cresult.RowCount);
-			var rleaves2size = indices.Length;
+			var inClust = ClusterUtil.CalcIndicator(indices, cresult.RowCount);
+			var rowsInClust = indices.Length;
 			for (int i = 0; i < cresult.mdata.CategoryColumnCount; i++) {
 				var catCol = cresult.mdata.GetCategoryColumnAt(i);
 				// Each category column gets a fresh copy because CollapseData rewrites the
 				// indicator, its size and catCol by ref.
-				var highlight2 = (bool[])highlight1.Clone();
+				var currentInClust = (bool[])inClust.Clone();
 				if (collapse != null) {
-					ClusterUtil.CollapseData(ref highlight2, out rleaves2size, ref catCol, collapse);
+					ClusterUtil.CollapseData(ref currentInClust, out rowsInClust, ref catCol, collapse);
 				}
-				ClusterUtil.CalcEnrichments(clusterId, rleaves2size, cresult.mdata.CategoryColumnNames[i],
-					highlight2, catCol, threshold, benjaminiHochberg,
+				ClusterUtil.CalcEnrichments(clusterId, rowsInClust, cresult.mdata.CategoryColumnNames[i],
+					currentInClust, catCol, threshold, benjaminiHochberg,
 					result);
 			}
 			result.Sort();
@@ -142,7 +142,7 @@ namespace PluginBasic.Biclust {
 			clusterHeatMap.Invalidate(true);
 		}
 
-		private void BorderSizeButtonClick(object sender, EventArgs e) {
+		private void PropertiesButtonClick(object sender, EventArgs e) {
             var fd = new ClusterPropertiesForm(clusterHeatMap.RowHeaderWidth, clusterHeatMap.RowNamesWidth, cresult.rowColorBarWidth,
 				cresult.rowTreeLineWidth, clusterHeatMap.ColumnHeaderHeight, clusterHeatMap.ColumnNamesHeight,
 				cresult.columnColorBarHeight, cresult.columnTreeLineWidth, cresult.cellBorderLineWidth, cresult.cellBorderColor);
@@ -318,8 +318,8 @@ namespace PluginBasic.Biclust {
 			rowClusterDetailControl.Invalidate(true);
 		}
 
-		internal void ScrollToRow(int ind0) {
-			clusterHeatMap.ScrollToRow(ind0);
+		internal void ScrollToRow(int position) {
+			clusterHeatMap.ScrollToRow(position);
 		}
 
 		internal string GetEntry(int rowInd) {

@@ -61,9 +61,9 @@ namespace PluginBasic.Biclust {
             row["Number of columns"] = colSize;
         }
 
-        public void SetHeatMap(BiclusterHeatMap heatMap1, BiclusterControl clusterControl1, IList<string> stringColNames) {
-            heatMap = heatMap1;
-            clusterControl = clusterControl1;
+        public void SetHeatMap(BiclusterHeatMap heatMap, BiclusterControl clusterControl, IList<string> stringColNames) {
+            this.heatMap = heatMap;
+            this.clusterControl = clusterControl;
             enrichmentPlot.Init(stringColNames);
         }
 
@@ -98,8 +98,7 @@ namespace PluginBasic.Biclust {
             List<int> res = new List<int>();
             ITableModel tmodel = clusterDataGridView.TableModel;
             int clusterCol = tmodel.GetColumnIndex("Cluster");
-            foreach(int i in clusterDataGridView.GetSelectedRows()) {
-                int row = i;
+            foreach(int row in clusterDataGridView.GetSelectedRows()) {
                 // The table holds ids 0, 1, 2 and so on. -1 - id maps 0 to -1 and 3 to -4, so the
                 // result is always negative. The mapping is its own inverse.
                 int cluster = -1 - (int)tmodel.GetEntry(row, clusterCol);
@@ -141,8 +140,8 @@ namespace PluginBasic.Biclust {
             heatMap.Invalidate(true);
         }
 
-        public void SetData(string[] names, Color[] colorInd, float[][] profiles, Color[] colors, float[] dist) {
-            clusterProfileControl.SetData(names, colorInd, profiles, colors, dist);
+        public void SetData(string[] names, Color[] columnColors, float[][] profiles, Color[] colors, float[] dist) {
+            clusterProfileControl.SetData(names, columnColors, profiles, colors, dist);
         }
 
         public void SetMinMax(float min, float max) {
@@ -180,8 +179,8 @@ namespace PluginBasic.Biclust {
         private int ClusterIndex(int cind) {
             int indIndex = clusterTable.GetColumnIndex("Cluster");
             for (int i = 0; i < clusterTable.RowCount; i++) {
-                int ind1 = (int)clusterTable.GetEntry(i, indIndex);
-                if (ind1 == cind) {
+                int cluster = (int)clusterTable.GetEntry(i, indIndex);
+                if (cluster == cind) {
                     return i;
                 }
             }

@@ -22,14 +22,14 @@ namespace PluginBasic.Biclust {
         private IContainer components = null;
         private TableView enrichTableView;
         private TabControl tabControl1;
-        private TabPage tabPage1;
-        private TabPage tabPage2;
+        private TabPage enrichmentTabPage;
+        private TabPage membersTabPage;
         private TableView membersTableView;
         private ToolStrip toolStrip1;
         private ToolStripButton showRowEnrichmentButton;
         private ToolStripComboBox relativeEnrichmentComboBox;
         private ToolStripButton exportRowEnrichmentButton;
-        private BiclusterDetailControl be;
+        private BiclusterDetailControl clusterDetailControl;
         private ToolStripTextBox fdrTextBox;
         /// <summary>
         /// Set by BiclusterDetailControl's constructor. Every toolbar and selection handler calls
@@ -37,10 +37,10 @@ namespace PluginBasic.Biclust {
         /// </summary>
         public BiclusterDetailControl ClusterDetailControl {
             private get{
-                return be;
+                return clusterDetailControl;
             }
             set {
-                be = value;
+                clusterDetailControl = value;
             }
         }
 
@@ -70,22 +70,22 @@ namespace PluginBasic.Biclust {
             int[] sel = enrichTableView.GetSelectedRows();
             // There is one flag per member row, and a row is marked if it matches any selected
             // term.
-            bool[] b = new bool[membersTableView.RowCount];
+            bool[] isSelected = new bool[membersTableView.RowCount];
             foreach(int i in sel) {
                 DataRow2 drow = enrichmentTable.GetRow(i);
                 string type = (string)drow["Type"];
                 string name = (string)drow["Name"];
-                for (int j = 0; j < b.Length; j++) {
+                for (int j = 0; j < isSelected.Length; j++) {
                     // Type names a category column that InitMemberTable added to memberTable.
                     string val = (string)memberTable.GetRow(j)[type];
                     // The ';'-joined cell is split, so a term matches only a member value equal to
                     // its name.
                     if (Array.IndexOf(val.Split(';'), name) >= 0) {
-                        b[j] = true;
+                        isSelected[j] = true;
                     }
                 }
             }
-            membersTableView.SetSetection(b);
+            membersTableView.SetSetection(isSelected);
         }
 
         private void MembersTableViewSelectionChanged(object sender, EventArgs e) {
@@ -258,8 +258,8 @@ namespace PluginBasic.Biclust {
             System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(EnrichmentPlot));
             this.enrichTableView = new BaseLib.Forms.Table.TableView();
             this.tabControl1 = new System.Windows.Forms.TabControl();
-            this.tabPage1 = new System.Windows.Forms.TabPage();
-            this.tabPage2 = new System.Windows.Forms.TabPage();
+            this.enrichmentTabPage = new System.Windows.Forms.TabPage();
+            this.membersTabPage = new System.Windows.Forms.TabPage();
             this.membersTableView = new BaseLib.Forms.Table.TableView();
             this.toolStrip1 = new System.Windows.Forms.ToolStrip();
             this.showRowEnrichmentButton = new System.Windows.Forms.ToolStripButton();
@@ -267,8 +267,8 @@ namespace PluginBasic.Biclust {
             this.exportRowEnrichmentButton = new System.Windows.Forms.ToolStripButton();
             this.fdrTextBox = new System.Windows.Forms.ToolStripTextBox();
             this.tabControl1.SuspendLayout();
-            this.tabPage1.SuspendLayout();
-            this.tabPage2.SuspendLayout();
+            this.enrichmentTabPage.SuspendLayout();
+            this.membersTabPage.SuspendLayout();
             this.toolStrip1.SuspendLayout();
             this.SuspendLayout();
             // 
@@ -291,8 +291,8 @@ namespace PluginBasic.Biclust {
             // 
             // tabControl1
             // 
-            this.tabControl1.Controls.Add(this.tabPage1);
-            this.tabControl1.Controls.Add(this.tabPage2);
+            this.tabControl1.Controls.Add(this.enrichmentTabPage);
+            this.tabControl1.Controls.Add(this.membersTabPage);
             this.tabControl1.Dock = System.Windows.Forms.DockStyle.Fill;
             this.tabControl1.Location = new System.Drawing.Point(0, 25);
             this.tabControl1.Name = "tabControl1";
@@ -300,27 +300,27 @@ namespace PluginBasic.Biclust {
             this.tabControl1.Size = new System.Drawing.Size(611, 404);
             this.tabControl1.TabIndex = 1;
             // 
-            // tabPage1
+            // enrichmentTabPage
             // 
-            this.tabPage1.Controls.Add(this.enrichTableView);
-            this.tabPage1.Location = new System.Drawing.Point(4, 22);
-            this.tabPage1.Name = "tabPage1";
-            this.tabPage1.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPage1.Size = new System.Drawing.Size(603, 378);
-            this.tabPage1.TabIndex = 0;
-            this.tabPage1.Text = "Enrichment";
-            this.tabPage1.UseVisualStyleBackColor = true;
+            this.enrichmentTabPage.Controls.Add(this.enrichTableView);
+            this.enrichmentTabPage.Location = new System.Drawing.Point(4, 22);
+            this.enrichmentTabPage.Name = "enrichmentTabPage";
+            this.enrichmentTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.enrichmentTabPage.Size = new System.Drawing.Size(603, 378);
+            this.enrichmentTabPage.TabIndex = 0;
+            this.enrichmentTabPage.Text = "Enrichment";
+            this.enrichmentTabPage.UseVisualStyleBackColor = true;
             // 
-            // tabPage2
+            // membersTabPage
             // 
-            this.tabPage2.Controls.Add(this.membersTableView);
-            this.tabPage2.Location = new System.Drawing.Point(4, 22);
-            this.tabPage2.Name = "tabPage2";
-            this.tabPage2.Padding = new System.Windows.Forms.Padding(3);
-            this.tabPage2.Size = new System.Drawing.Size(603, 378);
-            this.tabPage2.TabIndex = 1;
-            this.tabPage2.Text = "Members";
-            this.tabPage2.UseVisualStyleBackColor = true;
+            this.membersTabPage.Controls.Add(this.membersTableView);
+            this.membersTabPage.Location = new System.Drawing.Point(4, 22);
+            this.membersTabPage.Name = "membersTabPage";
+            this.membersTabPage.Padding = new System.Windows.Forms.Padding(3);
+            this.membersTabPage.Size = new System.Drawing.Size(603, 378);
+            this.membersTabPage.TabIndex = 1;
+            this.membersTabPage.Text = "Members";
+            this.membersTabPage.UseVisualStyleBackColor = true;
             // 
             // membersTableView
             // 
@@ -394,8 +394,8 @@ namespace PluginBasic.Biclust {
             this.Name = "EnrichmentPlot";
             this.Size = new System.Drawing.Size(611, 429);
             this.tabControl1.ResumeLayout(false);
-            this.tabPage1.ResumeLayout(false);
-            this.tabPage2.ResumeLayout(false);
+            this.enrichmentTabPage.ResumeLayout(false);
+            this.membersTabPage.ResumeLayout(false);
             this.toolStrip1.ResumeLayout(false);
             this.toolStrip1.PerformLayout();
             this.ResumeLayout(false);

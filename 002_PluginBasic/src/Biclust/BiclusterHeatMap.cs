@@ -68,13 +68,13 @@ namespace PluginBasic.Biclust {
         /// <summary>
         /// The control is not needed here: the detail control passes selections on.
         /// </summary>
-        internal void SetData(BiclusterControl clusterControl, BiclusterResult result1, ColorScale colorScale1,
-            Action<IData> newMatrix1, Action<string> updateStatusLabel1, BiclusterDetailControl detailControl1) {
-            result = result1;
-            detailControl = detailControl1;
+        internal void SetData(BiclusterControl clusterControl, BiclusterResult result, ColorScale colorScale,
+            Action<IData> newMatrix, Action<string> updateStatusLabel, BiclusterDetailControl detailControl) {
+            this.result = result;
+            this.detailControl = detailControl;
             columnIndices = ArrayUtils.ConsecutiveInts(0, result.mdata.ExpressionColumnCount);
             CheckOrder();
-            InitData(colorScale1, newMatrix1, updateStatusLabel1);
+            InitData(colorScale, newMatrix, updateStatusLabel);
             double min, max;
             result.GetMinMaxValue(out min, out max);
             detailControl.SetMinMax((float) min, (float) max);

@@ -39,7 +39,7 @@ namespace PluginBasic.Profile {
 
 		private double HorizFactor {
 			get {
-				return ((columnCount != -1) ? ((double)columnCount / (double)columnCount) : 1.0);
+				return columnCount != -1 ? (double)columnCount / (double)columnCount : 1.0;
 			}
 		}
 		public int TotalWidth {
@@ -97,7 +97,7 @@ namespace PluginBasic.Profile {
 		/// while x=60 returns -1. Before Init, columnCount is -1, so every x of 0 or more returns
 		/// -1.
 		/// </summary>
-		private int GetSingleColumnIndex(int x) {double num = (double)VisibleWidth / (double)columnCount;int num2 = (int)((double)x / num);if (num2 < 0 || num2 >= columnCount) {return -1;}int num3 = (int)(((double)num2 + 0.5) * num);return (Math.Abs(num3 - x) <= 4) ? num2 : (-1);}
+		private int GetSingleColumnIndex(int x) {double slot = (double)VisibleWidth / (double)columnCount;int column = (int)((double)x / slot);if (column < 0 || column >= columnCount) {return -1;}int centre = (int)(((double)column + 0.5) * slot);return (Math.Abs(centre - x) <= 4) ? column : (-1);}
 
 		public void PaintMainView(IGraphics g, int x, int y, int width, int height) {
 			// The bitmap is built at the size of the first paint and reused until
@@ -137,22 +137,22 @@ namespace PluginBasic.Profile {
 			graphics.Dispose();
 		}
 
-		private void PaintProfile(IGraphics g, float p1, float p2, int x1, int x2, Pen p) {
+		private void PaintProfile(IGraphics g, float p1, float p2, int x1, int x2, Pen pen) {
 			if (!float.IsNaN(p1) && !float.IsNaN(p2)) {
-				int num = ToView(p1);
-				int num2 = ToView(p2);
-				g.DrawLine(p, x1, num, x2, num2);
+				int y1 = ToView(p1);
+				int y2 = ToView(p2);
+				g.DrawLine(pen, x1, y1, x2, y2);
 			} else {
 				// When only one end is set, a short stub is drawn instead of a segment. It is half
 				// the gap minus 1, capped at 8 px, so stubs from neighbouring columns never meet.
 				// A 50 px gap gives 8 px and a 10 px gap gives 4 px.
-				int num3 = Math.Min(8, (x2 - x1) / 2 - 1);
+				int stub = Math.Min(8, (x2 - x1) / 2 - 1);
 				if (!float.IsNaN(p1)) {
-					int num = ToView(p1);
-					g.DrawLine(p, x1, num, x1 + num3, num);
+					int y1 = ToView(p1);
+					g.DrawLine(pen, x1, y1, x1 + stub, y1);
 				} else if (!float.IsNaN(p2)) {
-					int num2 = ToView(p2);
-					g.DrawLine(p, x2 - num3, num2, x2, num2);
+					int y2 = ToView(p2);
+					g.DrawLine(pen, x2 - stub, y2, x2, y2);
 				}
 			}
 		}
@@ -179,23 +179,23 @@ namespace PluginBasic.Profile {
 		}
 
 		private void PaintProfile(IGraphics g, int width, Color lineColor, Color symbolColor, SymbolLineProperties slp) {
-			int width2 = slp.LineProperties.Width;
-			Pen p = new Pen(lineColor, width2);
-			Pen p2 = new Pen(symbolColor);
+			int lineWidth = slp.LineProperties.Width;
+			Pen linePen = new Pen(lineColor, lineWidth);
+			Pen symbolPen = new Pen(symbolColor);
 			Brush brush = new SolidBrush(symbolColor);
-			double num = (double)width / (double)columnCount;
-			if (width2 > 0) {
+			double slot = (double)width / (double)columnCount;
+			if (lineWidth > 0) {
 				for (int i = 0; i < columnCount - 1; i++) {
 					// Segments join adjacent column centres, so the last column starts none. Lines
 					// are drawn only when the line width is positive, and symbols only when the
 					// symbol type is 0 or more.
-					int x = (int)(((double)i + 0.5) * num);
-					int num2 = (int)(((double)i + 1.5) * num);
-					PaintProfile(g, ProfilePlotControl.GetReferenceProfileAt(i), ProfilePlotControl.GetReferenceProfileAt(i + 1), x, num2, p);
+					int x = (int)(((double)i + 0.5) * slot);
+					int nextX = (int)(((double)i + 1.5) * slot);
+					PaintProfile(g, ProfilePlotControl.GetReferenceProfileAt(i), ProfilePlotControl.GetReferenceProfileAt(i + 1), x, nextX, linePen);
 				}
 			}
 			for (int j = 0; j < columnCount; j++) {
-				int x = (int)(((double)j + 0.5) * num);
+				int x = (int)(((double)j + 0.5) * slot);
 				float referenceProfileAt = ProfilePlotControl.GetReferenceProfileAt(j);
 				if (!float.IsNaN(referenceProfileAt)) {
 					int type = slp.SymbolProperties.Type;
@@ -203,12 +203,12 @@ namespace PluginBasic.Profile {
 						int y = ToView(referenceProfileAt);
 						SymbolType symbolType = SymbolType.allSymbols[type];
 						int size = slp.SymbolProperties.Size;
-						symbolType.Draw(size, x, y, g, p2, brush);
+						symbolType.Draw(size, x, y, g, symbolPen, brush);
 					}
 				}
 			}
-			p.Dispose();
-			p2.Dispose();
+			linePen.Dispose();
+			symbolPen.Dispose();
 			brush.Dispose();
 		}
 
@@ -218,8 +218,7 @@ namespace PluginBasic.Profile {
 			}
 			IMatrixData matrixData = ProfilePlotControl.plotResult.matrixData;
 			for (int i = 0; i < matrixData.RowCount; i++) {
-				SymbolLineProperties symbolLineProperties = defaultProperties;
-				PaintProfile(g, width, symbolLineProperties.LineProperties.Color, symbolLineProperties.SymbolProperties.Color, symbolLineProperties);
+				PaintProfile(g, width, defaultProperties.LineProperties.Color, defaultProperties.SymbolProperties.Color, defaultProperties);
 			}
 		}
 
@@ -230,13 +229,13 @@ namespace PluginBasic.Profile {
 			}
 			// Grid lines need slots at least about 5 px wide (rounded slot width minus 3 must
 			// reach 2).
-			int num = (int)Math.Round((double)width / (double)columnCount) - 3;
-			num = Math.Min(num, 10);
-			if (num >= 2) {
-				double num2 = (double)width / (double)columnCount;
+			int size = (int)Math.Round((double)width / (double)columnCount) - 3;
+			size = Math.Min(size, 10);
+			if (size >= 2) {
+				double slot = (double)width / (double)columnCount;
 				for (int i = 0; i < columnCount; i++) {
-					int num3 = (int)(((double)i + 0.5) * num2);
-					g.DrawLine(lightGray, num3, 0f, num3, height);
+					int x = (int)(((double)i + 0.5) * slot);
+					g.DrawLine(lightGray, x, 0f, x, height);
 				}
 			}
 		}
@@ -264,18 +263,18 @@ namespace PluginBasic.Profile {
 			if (columnCount == -1 || ProfilePlotControl == null) {
 				return;
 			}
-			int num = (int)Math.Round((double)width / (double)columnCount) - 3;
+			int size = (int)Math.Round((double)width / (double)columnCount) - 3;
 			// The font size is the slot width minus 3, capped at fontSize. Labels are skipped when
 			// that drops below 2.
-			num = Math.Min(num, ProfilePlotControl.fontSize);
-			if (num >= 2) {
+			size = Math.Min(size, ProfilePlotControl.fontSize);
+			if (size >= 2) {
 				StringFormat format = new StringFormat(StringFormatFlags.DirectionVertical);
-				Font font = new Font("Arial", num, FontStyle.Regular);
-				double num2 = (double)width / (double)columnCount;
+				Font font = new Font("Arial", size, FontStyle.Regular);
+				double slot = (double)width / (double)columnCount;
 				for (int i = 0; i < columnCount; i++) {
 					// Shifts the vertical text left by 0.6 of the font height so it sits on the
 					// column's centre line.
-					int x = (int)(((double)i + 0.5) * num2) - (int)(0.6f * font.Height);
+					int x = (int)(((double)i + 0.5) * slot) - (int)(0.6f * font.Height);
 					string s = columnNames[i];
 					Brush brush = new SolidBrush(ProfilePlotControl.GetColumnColor(i));
 					g.DrawString(s, font, brush, new Point(x, 0), format);
@@ -340,8 +339,8 @@ namespace PluginBasic.Profile {
 			set {
 				visibleX = value;
 				InvalidateBackgroundImages();
-				((Control)(mainView)).Invalidate();
-				((Control)(columnView)).Invalidate();
+				mainView.Invalidate();
+				columnView.Invalidate();
 			}
 		}
 
@@ -350,8 +349,8 @@ namespace PluginBasic.Profile {
 			set {
 				visibleY = value;
 				InvalidateBackgroundImages();
-				((Control)(mainView)).Invalidate();
-				((Control)(rowView)).Invalidate();
+				mainView.Invalidate();
+				rowView.Invalidate();
 			}
 		}
 
@@ -372,11 +371,11 @@ namespace PluginBasic.Profile {
 		}
 
 		public int VisibleWidth {
-			get { return ((Control)(mainView)).Width; }
+			get { return mainView.Width; }
 		}
 
 		public int VisibleHeight {
-			get { return ((Control)(mainView)).Height; }
+			get { return mainView.Height; }
 		}
 
 		protected override void OnResize(EventArgs e) {

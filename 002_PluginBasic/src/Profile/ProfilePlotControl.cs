@@ -183,9 +183,9 @@ namespace PluginBasic.Profile
                     foreach (int ind in inds)
                         hash.Add(ind);
                 }
-                int[] rnks = ArrayUtils.ToArray(hash);
-                Array.Sort(rnks);
-                return rnks;
+                int[] indices = ArrayUtils.ToArray(hash);
+                Array.Sort(indices);
+                return indices;
             }
         }
 
@@ -521,10 +521,10 @@ namespace PluginBasic.Profile
         
         private void RefreshButtonClick(object sender, EventArgs e)
         {
-            int[] clpr = this.GetClosestProfiles();
-            if (clpr == null)
+            int[] closest = this.GetClosestProfiles();
+            if (closest == null)
                 return;
-            this.profilesTableView.SetSelectedRows(clpr);
+            this.profilesTableView.SetSelectedRows(closest);
         }
 
         private int[] GetClosestProfiles()
@@ -537,8 +537,8 @@ namespace PluginBasic.Profile
             else
                 dist = new EuclideanDistance();
             // An entry that is not a count is reported, and nothing is selected anew.
-            int v;
-            if (!int.TryParse(this.howManyTextBox.Text, out v) || v < 0)
+            int howMany;
+            if (!int.TryParse(this.howManyTextBox.Text, out howMany) || howMany < 0)
             {
                 MessageBox.Show("Please enter the number of profiles to select.");
                 return null;
@@ -577,10 +577,10 @@ namespace PluginBasic.Profile
                     this.plotResult.profilesTable.SetEntry(i, 1, double.NaN);
                 }
             }
-            // Ascending order puts the closest rows first. If v is at least the row count, every
+            // Ascending order puts the closest rows first. If howMany is at least the row count, every
             // row is returned.
             int[] ord = ArrayUtils.Order(dists);
-            return ord.Length <= v ? ord : ArrayUtils.SubArray(ord, v);
+            return ord.Length <= howMany ? ord : ArrayUtils.SubArray(ord, howMany);
         }
 
         /// <summary>
@@ -625,10 +625,10 @@ namespace PluginBasic.Profile
             int z = 0;
             // Walks the merged ranking in ascending distance order. qv is filled by the rank of
             // each real distance, not by row.
-            bool[] isRealDists1 = ArrayUtils.SubArray(isRealDist, rnks);
-            foreach (bool bb in isRealDists1)
+            bool[] isRealSorted = ArrayUtils.SubArray(isRealDist, rnks);
+            foreach (bool isReal in isRealSorted)
             {
-                if (bb)
+                if (isReal)
                 {
                     n++;
                     // For the n-th smallest real distance, z counts the null distances sorted
@@ -645,24 +645,24 @@ namespace PluginBasic.Profile
             }
             // Once a q-value reaches 1, every later rank is set to 1, so q-values never fall back
             // below 1 further down the ranking.
-            bool b = false;
+            bool reachedOne = false;
             for (int i = 0; i < qv.Length; i++)
             {
-                if (!b && qv[i] >= 1)
-                    b = true;
-                if (b)
+                if (!reachedOne && qv[i] >= 1)
+                    reachedOne = true;
+                if (reachedOne)
                     qv[i] = 1;
             }
             // Maps the rank-ordered q-values back to row order. This relies on the real distances
             // leaving the merged sort in the same relative order that ArrayUtils.Order gives for
             // the distances alone.
-            int[] rnks1 = ArrayUtils.Order(distances);
-            double[] qv1 = new double[distances.Count];
+            int[] distOrder = ArrayUtils.Order(distances);
+            double[] rowQv = new double[distances.Count];
             for (int i = 0; i < distances.Count; i++)
             {
-                qv1[rnks1[i]] = qv[i];
+                rowQv[distOrder[i]] = qv[i];
             }
-            return qv1;
+            return rowQv;
         }
 
         private bool CalcFdr

@@ -96,8 +96,8 @@ namespace PluginBasic.Profile {
         public ScrollableControlColumnControlAux2(ProfileDefinitionView main)
         {
             // The view is assigned before Activate is called on it.
-            base.view = new PluginBasic.Profile.ScrollableControlColumnViewAux2(main);
-            base.view.Activate(this);
+            view = new ScrollableControlColumnViewAux2(main);
+            view.Activate(this);
         }
     }
 
