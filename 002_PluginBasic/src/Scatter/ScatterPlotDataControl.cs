@@ -48,19 +48,19 @@ namespace PluginBasic.Scatter
         private ToolStrip toolStrip7;
         private ToolStripButton calculateButton;
 
-        private ScatterPlotControl de;
-        private ScatterPlotDataView dg;
+        private ScatterPlotControl scatterPlotControl;
+        private ScatterPlotDataView scatterPlotDataPanel;
 
         public ScatterPlotControl ScatterPlotControl
         {
-            get { return de; }
-            set { de = value; }
+            get { return scatterPlotControl; }
+            set { scatterPlotControl = value; }
         }
 
         public ScatterPlotDataView ScatterPlotDataPanel
         {
-            get { return dg; }
-            set { dg = value; }
+            get { return scatterPlotDataPanel; }
+            set { scatterPlotDataPanel = value; }
         }
 
         internal readonly ColorsForm colorsForm = new ColorsForm();
@@ -102,8 +102,8 @@ namespace PluginBasic.Scatter
         /// </summary>
         private void PointsTableViewOnSelectionChanged(object sender, EventArgs e)
         {
-            int[] ki = pointsTableView.GetSelectedRows();
-            ScatterPlot.Selection = ki;
+            int[] rows = pointsTableView.GetSelectedRows();
+            ScatterPlot.Selection = rows;
             ScatterPlot.Invalidate(true);
         }
 
@@ -119,22 +119,22 @@ namespace PluginBasic.Scatter
             {
                 for (int i = 0; i < Result.mdata.CategoryRowCount; i++)
                 {
-                    string[][] a = Result.mdata.GetCategoryRowAt(i);
-                    int[] h;
+                    string[][] values = Result.mdata.GetCategoryRowAt(i);
+                    int[] counts;
                     // Concat flattens multi-valued cells, so Size counts occurrences of each value
                     // across all points in that category.
-                    string[] n = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(a), out h);
-                    for (int j = 0; j < n.Length; j++)
+                    string[] uniqueValues = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(values), out counts);
+                    for (int j = 0; j < uniqueValues.Length; j++)
                     {
                         // Values with a zero count get no row.
-                        if (h[j] < 1)
+                        if (counts[j] < 1)
                         {
                             continue;
                         }
                         DataRow2 r = t.NewRow();
                         r["Type"] = Result.mdata.CategoryRowNames[i];
-                        r["Name"] = n[j];
-                        r["Size"] = h[j];
+                        r["Name"] = uniqueValues[j];
+                        r["Size"] = counts[j];
                         t.AddRow(r);
                     }
                 }
@@ -143,19 +143,19 @@ namespace PluginBasic.Scatter
             {
                 for (int i = 0; i < Result.mdata.CategoryColumnCount; i++)
                 {
-                    string[][] a = Result.mdata.GetCategoryColumnAt(i);
-                    int[] h;
-                    string[] n = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(a), out h);
-                    for (int j = 0; j < n.Length; j++)
+                    string[][] values = Result.mdata.GetCategoryColumnAt(i);
+                    int[] counts;
+                    string[] uniqueValues = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(values), out counts);
+                    for (int j = 0; j < uniqueValues.Length; j++)
                     {
-                        if (h[j] < 1)
+                        if (counts[j] < 1)
                         {
                             continue;
                         }
                         DataRow2 r = t.NewRow();
                         r["Type"] = Result.mdata.CategoryColumnNames[i];
-                        r["Name"] = n[j];
-                        r["Size"] = h[j];
+                        r["Name"] = uniqueValues[j];
+                        r["Size"] = counts[j];
                         t.AddRow(r);
                     }
                 }
@@ -186,45 +186,45 @@ namespace PluginBasic.Scatter
             if (rows.Count == 1)
             {
                 int i = rows[0];
-                string k = (string)t.GetEntry(i, t.GetColumnIndex("Type"));
-                string n = (string)t.GetEntry(i, t.GetColumnIndex("Name"));
-                return Result.rows ? PerseusPluginUtils.GetIndicesOfCol(Result.mdata, k, n) : PerseusPluginUtils.GetIndicesOf(Result.mdata, k, n);
+                string type = (string)t.GetEntry(i, t.GetColumnIndex("Type"));
+                string name = (string)t.GetEntry(i, t.GetColumnIndex("Name"));
+                return Result.rows ? PerseusPluginUtils.GetIndicesOfCol(Result.mdata, type, name) : PerseusPluginUtils.GetIndicesOf(Result.mdata, type, name);
             }
             // Names are grouped by category column so that each column is searched only once. The
             // results are combined as a set union, so a point matching several selected rows
             // appears once.
-            var m = new Dictionary<string, HashSet<string>>();
+            var namesByType = new Dictionary<string, HashSet<string>>();
             foreach (int i in rows)
             {
-                string k = (string)t.GetEntry(i, t.GetColumnIndex("Type"));
-                string n = (string)t.GetEntry(i, t.GetColumnIndex("Name"));
-                if (!m.ContainsKey(k))
+                string type = (string)t.GetEntry(i, t.GetColumnIndex("Type"));
+                string name = (string)t.GetEntry(i, t.GetColumnIndex("Name"));
+                if (!namesByType.ContainsKey(type))
                 {
-                    m.Add(k, new HashSet<string>());
+                    namesByType.Add(type, new HashSet<string>());
                 }
-                m[k].Add(n);
+                namesByType[type].Add(name);
             }
             var set = new HashSet<int>();
-            foreach (string k in m.Keys)
+            foreach (string type in namesByType.Keys)
             {
-                int[] b = Result.rows ? m[k].SelectMany(n => PerseusPluginUtils.GetIndicesOfCol(Result.mdata, k, n)).ToArray()
-                    : PerseusPluginUtils.GetIndicesOf(Result.mdata, k, m[k]);
-                foreach (int i in b)
+                int[] typeIndices = Result.rows ? namesByType[type].SelectMany(name => PerseusPluginUtils.GetIndicesOfCol(Result.mdata, type, name)).ToArray()
+                    : PerseusPluginUtils.GetIndicesOf(Result.mdata, type, namesByType[type]);
+                foreach (int i in typeIndices)
                 {
                     set.Add(i);
                 }
             }
-            var a2 = ArrayUtils.ToArray(set);
+            var indices = ArrayUtils.ToArray(set);
             // Sorted ascending because the HashSet gives no order.
-            Array.Sort(a2);
-            return a2;
+            Array.Sort(indices);
+            return indices;
         }
 
         /// <summary>
         /// Per-point variant of GetPointIndices: an array of length pointsTable.RowCount holding a
         /// mapped int or -1. With no rows selected, every entry is -1.
         /// </summary>
-        private int[] GetPointIndices2(IList<int> rows)
+        private int[] GetSelectionIndexPerPoint(IList<int> rows)
         {
             int n = Result.pointsTable.RowCount;
             if (rows.Count == 0)
@@ -242,8 +242,7 @@ namespace PluginBasic.Scatter
                 names[i] = (string)t.GetEntry(ind, typeIndex);
                 vals[i] = (string)t.GetEntry(ind, nameIndex);
             }
-            int[] r = GetIndicesOf(Result.mdata, names, vals);
-            return r;
+            return GetIndicesOf(Result.mdata, names, vals);
         }
 
         /// <summary>
@@ -253,13 +252,13 @@ namespace PluginBasic.Scatter
         /// </summary>
         public int[] GetIndicesOf(IMatrixData data, string[] categoryNames, string[] values)
         {
-            Dictionary<string, Dictionary<string, int>> m = HistogramControl.CreateMap(categoryNames, values);
+            Dictionary<string, Dictionary<string, int>> map = HistogramControl.CreateMap(categoryNames, values);
             int n = Result.pointsTable.RowCount;
             var inds = ArrayUtils.FillArray(-1, n);
-            foreach (string columnName in m.Keys)
+            foreach (string columnName in map.Keys)
             {
                 var columnIndex = Result.rows ? PerseusPluginUtils.GetIndexOfCol(data, columnName) : PerseusPluginUtils.GetIndexOf(data, columnName);
-                Dictionary<string, int> d = m[columnName];
+                Dictionary<string, int> d = map[columnName];
                 for (int i = 0; i < (Result.rows ? data.ExpressionColumnCount : data.RowCount); i++)
                 {
                     // Break after the first hit, so a multi-valued cell takes the mapping of its
@@ -428,7 +427,7 @@ namespace PluginBasic.Scatter
             }
             // ri has one entry per point, and its position i is the point's row. Points mapped to
             // -1 keep their current color.
-            int[] ri = GetPointIndices2(sel);
+            int[] ri = GetSelectionIndexPerPoint(sel);
             for (int i = 0; i < ri.Length; i++)
             {
                 int index = ri[i];
@@ -452,7 +451,7 @@ namespace PluginBasic.Scatter
                 System.Windows.MessageBox.Show("Please select some rows.");
                 return;
             }
-            int[] ri = GetPointIndices2(sel);
+            int[] ri = GetSelectionIndexPerPoint(sel);
             for (int i = 0; i < ri.Length; i++)
             {
                 int index = ri[i];

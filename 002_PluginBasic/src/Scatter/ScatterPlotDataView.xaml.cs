@@ -12,12 +12,12 @@ namespace PluginBasic.Scatter
     public partial class ScatterPlotDataView : UserControl
     {
         public ScatterPlotControl scatterPlotControl;
-        private readonly ScatterPlotDataControl scatterPlotDataControl1;
+        private readonly ScatterPlotDataControl scatterPlotDataControl;
 
         public ScatterPlotDataView()
         {
             this.InitializeComponent();
-            this.scatterPlotDataControl1 = new ScatterPlotDataControl
+            this.scatterPlotDataControl = new ScatterPlotDataControl
             {
                 Dock = System.Windows.Forms.DockStyle.Fill,
                 Location = new System.Drawing.Point(0, 0),
@@ -30,7 +30,7 @@ namespace PluginBasic.Scatter
             this.YRankButton.Content = new System.Windows.Controls.Image { Source = WpfUtils.LoadBitmap(PluginBasic.Properties.Resources.arrow_up_green) };
             this.ColorButton.Content = new System.Windows.Controls.Image { Source = WpfUtils.LoadBitmap(PluginBasic.Properties.Resources.colorzc) };
             this.BoldButton.Content = new System.Windows.Controls.Image { Source = WpfUtils.LoadBitmap(PluginBasic.Properties.Resources.boldButton_Image) };
-            this.LowerPanel.Child = this.scatterPlotDataControl1;
+            this.LowerPanel.Child = this.scatterPlotDataControl;
             // CutLabels tests index 1, so "Up to ';'" must stay second. Selecting it here raises
             // SelectionChanged, but the handler does nothing while ScatterPlotControl is still
             // null.
@@ -69,12 +69,12 @@ namespace PluginBasic.Scatter
             set
             {
                 this.scatterPlotControl = value;
-                this.scatterPlotDataControl1.ScatterPlotControl = value;
-                this.scatterPlotDataControl1.ScatterPlotDataPanel = this;
+                this.scatterPlotDataControl.ScatterPlotControl = value;
+                this.scatterPlotDataControl.ScatterPlotDataPanel = this;
             }
         }
 
-        public BaseLib.Forms.Colors.ColorsForm ColorsForm => this.scatterPlotDataControl1.colorsForm;
+        public BaseLib.Forms.Colors.ColorsForm ColorsForm => this.scatterPlotDataControl.colorsForm;
 
         private bool RankX
         {
@@ -148,7 +148,7 @@ namespace PluginBasic.Scatter
             }
 
             // The data control is initialised only after the boxes are filled and selected.
-            this.scatterPlotDataControl1.Init();
+            this.scatterPlotDataControl.Init();
         }
 
         internal ScatterPlotLabelMode LabelMode
@@ -210,7 +210,7 @@ namespace PluginBasic.Scatter
 
         public void SetSelectedRowsAndMove(int[] selection)
         {
-            this.scatterPlotDataControl1.SetSelectedRowsAndMove(selection);
+            this.scatterPlotDataControl.SetSelectedRowsAndMove(selection);
         }
 
         private void XDataComboBoxSelectedIndexChanged()
@@ -222,9 +222,9 @@ namespace PluginBasic.Scatter
             this.ScatterPlot.XLabel = this.Result.GetNumColName(selectedIndex);
             this.ScatterPlot.XValues = Rank(this.Result.GetCol1(selectedIndex), this.RankX);
             this.ScatterPlot.InitScatterPlotData();
-            this.scatterPlotDataControl1.UpdateCorrelationTable();
-            this.scatterPlotDataControl1.CorrelationsTableView.TableModel = this.Result.correlationsTable;
-            this.scatterPlotDataControl1.CorrelationsTableView.Invalidate(true);
+            this.scatterPlotDataControl.UpdateCorrelationTable();
+            this.scatterPlotDataControl.CorrelationsTableView.TableModel = this.Result.correlationsTable;
+            this.scatterPlotDataControl.CorrelationsTableView.Invalidate(true);
         }
 
         private void YDataComboBoxSelectedIndexChanged()
@@ -233,9 +233,9 @@ namespace PluginBasic.Scatter
             this.ScatterPlot.YLabel = this.Result.GetNumColName(selectedIndex);
             this.ScatterPlot.YValues = Rank(this.Result.GetCol1(selectedIndex), this.RankY);
             this.ScatterPlot.InitScatterPlotData();
-            this.scatterPlotDataControl1.UpdateCorrelationTable();
-            this.scatterPlotDataControl1.CorrelationsTableView.TableModel = this.Result.correlationsTable;
-            this.scatterPlotDataControl1.CorrelationsTableView.Invalidate(true);
+            this.scatterPlotDataControl.UpdateCorrelationTable();
+            this.scatterPlotDataControl.CorrelationsTableView.TableModel = this.Result.correlationsTable;
+            this.scatterPlotDataControl.CorrelationsTableView.Invalidate(true);
         }
 
         private void ColorDataComboBoxSelectedIndexChanged()
@@ -293,18 +293,18 @@ namespace PluginBasic.Scatter
 
         private void SelectionColorButton_OnClick(object sender, System.Windows.RoutedEventArgs e)
         {
-            System.Windows.Forms.ColorDialog dialog1 = new System.Windows.Forms.ColorDialog
+            System.Windows.Forms.ColorDialog dialog = new System.Windows.Forms.ColorDialog
             {
                 Color = this.ScatterPlot.SelectionColor
             };
             // The result of ShowDialog is not checked. On cancel the dialog's Color keeps its
             // starting value, so the current selection colour is applied again.
-            dialog1.ShowDialog();
-            this.SelectionColorButton.Background = new SolidColorBrush(System.Windows.Media.Color.FromArgb(dialog1.Color.A, dialog1.Color.R, dialog1.Color.G, dialog1.Color.B));
-            this.ScatterPlot.SelectionColor = dialog1.Color;
+            dialog.ShowDialog();
+            this.SelectionColorButton.Background = new SolidColorBrush(System.Windows.Media.Color.FromArgb(dialog.Color.A, dialog.Color.R, dialog.Color.G, dialog.Color.B));
+            this.ScatterPlot.SelectionColor = dialog.Color;
             this.ScatterPlot.Invalidate(true);
             // The dialog is disposed only after its Color has been read.
-            dialog1.Dispose();
+            dialog.Dispose();
         }
 
         private void ShowLabelsComboBox_OnSelectionChanged(object sender, System.Windows.Controls.SelectionChangedEventArgs e)
@@ -317,7 +317,7 @@ namespace PluginBasic.Scatter
             }
         }
 
-        public System.Drawing.FontStyle FontStyle1
+        public System.Drawing.FontStyle LabelFontStyle
         {
             get
             {
@@ -326,25 +326,25 @@ namespace PluginBasic.Scatter
             }
         }
 
-        public int FontSize1
+        public int LabelFontSize
         {
             get
             {
-                int num;
+                int size;
                 // Text that is empty or not an integer falls back to 8, the same value the XAML
                 // starts with. Zero and negative numbers parse and are returned as they are.
-                return int.TryParse(this.FontSizeTextBox.Text, out num) ? num : 8;
+                return int.TryParse(this.FontSizeTextBox.Text, out size) ? size : 8;
             }
         }
 
         public bool CutLabels => (this.LabelEditComboBox.SelectedIndex == 1);
 
-        internal void SetLabelOptions(System.Collections.Generic.IEnumerable<string> s, Action<int> labelTypeChange1)
+        internal void SetLabelOptions(System.Collections.Generic.IEnumerable<string> names, Action<int> labelTypeChange)
         {
             // The label type box is collapsed in the XAML and appears only once options are
             // supplied.
             this.LabelTypeComboBox.Visibility = System.Windows.Visibility.Visible;
-            foreach (string str in s)
+            foreach (string str in names)
             {
                 this.LabelTypeComboBox.Items.Add(str);
             }
@@ -357,7 +357,7 @@ namespace PluginBasic.Scatter
             }
 
             // Both label combo boxes call this callback with the label type index.
-            this.ScatterPlotControl.labelTypeChange = labelTypeChange1;
+            this.ScatterPlotControl.labelTypeChange = labelTypeChange;
         }
 
         private void FontSizeTextBox_OnTextChanged(object sender, System.Windows.Controls.TextChangedEventArgs e)

@@ -36,13 +36,13 @@ namespace PluginBasic.Scatter {
         private ToolStripButton appendPointButton;
         private ToolStripButton insertPointButton;
         private ToolStripButton editPointButton;
-        private ToolStripButton deleteSetectedPointsButton;
+        private ToolStripButton deleteSelectedPointsButton;
         private ToolStripLabel polygonNameLabel;
 
-        private ScatterPlotControl dh;
+        private ScatterPlotControl scatterPlotControl;
         public ScatterPlotControl ScatterPlotControl {
-            get { return dh; }
-            set { dh = value; }
+            get { return scatterPlotControl; }
+            set { scatterPlotControl = value; }
         }
 
         /// <summary> 
@@ -109,58 +109,58 @@ namespace PluginBasic.Scatter {
                 MessageBox.Show("There are no expression or numerical columns available.");
                 return;
             }
-            var dialog = GetParameters(choice);
-            var window = new ParameterWindow(dialog, "Select columns...") {
+            var param = GetParameters(choice);
+            var window = new ParameterWindow(param, "Select columns...") {
                 Icon = WpfUtils.LoadBitmap(Resources.scatterButton_Image)
             };
             // ShowDialog returns bool?, so only an explicit false cancels; a null result carries
             // on.
             if (window.ShowDialog() == false)
                 return;
-            double[] x1 = Result.GetCol(dialog.GetSingleChoiceParam("x values").Value);
-            double[] y1 = Result.GetCol(dialog.GetSingleChoiceParam("y values").Value);
+            double[] x = Result.GetCol(param.GetSingleChoiceParam("x values").Value);
+            double[] y = Result.GetCol(param.GetSingleChoiceParam("y values").Value);
             // NaN error values mean no error bar for that point. Labels default to empty strings.
-            double[] xErrD = ArrayUtils.FillArray(double.NaN, x1.Length);
-            double[] xErrU = ArrayUtils.FillArray(double.NaN, x1.Length);
-            double[] yErrD = ArrayUtils.FillArray(double.NaN, x1.Length);
-            double[] yErrU = ArrayUtils.FillArray(double.NaN, x1.Length);
-            string[] labels = ArrayUtils.FillArray("", x1.Length);
-            var p = dialog.GetSingleChoiceWithSubParams("x errors");
-            switch (p.Value) {
+            double[] xErrUp = ArrayUtils.FillArray(double.NaN, x.Length);
+            double[] xErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
+            double[] yErrUp = ArrayUtils.FillArray(double.NaN, x.Length);
+            double[] yErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
+            string[] labels = ArrayUtils.FillArray("", x.Length);
+            var xErrors = param.GetSingleChoiceWithSubParams("x errors");
+            switch (xErrors.Value) {
                 case 0:
                     break;
                 case 1:
-                    xErrD = Result.GetCol(p.GetSubParameters().GetSingleChoiceParam("Error").Value);
+                    xErrUp = Result.GetCol(xErrors.GetSubParameters().GetSingleChoiceParam("Error").Value);
                     // Symmetrical errors make both bounds refer to the same array rather than a
                     // copy.
-                    xErrU = xErrD;
+                    xErrDown = xErrUp;
                     break;
                 case 2:
-                    xErrD = Result.GetCol(p.GetSubParameters().GetSingleChoiceParam("Error up").Value);
-                    xErrU = Result.GetCol(p.GetSubParameters().GetSingleChoiceParam("Error down").Value);
+                    xErrUp = Result.GetCol(xErrors.GetSubParameters().GetSingleChoiceParam("Error up").Value);
+                    xErrDown = Result.GetCol(xErrors.GetSubParameters().GetSingleChoiceParam("Error down").Value);
                     break;
             }
-            var p2 = dialog.GetSingleChoiceWithSubParams("y errors");
-            switch (p2.Value) {
+            var yErrors = param.GetSingleChoiceWithSubParams("y errors");
+            switch (yErrors.Value) {
                 case 0:
                     break;
                 case 1:
-                    yErrD = Result.GetCol(p2.GetSubParameters().GetSingleChoiceParam("Error").Value);
-                    yErrU = yErrD;
+                    yErrUp = Result.GetCol(yErrors.GetSubParameters().GetSingleChoiceParam("Error").Value);
+                    yErrDown = yErrUp;
                     break;
                 case 2:
-                    yErrD = Result.GetCol(p2.GetSubParameters().GetSingleChoiceParam("Error up").Value);
-                    yErrU = Result.GetCol(p2.GetSubParameters().GetSingleChoiceParam("Error down").Value);
+                    yErrUp = Result.GetCol(yErrors.GetSubParameters().GetSingleChoiceParam("Error up").Value);
+                    yErrDown = Result.GetCol(yErrors.GetSubParameters().GetSingleChoiceParam("Error down").Value);
                     break;
             }
-            AddPolygon(x1, xErrD, xErrU, y1, yErrD, yErrU, labels);
+            AddPolygon(x, xErrUp, xErrDown, y, yErrUp, yErrDown, labels);
         }
 
         private void LoadFromFileButtonClick(object sender, EventArgs e) {
-            var dia = new OpenFileDialog();
-            if (dia.ShowDialog() != DialogResult.OK)
+            var dialog = new OpenFileDialog();
+            if (dialog.ShowDialog() != DialogResult.OK)
                 return;
-            var fname = dia.FileName;
+            var fname = dialog.FileName;
             string[] names;
             // Only the header read is inside this try. The column reads below run outside it.
             try {
@@ -169,59 +169,59 @@ namespace PluginBasic.Scatter {
                 MessageBox.Show("The file cannot be opened. It might be open in another software.");
                 return;
             }
-            var param = GetParameters(names);;
+            var param = GetParameters(names);
             var paramWin = new ParameterWindow(param, "Select columns...") {
                 Icon = WpfUtils.LoadBitmap(Resources.scatterButton_Image)
             };
             if (paramWin.ShowDialog() == false)
                 return;
             // Each call to GetDoubleColumn reads the file again, once for every selected column.
-            double[] x1 = TabSep.GetDoubleColumn(names[param.GetSingleChoiceParam("x values").Value],fname, '\t');
-            double[] y1 = TabSep.GetDoubleColumn(names[param.GetSingleChoiceParam("y values").Value],fname, '\t');
-            double[] xErrD = ArrayUtils.FillArray(double.NaN,x1.Length);
-            double[] xErrU = ArrayUtils.FillArray(double.NaN, x1.Length);
-            double[] yErrD = ArrayUtils.FillArray(double.NaN, x1.Length);
-            double[] yErrU = ArrayUtils.FillArray(double.NaN, x1.Length);
-            string[] labels = ArrayUtils.FillArray("",x1.Length);
-            var p = param.GetSingleChoiceWithSubParams("x errors");
-            switch (p.Value) {
+            double[] x = TabSep.GetDoubleColumn(names[param.GetSingleChoiceParam("x values").Value],fname, '\t');
+            double[] y = TabSep.GetDoubleColumn(names[param.GetSingleChoiceParam("y values").Value],fname, '\t');
+            double[] xErrUp = ArrayUtils.FillArray(double.NaN,x.Length);
+            double[] xErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
+            double[] yErrUp = ArrayUtils.FillArray(double.NaN, x.Length);
+            double[] yErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
+            string[] labels = ArrayUtils.FillArray("",x.Length);
+            var xErrors = param.GetSingleChoiceWithSubParams("x errors");
+            switch (xErrors.Value) {
                 case 0:
                     break;
                 case 1:
-                    xErrD = TabSep.GetDoubleColumn(names[p.GetSubParameters().GetSingleChoiceParam("Error").Value],fname, '\t');
-                    xErrU = xErrD;
+                    xErrUp = TabSep.GetDoubleColumn(names[xErrors.GetSubParameters().GetSingleChoiceParam("Error").Value],fname, '\t');
+                    xErrDown = xErrUp;
                     break;
                 case 2:
-                    xErrD = TabSep.GetDoubleColumn(names[p.GetSubParameters().GetSingleChoiceParam("Error up").Value],fname, '\t');
-                    xErrU = TabSep.GetDoubleColumn(names[p.GetSubParameters().GetSingleChoiceParam("Error down").Value],fname, '\t');
+                    xErrUp = TabSep.GetDoubleColumn(names[xErrors.GetSubParameters().GetSingleChoiceParam("Error up").Value],fname, '\t');
+                    xErrDown = TabSep.GetDoubleColumn(names[xErrors.GetSubParameters().GetSingleChoiceParam("Error down").Value],fname, '\t');
                     break;
             }
-            var p2 = param.GetSingleChoiceWithSubParams("y errors");
-            switch (p2.Value) {
+            var yErrors = param.GetSingleChoiceWithSubParams("y errors");
+            switch (yErrors.Value) {
                 case 0:
                     break;
                 case 1:
-                    yErrD = TabSep.GetDoubleColumn(names[p2.GetSubParameters().GetSingleChoiceParam("Error").Value],fname, '\t');
-                    yErrU = yErrD;
+                    yErrUp = TabSep.GetDoubleColumn(names[yErrors.GetSubParameters().GetSingleChoiceParam("Error").Value],fname, '\t');
+                    yErrDown = yErrUp;
                     break;
                 case 2:
-                    yErrD = TabSep.GetDoubleColumn(names[p2.GetSubParameters().GetSingleChoiceParam("Error up").Value],fname, '\t');
-                    yErrU = TabSep.GetDoubleColumn(names[p2.GetSubParameters().GetSingleChoiceParam("Error down").Value],fname, '\t');
+                    yErrUp = TabSep.GetDoubleColumn(names[yErrors.GetSubParameters().GetSingleChoiceParam("Error up").Value],fname, '\t');
+                    yErrDown = TabSep.GetDoubleColumn(names[yErrors.GetSubParameters().GetSingleChoiceParam("Error down").Value],fname, '\t');
                     break;
             }
-            AddPolygon(x1, xErrD, xErrU, y1, yErrD, yErrU, labels);
+            AddPolygon(x, xErrUp, xErrDown, y, yErrUp, yErrDown, labels);
         }
 
         private void FromClipboardButtonClick(object sender, EventArgs e) {
-            string s = System.Windows.Clipboard.GetText();
-            if (s.Length == 0) {
+            string text = System.Windows.Clipboard.GetText();
+            if (text.Length == 0) {
                 System.Windows.MessageBox.Show("Clipboard is empty.");
                 return;
             }
             // Splitting on '\n' alone leaves '\r' at line ends for Windows text. Header names are
             // trimmed, and double.TryParse accepts trailing white space. A final newline produces
             // an empty last line, which becomes an all-NaN row that AddPolygon later drops.
-            string[] lines = s.Split('\n');
+            string[] lines = text.Split('\n');
             // A single line means there is only a header and no data rows.
             if (lines.Length < 2) {
                 System.Windows.MessageBox.Show("Clipboard contains no data.");
@@ -260,38 +260,38 @@ namespace PluginBasic.Scatter {
                 return;
             var x = vals[param.GetSingleChoiceParam("x values").Value];
             var y = vals[param.GetSingleChoiceParam("y values").Value];
-            var xErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
             var xErrUp = ArrayUtils.FillArray(double.NaN, x.Length);
-            var yErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
+            var xErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
             var yErrUp = ArrayUtils.FillArray(double.NaN, x.Length);
+            var yErrDown = ArrayUtils.FillArray(double.NaN, x.Length);
             var labels = ArrayUtils.FillArray("", x.Length);
-            var p = param.GetSingleChoiceWithSubParams("x errors");
-            switch (p.Value) {
+            var xErrors = param.GetSingleChoiceWithSubParams("x errors");
+            switch (xErrors.Value) {
                 case 0:
                     break;
                 case 1:
-                    xErrDown = vals[p.GetSubParameters().GetSingleChoiceParam("Error").Value];
-                    xErrUp = xErrDown;
+                    xErrUp = vals[xErrors.GetSubParameters().GetSingleChoiceParam("Error").Value];
+                    xErrDown = xErrUp;
                     break;
                 case 2:
-                    xErrDown = vals[p.GetSubParameters().GetSingleChoiceParam("Error up").Value];
-                    xErrUp = vals[p.GetSubParameters().GetSingleChoiceParam("Error down").Value];
+                    xErrUp = vals[xErrors.GetSubParameters().GetSingleChoiceParam("Error up").Value];
+                    xErrDown = vals[xErrors.GetSubParameters().GetSingleChoiceParam("Error down").Value];
                     break;
             }
-            var p2 = param.GetSingleChoiceWithSubParams("y errors");
-            switch (p2.Value) {
+            var yErrors = param.GetSingleChoiceWithSubParams("y errors");
+            switch (yErrors.Value) {
                 case 0:
                     break;
                 case 1:
-                    yErrDown = vals[p2.GetSubParameters().GetSingleChoiceParam("Error").Value];
-                    yErrUp = yErrDown;
+                    yErrUp = vals[yErrors.GetSubParameters().GetSingleChoiceParam("Error").Value];
+                    yErrDown = yErrUp;
                     break;
                 case 2:
-                    yErrDown = vals[p2.GetSubParameters().GetSingleChoiceParam("Error up").Value];
-                    yErrUp = vals[p2.GetSubParameters().GetSingleChoiceParam("Error down").Value];
+                    yErrUp = vals[yErrors.GetSubParameters().GetSingleChoiceParam("Error up").Value];
+                    yErrDown = vals[yErrors.GetSubParameters().GetSingleChoiceParam("Error down").Value];
                     break;
             }
-            AddPolygon(x, xErrDown, xErrUp, y, yErrDown, yErrUp, labels);
+            AddPolygon(x, xErrUp, xErrDown, y, yErrUp, yErrDown, labels);
         }
 
         /// <summary>
@@ -496,7 +496,7 @@ namespace PluginBasic.Scatter {
             ScatterPlot.Invalidate(true);
         }
 
-        private void DeleteSetectedPointsButtonClick(object sender, EventArgs e) {
+        private void DeleteSelectedPointsButtonClick(object sender, EventArgs e) {
             if (selectedPolygonTableView.RowCount < 1)
                 return;
             var sel = selectedPolygonTableView.GetSelectedRows();
@@ -663,7 +663,7 @@ namespace PluginBasic.Scatter {
             this.appendPointButton = new System.Windows.Forms.ToolStripButton();
             this.insertPointButton = new System.Windows.Forms.ToolStripButton();
             this.editPointButton = new System.Windows.Forms.ToolStripButton();
-            this.deleteSetectedPointsButton = new System.Windows.Forms.ToolStripButton();
+            this.deleteSelectedPointsButton = new System.Windows.Forms.ToolStripButton();
             this.polygonNameLabel = new System.Windows.Forms.ToolStripLabel();
             this.tabControl2.SuspendLayout();
             this.tabPage4.SuspendLayout();
@@ -902,7 +902,7 @@ namespace PluginBasic.Scatter {
             this.appendPointButton,
             this.insertPointButton,
             this.editPointButton,
-            this.deleteSetectedPointsButton,
+            this.deleteSelectedPointsButton,
             this.polygonNameLabel});
             this.toolStrip6.Location = new System.Drawing.Point(0, 0);
             this.toolStrip6.Name = "toolStrip6";
@@ -940,15 +940,15 @@ namespace PluginBasic.Scatter {
             this.editPointButton.Text = "Edit point";
             this.editPointButton.Click += new System.EventHandler(this.EditPointButtonClick);
             // 
-            // deleteSetectedPointsButton
+            // deleteSelectedPointsButton
             // 
-            this.deleteSetectedPointsButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.deleteSetectedPointsButton.Image = ((System.Drawing.Image)(resources.GetObject("deleteSetectedPointsButton.Image")));
-            this.deleteSetectedPointsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
-            this.deleteSetectedPointsButton.Name = "deleteSetectedPointsButton";
-            this.deleteSetectedPointsButton.Size = new System.Drawing.Size(23, 22);
-            this.deleteSetectedPointsButton.Text = "Delete selected points";
-            this.deleteSetectedPointsButton.Click += new System.EventHandler(this.DeleteSetectedPointsButtonClick);
+            this.deleteSelectedPointsButton.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
+            this.deleteSelectedPointsButton.Image = ((System.Drawing.Image)(resources.GetObject("deleteSelectedPointsButton.Image")));
+            this.deleteSelectedPointsButton.ImageTransparentColor = System.Drawing.Color.Magenta;
+            this.deleteSelectedPointsButton.Name = "deleteSelectedPointsButton";
+            this.deleteSelectedPointsButton.Size = new System.Drawing.Size(23, 22);
+            this.deleteSelectedPointsButton.Text = "Delete selected points";
+            this.deleteSelectedPointsButton.Click += new System.EventHandler(this.DeleteSelectedPointsButtonClick);
             // 
             // polygonNameLabel
             // 

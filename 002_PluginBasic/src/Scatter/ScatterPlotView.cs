@@ -31,10 +31,10 @@ namespace PluginBasic.Scatter
             ShowLabelModeBox = false;
         }
 
-        internal void Init(ScatterPlotResult result1, ScatterPlotDataView dataView1)
+        internal void Init(ScatterPlotResult result, ScatterPlotDataView dataView)
         {
-            result = result1;
-            dataView = dataView1;
+            this.result = result;
+            this.dataView = dataView;
             GetPointProperties = result.GetPointProperties;
             GetPolygonCount = result.GetPolygonCount;
             GetPolygon = result.GetPolygon;
@@ -231,12 +231,12 @@ namespace PluginBasic.Scatter
                 return;
             }
             ScatterPlotLabelMode mode = dataView.LabelMode;
-            int fontSize = dataView.FontSize1;
+            int fontSize = dataView.LabelFontSize;
             if (mode == ScatterPlotLabelMode.None || fontSize <= 0)
             {
                 return;
             }
-            using (var font = new Font(FontFamily.GenericSansSerif, fontSize, dataView.FontStyle1))
+            using (var font = new Font(FontFamily.GenericSansSerif, fontSize, dataView.LabelFontStyle))
             using (Brush brush = new SolidBrush(Color.Black))
             {
                 int n = Math.Min(PointCount, Labels.Length);
