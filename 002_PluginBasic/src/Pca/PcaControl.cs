@@ -202,7 +202,7 @@ namespace PluginBasic.Pca {
             projectionsScatterPlot1D.GetPointProperties = GetProjectionsSymbolProperties;
             projectionsScatterPlot2D.GetPointProperties = GetProjectionsSymbolProperties;
             projectionScatterPlot3D.GetPointProperties = GetProjectionsSymbolProperties3D;
-            loadingsEnrichmentTableView.SelectionChanged += LoadingsEnrichmentDataGridViewSelectionChanged;
+            loadingsEnrichmentTableView.SelectionChanged += LoadingsEnrichmentTableViewOnSelectionChanged;
             projectionsCategoriesTableView.TableModel = InitSampleCategoriesTable();
             projectionsCategoriesTableView.SelectionChanged += CategoriesTableViewOnSelectionChanged;
             oneDTabPage.Visible = false;
@@ -229,19 +229,19 @@ namespace PluginBasic.Pca {
             table.AddColumn("Type", 70, ColumnType.String);
             table.AddColumn("Name", 250, ColumnType.String);
             table.AddColumn("Size", 40, ColumnType.Integer);
-            for (int oi = 0; oi < result.mdata.CategoryRowCount; oi++) {
-                string[][] e = result.mdata.GetCategoryRowAt(oi);
+            for (int c = 0; c < result.mdata.CategoryRowCount; c++) {
+                string[][] categoryRow = result.mdata.GetCategoryRowAt(c);
                 int[] counts = null;
                 // Concat flattens the per-column arrays, so a column with several values counts
                 // once for each of them.
-                string[] values = e.Concat().UniqueValuesAndCounts(out counts);
+                string[] values = categoryRow.Concat().UniqueValuesAndCounts(out counts);
                 for (int i = 0; i < values.Length; i++) {
                     // A value with a zero count would match no points, so it gets no row.
                     if (counts[i] < 1) {
                         continue;
                     }
                     DataRow2 row = table.NewRow();
-                    row["Type"] = result.mdata.CategoryRowNames[oi];
+                    row["Type"] = result.mdata.CategoryRowNames[c];
                     row["Name"] = values[i];
                     row["Size"] = counts[i];
                     table.AddRow(row);
@@ -250,7 +250,7 @@ namespace PluginBasic.Pca {
             return table;
         }
 
-        private void LoadingsEnrichmentDataGridViewSelectionChanged(object sender, EventArgs e) {
+        private void LoadingsEnrichmentTableViewOnSelectionChanged(object sender, EventArgs e) {
             int[] rows = loadingsEnrichmentTableView.GetSelectedRows();
             loadingsTableView.SetSelectedRows(LoadingsGetPointIndices(rows));
         }
@@ -390,32 +390,32 @@ namespace PluginBasic.Pca {
         }
 
         private void XComponentComboBoxSelectedIndexChanged(object sender, EventArgs e) {
-            int currenIndex = xComponentComboBox.SelectedIndex;
+            int currentIndex = xComponentComboBox.SelectedIndex;
             // The index is a display position and goes through order before indexing w. w is shown
             // rounded to one decimal with a percent sign; for example, 23.46 gives "Component 1
             // (23.5%)".
-            double variance = Math.Round(result.w[result.order[currenIndex]] * 10) / 10.0;
+            double variance = Math.Round(result.w[result.order[currentIndex]] * 10) / 10.0;
             projectionsScatterPlot1D.YLabel = xComponentComboBox.Text + " (" + variance + "%)";
             projectionsScatterPlot2D.XLabel = xComponentComboBox.Text + " (" + variance + "%)";
             projectionScatterPlot3D.XLabel = xComponentComboBox.Text + " (" + variance + "%)";
 
-            projectionsScatterPlot2D.XValues = new ScatterPlotValues(GetProjectionsColumn(currenIndex));
-            projectionScatterPlot3D.XValues = new ScatterPlotValues(GetProjectionsColumn(currenIndex));
+            projectionsScatterPlot2D.XValues = new ScatterPlotValues(GetProjectionsColumn(currentIndex));
+            projectionScatterPlot3D.XValues = new ScatterPlotValues(GetProjectionsColumn(currentIndex));
             // The 1D plots show each score against its rank, so the x box drives both axes there.
-            projectionsScatterPlot1D.XValues = new ScatterPlotValues(GetProjectionsColumn(currenIndex).Rank());
-            projectionsScatterPlot1D.YValues = new ScatterPlotValues(GetProjectionsColumn(currenIndex));
+            projectionsScatterPlot1D.XValues = new ScatterPlotValues(GetProjectionsColumn(currentIndex).Rank());
+            projectionsScatterPlot1D.YValues = new ScatterPlotValues(GetProjectionsColumn(currentIndex));
             projectionsScatterPlot1D.InitScatterPlotData();
             projectionsScatterPlot2D.InitScatterPlotData();
             projectionScatterPlot3D.InitScatterPlotData();
 
             // Loadings plot labels carry no variance figure.
             loadingsScatterPlot1D.YLabel = xComponentComboBox.Text;
-            loadingsScatterPlot1D.XValues = new ScatterPlotValues(GetLoadingsColumn(currenIndex).Rank());
-            loadingsScatterPlot1D.YValues = new ScatterPlotValues(GetLoadingsColumn(currenIndex));
+            loadingsScatterPlot1D.XValues = new ScatterPlotValues(GetLoadingsColumn(currentIndex).Rank());
+            loadingsScatterPlot1D.YValues = new ScatterPlotValues(GetLoadingsColumn(currentIndex));
             loadingsScatterPlot2D.XLabel = xComponentComboBox.Text;
-            loadingsScatterPlot2D.XValues = new ScatterPlotValues(GetLoadingsColumn(currenIndex));
+            loadingsScatterPlot2D.XValues = new ScatterPlotValues(GetLoadingsColumn(currentIndex));
             loadingsScatterPlot3D.XLabel = xComponentComboBox.Text;
-            loadingsScatterPlot3D.XValues = new ScatterPlotValues(GetLoadingsColumn(currenIndex));
+            loadingsScatterPlot3D.XValues = new ScatterPlotValues(GetLoadingsColumn(currentIndex));
             loadingsScatterPlot1D.InitScatterPlotData();
             loadingsScatterPlot2D.InitScatterPlotData();
             loadingsScatterPlot3D.InitScatterPlotData();
@@ -447,32 +447,32 @@ namespace PluginBasic.Pca {
         }
 
         private void YComponentComboBoxSelectedIndexChanged(object sender, EventArgs e) {
-            int currenIndex = yComponentComboBox.SelectedIndex;
-            double variance = Math.Round(result.w[result.order[currenIndex]] * 10) / 10.0;
+            int currentIndex = yComponentComboBox.SelectedIndex;
+            double variance = Math.Round(result.w[result.order[currentIndex]] * 10) / 10.0;
             projectionsScatterPlot2D.YLabel = yComponentComboBox.Text + " (" + variance + "%)";
             projectionScatterPlot3D.YLabel = yComponentComboBox.Text + " (" + variance + "%)";
 
-            projectionsScatterPlot2D.YValues = new ScatterPlotValues(GetProjectionsColumn(currenIndex));
-            projectionScatterPlot3D.YValues = new ScatterPlotValues(GetProjectionsColumn(currenIndex));
+            projectionsScatterPlot2D.YValues = new ScatterPlotValues(GetProjectionsColumn(currentIndex));
+            projectionScatterPlot3D.YValues = new ScatterPlotValues(GetProjectionsColumn(currentIndex));
             projectionsScatterPlot2D.InitScatterPlotData();
             projectionScatterPlot3D.InitScatterPlotData();
 
             loadingsScatterPlot2D.YLabel = yComponentComboBox.Text;
-            loadingsScatterPlot2D.YValues = new ScatterPlotValues(GetLoadingsColumn(currenIndex));
+            loadingsScatterPlot2D.YValues = new ScatterPlotValues(GetLoadingsColumn(currentIndex));
             loadingsScatterPlot3D.YLabel = yComponentComboBox.Text;
-            loadingsScatterPlot3D.YValues = new ScatterPlotValues(GetLoadingsColumn(currenIndex));
+            loadingsScatterPlot3D.YValues = new ScatterPlotValues(GetLoadingsColumn(currentIndex));
             loadingsScatterPlot2D.InitScatterPlotData();
             loadingsScatterPlot3D.InitScatterPlotData();
         }
 
         private void ZComponentComboBoxSelectedIndexChanged(object sender, EventArgs e) {
-            int currenIndex = zComponentComboBox.SelectedIndex;
-            double variance = Math.Round(result.w[result.order[currenIndex]] * 10) / 10.0;
+            int currentIndex = zComponentComboBox.SelectedIndex;
+            double variance = Math.Round(result.w[result.order[currentIndex]] * 10) / 10.0;
             projectionScatterPlot3D.ZLabel = zComponentComboBox.Text + " (" + variance + "%)";
 
-            projectionScatterPlot3D.ZValues = new ScatterPlotValues(GetProjectionsColumn(currenIndex));
+            projectionScatterPlot3D.ZValues = new ScatterPlotValues(GetProjectionsColumn(currentIndex));
             loadingsScatterPlot3D.ZLabel = zComponentComboBox.Text;
-            loadingsScatterPlot3D.ZValues = new ScatterPlotValues(GetLoadingsColumn(currenIndex));
+            loadingsScatterPlot3D.ZValues = new ScatterPlotValues(GetLoadingsColumn(currentIndex));
             projectionScatterPlot3D.InitScatterPlotData();
             loadingsScatterPlot3D.InitScatterPlotData();
         }
@@ -955,7 +955,7 @@ namespace PluginBasic.Pca {
         /// if it carries none. With no rows selected, every point gets -1. The length equals the
         /// projections table row count.
         /// </summary>
-        private int[] ProjectionsGetPointIndices2(IList<int> rows) {
+        private int[] ProjectionsGetSelectionIndexPerPoint(IList<int> rows) {
             int n = result.projectionsTable.RowCount;
             if (rows.Count == 0) {
                 return ArrayUtils.FillArray(-1, n);
@@ -970,11 +970,10 @@ namespace PluginBasic.Pca {
                 categoryNames[i] = (string)tableModel.GetEntry(ind, categoryNameIndex);
                 values[i] = (string)tableModel.GetEntry(ind, valueIndex);
             }
-            int[] ret = ProjectionsGetIndicesOf(n, result.mdata, categoryNames, values);
-            return ret;
+            return ProjectionsGetIndicesOf(n, result.mdata, categoryNames, values);
         }
 
-        private int[] LoadingsGetPointIndices2(IList<int> rows) {
+        private int[] LoadingsGetSelectionIndexPerPoint(IList<int> rows) {
             int n = result.loadingsTable.RowCount;
             if (rows.Count == 0) {
                 return ArrayUtils.FillArray(-1, n);
@@ -989,8 +988,7 @@ namespace PluginBasic.Pca {
                 categoryNames[i] = (string)tableModel.GetEntry(ind, categoryNameIndex);
                 values[i] = (string)tableModel.GetEntry(ind, valueIndex);
             }
-            int[] ret = LoadingsGetIndicesOf(n, result.mdata, categoryNames, values);
-            return ret;
+            return LoadingsGetIndicesOf(n, result.mdata, categoryNames, values);
         }
 
         /// <summary>
@@ -1045,7 +1043,7 @@ namespace PluginBasic.Pca {
                 System.Windows.MessageBox.Show("Please select some rows.");
                 return;
             }
-            int[] indices = ProjectionsGetPointIndices2(rows);
+            int[] indices = ProjectionsGetSelectionIndexPerPoint(rows);
             for (int i = 0; i < indices.Length; i++) {
                 int ind = indices[i];
                 // Points with -1 matched no selected value and keep their current style.
@@ -1067,7 +1065,7 @@ namespace PluginBasic.Pca {
                 System.Windows.MessageBox.Show("Please select some rows.");
                 return;
             }
-            int[] indices = ProjectionsGetPointIndices2(rows);
+            int[] indices = ProjectionsGetSelectionIndexPerPoint(rows);
             for (int i = 0; i < indices.Length; i++) {
                 int ind = indices[i];
                 if (ind < 0) {
@@ -1089,7 +1087,7 @@ namespace PluginBasic.Pca {
                 System.Windows.MessageBox.Show("Please select some rows.");
                 return;
             }
-            int[] indices = LoadingsGetPointIndices2(rows);
+            int[] indices = LoadingsGetSelectionIndexPerPoint(rows);
             for (int i = 0; i < indices.Length; i++) {
                 int ind = indices[i];
                 if (ind < 0) {
@@ -1109,7 +1107,7 @@ namespace PluginBasic.Pca {
                 System.Windows.MessageBox.Show("Please select some rows.");
                 return;
             }
-            int[] indices = LoadingsGetPointIndices2(rows);
+            int[] indices = LoadingsGetSelectionIndexPerPoint(rows);
             for (int i = 0; i < indices.Length; i++) {
                 int ind = indices[i];
                 if (ind < 0) {

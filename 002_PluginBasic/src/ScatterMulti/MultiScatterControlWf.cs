@@ -85,7 +85,7 @@ namespace PluginBasic.ScatterMulti {
 			pointsTableView.TableModel = result.pointsTable;
 			pointsTableView.SelectionChanged += PointsTableViewOnSelectionChanged;
 			categoriesTableView.TableModel = result.catTable;
-			categoriesTableView.SelectionChanged += DataGridView21SelectionChanged;
+			categoriesTableView.SelectionChanged += CategoriesTableViewOnSelectionChanged;
 			// Clears the designer's placeholder labels until a plot is selected.
 			scatterPlot1.XLabel = "";
 			scatterPlot1.YLabel = "";
@@ -111,29 +111,29 @@ namespace PluginBasic.ScatterMulti {
 		private void DrawFunctions(IGraphics g, int width, int height, Func<double, int, int> modelToViewX, Func<double, int, int> modelToViewY, Func<int, int, double> viewToModelX, Func<int, int, double> viewToModelY) {
 			for (int i = 0; i < result.GetEquationCount(); i++) {
 				Function function = result.GetEquation(i);
-				EquationProperties pr = result.GetEquationProperties(i);
+				EquationProperties properties = result.GetEquationProperties(i);
 				int lineWidth = 1;
 				Color lineColor = Color.Black;
 				System.Drawing.Drawing2D.DashStyle lineDashStyle = System.Drawing.Drawing2D.DashStyle.Solid;
 				// Equations without properties are drawn as 1 pixel solid black lines.
-				if (pr != null) {
-					lineWidth = pr.LineWidth;
-					lineColor = pr.LineColor;
-					lineDashStyle = pr.LineDashStyle;
+				if (properties != null) {
+					lineWidth = properties.LineWidth;
+					lineColor = properties.LineColor;
+					lineDashStyle = properties.LineDashStyle;
 				}
 				// A line width of 0 hides the equation.
 				if (lineWidth == 0) {
 					continue;
 				}
-                bool inverse = pr.Inverse;
+                bool inverse = properties.Inverse;
 				// Inverse equations are drawn as x over y and take the y view-to-model mapping;
 				// the others take the x mapping.
 				if (inverse) {
-                    function.DrawFunctionInverse(g, width, height, lineColor, lineWidth, lineDashStyle, pr.MinX,
-					pr.MaxX, modelToViewX, modelToViewY, viewToModelY);
+                    function.DrawFunctionInverse(g, width, height, lineColor, lineWidth, lineDashStyle, properties.MinX,
+					properties.MaxX, modelToViewX, modelToViewY, viewToModelY);
 				} else {
-				    function.DrawFunction(g, width, height, lineColor, lineWidth, lineDashStyle, pr.MinX,
-				        pr.MaxX, modelToViewX, modelToViewY, viewToModelX);
+				    function.DrawFunction(g, width, height, lineColor, lineWidth, lineDashStyle, properties.MinX,
+				        properties.MaxX, modelToViewX, modelToViewY, viewToModelX);
 				}
 			}
 		}
@@ -228,9 +228,9 @@ namespace PluginBasic.ScatterMulti {
 		/// <summary>
 		/// Selecting categories selects all of their points in the points table.
 		/// </summary>
-		private void DataGridView21SelectionChanged(object sender, EventArgs e) {
-			int[] rows1 = categoriesTableView.GetSelectedRows();
-			pointsTableView.SetSelectedRows(GetPointIndices(rows1));
+		private void CategoriesTableViewOnSelectionChanged(object sender, EventArgs e) {
+			int[] rows = categoriesTableView.GetSelectedRows();
+			pointsTableView.SetSelectedRows(GetPointIndices(rows));
 		}
 
 		private void SetSelection(int[] indices) {
@@ -324,8 +324,8 @@ namespace PluginBasic.ScatterMulti {
 		internal bool IsSelected(int row, int col) {
 			// This maps a grid cell (row, col) to its row in the plots table. The indexer throws
 			// if the cell has no entry.
-			int r = result.rectToTable[new Tuple<int, int>(row, col)];
-			return plotsTableView.ModelRowIsSelected(r);
+			int tableRow = result.rectToTable[new Tuple<int, int>(row, col)];
+			return plotsTableView.ModelRowIsSelected(tableRow);
 		}
 
 		internal TableView PlotsTableView {
@@ -335,13 +335,13 @@ namespace PluginBasic.ScatterMulti {
 		/// <summary>
 		/// Column axes sit at the bottom; row axes sit on the left and are reversed.
 		/// </summary>
-		private NumericAxisView CreateAxis(int i, bool col) {
+		private NumericAxisView CreateAxis(int i, bool isColumn) {
 			NumericAxisView axis = new NumericAxisView() {
 				BackColor = Color.White,
 				ForeColor = Color.Black,
-				Text = col ? result.GetColName(i) : result.GetRowName(i),
-				Positioning = col ? AxisPositioning.Bottom : AxisPositioning.Left,
-				Reverse = !col,
+				Text = isColumn ? result.GetColName(i) : result.GetRowName(i),
+				Positioning = isColumn ? AxisPositioning.Bottom : AxisPositioning.Left,
+				Reverse = !isColumn,
 			};
 			return axis;
 		}
@@ -384,26 +384,26 @@ namespace PluginBasic.ScatterMulti {
 			multiScatterPanel.ResumeLayout();
 		}
 
-		private void FitWidthButtonClick1(object sender, EventArgs e) {
+		private void FitWidthButtonClick(object sender, EventArgs e) {
 			// This fills the panel width after the axis strip and a 24 pixel margin. With width
 			// 508 and 3 columns, (508 - 36 - 24) / 3 = 149.33, floored to 149.
 			result.plotSize = (int) Math.Floor((double) (panel1.Width - axisSize - 24)/result.cols.Length);
 			SetSize();
 		}
 
-		private void FitHeightButtonClick1(object sender, EventArgs e) {
+		private void FitHeightButtonClick(object sender, EventArgs e) {
 			result.plotSize = (int) Math.Floor((double) (panel1.Height - axisSize - 24)/result.rows.Length);
 			SetSize();
 		}
 
-		private void ZoomInButtonClick1(object sender, EventArgs e) {
+		private void ZoomInButtonClick(object sender, EventArgs e) {
 			// Truncating 1.2 times a small size can leave it unchanged, so the size always grows
 			// by at least one. For example, 4 * 1.2 = 4.8 truncates to 4, so 5 is used.
 			result.plotSize = Math.Max((int) (result.plotSize*1.2), result.plotSize + 1);
 			SetSize();
 		}
 
-		private void ZoomOutButtonClick1(object sender, EventArgs e) {
+		private void ZoomOutButtonClick(object sender, EventArgs e) {
 			// The size never drops below 1. For example, 1 * 0.8 truncates to 0, so 1 is kept.
 			result.plotSize = Math.Max(1, (int) (result.plotSize*0.8));
 			SetSize();
@@ -413,36 +413,35 @@ namespace PluginBasic.ScatterMulti {
 		/// Returns the sorted indices of all points in the selected categories. A HashSet merges
 		/// categories that overlap, so each point appears once.
 		/// </summary>
-		private int[] GetPointIndices(IList<int> rows1) {
-            if (rows1.Count == 0) 
+		private int[] GetPointIndices(IList<int> rows) {
+            if (rows.Count == 0) 
             {
                 return new int[0];
             }
             // A single category needs no merge, so its indices are returned as they come.
-            if (rows1.Count == 1)
+            if (rows.Count == 1)
             {
-                int index0 = rows1[0];
+                int index = rows[0];
                 ITableModel model = categoriesTableView.TableModel;
-                string type = (string) model.GetEntry(index0, model.GetColumnIndex("Type"));
-                string name = (string) model.GetEntry(index0, model.GetColumnIndex("Name"));
+                string type = (string) model.GetEntry(index, model.GetColumnIndex("Type"));
+                string name = (string) model.GetEntry(index, model.GetColumnIndex("Name"));
                 return PerseusPluginUtils.GetIndicesOf(result.mdata, type, name);
             }
             
 			HashSet<int> set = new HashSet<int>();
-			foreach (int index in rows1) {
-				int index0 = index;
+			foreach (int index in rows) {
 				ITableModel model = categoriesTableView.TableModel;
-                string type = (string)model.GetEntry(index0, model.GetColumnIndex("Type"));
-                string name = (string)model.GetEntry(index0, model.GetColumnIndex("Name"));
+                string type = (string)model.GetEntry(index, model.GetColumnIndex("Type"));
+                string name = (string)model.GetEntry(index, model.GetColumnIndex("Name"));
                 int[] indices = PerseusPluginUtils.GetIndicesOf(result.mdata, type, name);
 				foreach (int i in indices) {
 					set.Add(i);
 				}
 			}
 
-			int[] a = ArrayUtils.ToArray(set);
-			Array.Sort(a);
-			return a;
+			int[] pointIndices = ArrayUtils.ToArray(set);
+			Array.Sort(pointIndices);
+			return pointIndices;
 		}
 
 		private void ChangeColorPointsButtonClick(object sender, EventArgs e) {
@@ -450,9 +449,9 @@ namespace PluginBasic.ScatterMulti {
 			if (rows.Length == 0) {
 				MessageBox.Show("Please select some rows.");
 			} else {
-				ColorDialog cd = new ColorDialog();
-				if (cd.ShowDialog(ParentForm) == DialogResult.OK) {
-					Color c = cd.Color;
+				ColorDialog dialog = new ColorDialog();
+				if (dialog.ShowDialog(ParentForm) == DialogResult.OK) {
+					Color c = dialog.Color;
 					foreach (int index in rows) {
 						result.pointsTable.SetEntry(index, result.colorIndex, c);
 					}
@@ -469,12 +468,12 @@ namespace PluginBasic.ScatterMulti {
 			if (rows.Length == 0) {
 				MessageBox.Show("Please select some rows.");
 			} else {
-				IntQueryWindow iqw = new IntQueryWindow(2, 0, 100);
+				IntQueryWindow window = new IntQueryWindow(2, 0, 100);
 				// The WPF dialog returns bool?, so a null result counts as cancel.
-				if (iqw.ShowDialog() == true) {
-					int v = iqw.Value;
+				if (window.ShowDialog() == true) {
+					int size = window.Value;
 					foreach (int index in rows) {
-						result.pointsTable.SetEntry(index, result.sizeIndex, v);
+						result.pointsTable.SetEntry(index, result.sizeIndex, size);
 					}
 				}
 				pointsTableView.Invalidate(true);
@@ -489,9 +488,9 @@ namespace PluginBasic.ScatterMulti {
 			if (rows.Length == 0) {
 				MessageBox.Show("Please select some rows.");
 			} else {
-				ColorDialog cd = new ColorDialog();
-				if (cd.ShowDialog() == DialogResult.OK) {
-					Color c = cd.Color;
+				ColorDialog dialog = new ColorDialog();
+				if (dialog.ShowDialog() == DialogResult.OK) {
+					Color c = dialog.Color;
 				    int[] inds = GetPointIndices(rows);
 					foreach (int index in inds) {
 						result.pointsTable.SetEntry(index, result.colorIndex, c);
@@ -509,12 +508,12 @@ namespace PluginBasic.ScatterMulti {
 			if (rows.Length == 0) {
 				MessageBox.Show("Please select some rows.");
 			} else {
-				IntQueryWindow iqw = new IntQueryWindow(2, 0, 100);
-				if (iqw.ShowDialog() == true) {
-					int v = iqw.Value;
+				IntQueryWindow window = new IntQueryWindow(2, 0, 100);
+				if (window.ShowDialog() == true) {
+					int size = window.Value;
 				    int[] inds = GetPointIndices(rows);
 					foreach (int index in inds) {
-						result.pointsTable.SetEntry(index, result.sizeIndex, v);
+						result.pointsTable.SetEntry(index, result.sizeIndex, size);
 					}
 				}
 				pointsTableView.Invalidate(true);
@@ -535,11 +534,11 @@ namespace PluginBasic.ScatterMulti {
                 MessageBox.Show("Please select some rows.");
             }
             else {
-                int[][] inds = GetPointIndices2(rows);
+                int[][] inds = GetPointIndexGroups(rows);
                 for (int i = 0; i < inds.Length; i++) {
-                    int[] ii = inds[i];
+                    int[] group = inds[i];
                     Color color = FormUtil.GetPredefinedColor(i);
-                    foreach (int index in ii) {
+                    foreach (int index in group) {
                         result.pointsTable.SetEntry(index, result.colorIndex, color);
                     }
                 }
@@ -552,7 +551,7 @@ namespace PluginBasic.ScatterMulti {
         /// <summary>
         /// Returns one index array per selected category, ordered from most to fewest points.
         /// </summary>
-        private int[][] GetPointIndices2(IList<int> rows) {
+        private int[][] GetPointIndexGroups(IList<int> rows) {
             if (rows.Count == 0) 
             {
                 return new int[0][];
@@ -560,30 +559,30 @@ namespace PluginBasic.ScatterMulti {
             ITableModel model = categoriesTableView.TableModel;
             if (rows.Count == 1)
             {
-                int index0 = rows[0];
-                string type = (string)model.GetEntry(index0, model.GetColumnIndex("Type"));
-                string name = (string)model.GetEntry(index0, model.GetColumnIndex("Name"));
+                int index = rows[0];
+                string type = (string)model.GetEntry(index, model.GetColumnIndex("Type"));
+                string name = (string)model.GetEntry(index, model.GetColumnIndex("Name"));
                 return new[]{PerseusPluginUtils.GetIndicesOf(result.mdata, type, name)};
             }
 
-            int[][] array = new int[rows.Count][];
+            int[][] groups = new int[rows.Count][];
             for (int i = 0; i < rows.Count; i++) {
                 int index = rows[i];
                 string type = (string)model.GetEntry(index, model.GetColumnIndex("Type"));
                 string name = (string)model.GetEntry(index, model.GetColumnIndex("Name"));
                 int[] inds = PerseusPluginUtils.GetIndicesOf(result.mdata, type, name);
-                array[i] = inds;
+                groups[i] = inds;
             }
 
             // Lengths are negated so the ascending order puts the largest category first, and it
             // gets predefined color 0. A point in several categories keeps the color of the last,
             // smaller one, because later assignments overwrite earlier ones.
-            int[] k = new int[array.Length];
-            for (int i = 0; i < k.Length; i++) {
-                k[i] = -array[i].Length;
+            int[] negativeLengths = new int[groups.Length];
+            for (int i = 0; i < negativeLengths.Length; i++) {
+                negativeLengths[i] = -groups[i].Length;
             }
-            int[] order = ArrayUtils.Order(k);
-            return ArrayUtils.SubArray(array, order);
+            int[] order = ArrayUtils.Order(negativeLengths);
+            return ArrayUtils.SubArray(groups, order);
         }
 
 	    private void NewEquationButtonClick(object sender, EventArgs e) {
@@ -625,9 +624,9 @@ namespace PluginBasic.ScatterMulti {
 				int style = (int) result.equationsTable.GetEntry(row, result.equationStyleIndex);
 				double minX = (double) result.equationsTable.GetEntry(row, result.equationMinXIndex);
 				double maxX = (double) result.equationsTable.GetEntry(row, result.equationMaxXIndex);
-                EquationPropertiesForm f = new EquationPropertiesForm(name, lineColor, lineWidth, style, minX, maxX, false, false);
-				if (f.ShowDialog() == DialogResult.OK) {
-					string s = f.Equation;
+                EquationPropertiesForm form = new EquationPropertiesForm(name, lineColor, lineWidth, style, minX, maxX, false, false);
+				if (form.ShowDialog() == DialogResult.OK) {
+					string s = form.Equation;
 					string message;
                     // A null message means the text parsed. Only then are the equation text and
                     // function replaced; the line style, width, color and x range below are stored
@@ -639,11 +638,11 @@ namespace PluginBasic.ScatterMulti {
 					} else {
 						MessageBox.Show(message);
 					}
-                    result.equationsTable.SetEntry(row, result.equationColorIndex, f.LineColor);
-                    result.equationsTable.SetEntry(row, result.equationWidthIndex, f.LineWidth);
-                    result.equationsTable.SetEntry(row, result.equationStyleIndex, f.LineStyle);
-                    result.equationsTable.SetEntry(row, result.equationMinXIndex, f.MinX);
-                    result.equationsTable.SetEntry(row, result.equationMaxXIndex, f.MaxX);
+                    result.equationsTable.SetEntry(row, result.equationColorIndex, form.LineColor);
+                    result.equationsTable.SetEntry(row, result.equationWidthIndex, form.LineWidth);
+                    result.equationsTable.SetEntry(row, result.equationStyleIndex, form.LineStyle);
+                    result.equationsTable.SetEntry(row, result.equationMinXIndex, form.MinX);
+                    result.equationsTable.SetEntry(row, result.equationMaxXIndex, form.MaxX);
 				}
 				equationsTableView.Invalidate(true);
 				multiScatterPanel.Invalidate(true);
@@ -661,7 +660,7 @@ namespace PluginBasic.ScatterMulti {
 		}
 
 		protected override void Dispose(bool disposing) {
-			if (disposing && (components != null)) {
+			if (disposing && components != null) {
 				components.Dispose();
 			}
 			base.Dispose(disposing);
@@ -758,7 +757,7 @@ namespace PluginBasic.ScatterMulti {
 			fitWidthButton.Name = "fitWidthButton";
 			fitWidthButton.Size = new Size(23, 22);
 			fitWidthButton.Text = "Fit width";
-			fitWidthButton.Click += FitWidthButtonClick1;
+			fitWidthButton.Click += FitWidthButtonClick;
 			// fitHeightButton
 			fitHeightButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			fitHeightButton.Image = (Image) resources.GetObject("fitHeightButton.Image");
@@ -766,7 +765,7 @@ namespace PluginBasic.ScatterMulti {
 			fitHeightButton.Name = "fitHeightButton";
 			fitHeightButton.Size = new Size(23, 22);
 			fitHeightButton.Text = "Fit height";
-			fitHeightButton.Click += FitHeightButtonClick1;
+			fitHeightButton.Click += FitHeightButtonClick;
 			// zoomInButton
 			zoomInButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			zoomInButton.Image = (Image) resources.GetObject("zoomInButton.Image");
@@ -774,7 +773,7 @@ namespace PluginBasic.ScatterMulti {
 			zoomInButton.Name = "zoomInButton";
 			zoomInButton.Size = new Size(23, 22);
 			zoomInButton.Text = "Zoom in";
-			zoomInButton.Click += ZoomInButtonClick1;
+			zoomInButton.Click += ZoomInButtonClick;
 			// zoomOutButton
 			zoomOutButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
 			zoomOutButton.Image = (Image) resources.GetObject("zoomOutButton.Image");
@@ -782,7 +781,7 @@ namespace PluginBasic.ScatterMulti {
 			zoomOutButton.Name = "zoomOutButton";
 			zoomOutButton.Size = new Size(23, 22);
 			zoomOutButton.Text = "Zoom out";
-			zoomOutButton.Click += ZoomOutButtonClick1;
+			zoomOutButton.Click += ZoomOutButtonClick;
 			// correlationComboBox
 			correlationComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
 			correlationComboBox.Name = "correlationComboBox";

@@ -123,35 +123,35 @@ namespace PluginBasic.ScatterMulti
     {
         using (System.Drawing.Brush background = new SolidBrush(this.plotBg))
             g.FillRectangle(background, 0.0f, 0.0f, (float)width, (float)height);
-        int num1 = 0;
-        // When the grid is shorter than the view, num1 pushes it down to the bottom edge. For
-        // example, height 500 and TotalHeight 300 give num1 200. Click handling applies the same
+        int bottomOffset = 0;
+        // When the grid is shorter than the view, bottomOffset pushes it down to the bottom edge. For
+        // example, height 500 and TotalHeight 300 give bottomOffset 200. Click handling applies the same
         // offset.
         if (this.TotalHeight < height)
-            num1 = height - this.TotalHeight;
+            bottomOffset = height - this.TotalHeight;
         Pen pen = new Pen(this.plotSeparator);
 
         // Draws rows.Length + 1 lines so both outer edges get a separator.
         for (int index = 0; index <= this.Result.rows.Length; ++index)
-            g.DrawLine(pen, 0.0f, (float)(index * this.Result.plotSize - y + num1), (float)width, (float)(index * this.Result.plotSize - y + num1));
+            g.DrawLine(pen, 0.0f, (float)(index * this.Result.plotSize - y + bottomOffset), (float)width, (float)(index * this.Result.plotSize - y + bottomOffset));
         for (int index = 0; index <= this.Result.cols.Length; ++index)
-            g.DrawLine(pen, (float)(index * this.Result.plotSize - x), (float)num1, (float)(index * this.Result.plotSize - x), (float)(height + num1));
+            g.DrawLine(pen, (float)(index * this.Result.plotSize - x), (float)bottomOffset, (float)(index * this.Result.plotSize - x), (float)(height + bottomOffset));
         pen.Dispose();
 
         // Picks the cells overlapping the view, with an exclusive end. The start steps back one
         // extra cell so a partly scrolled-out plot is still painted. For example, plotSize 100, y
-        // 250 and num1 0 give a first row of 1.
-        int num2 = Math.Max((y - num1 - this.Result.plotSize) / this.Result.plotSize, 0);
-        int num3 = Math.Min((height + y - num1) / this.Result.plotSize + 1, this.Result.rows.Length);
-        int num4 = Math.Max((x - this.Result.plotSize) / this.Result.plotSize, 0);
-        int num5 = Math.Min((width + x) / this.Result.plotSize + 1, this.Result.cols.Length);
+        // 250 and bottomOffset 0 give a first row of 1.
+        int firstRow = Math.Max((y - bottomOffset - this.Result.plotSize) / this.Result.plotSize, 0);
+        int endRow = Math.Min((height + y - bottomOffset) / this.Result.plotSize + 1, this.Result.rows.Length);
+        int firstCol = Math.Max((x - this.Result.plotSize) / this.Result.plotSize, 0);
+        int endCol = Math.Min((width + x) / this.Result.plotSize + 1, this.Result.cols.Length);
 
-        for (int i = num2; i < num3; ++i)
+        for (int i = firstRow; i < endRow; ++i)
         {
-            for (int j = num4; j < num5; ++j)
+            for (int j = firstCol; j < endCol; ++j)
             {
                 int xm = -x + j * this.Result.plotSize;
-                int ym = -y + num1 + i * this.Result.plotSize;
+                int ym = -y + bottomOffset + i * this.Result.plotSize;
                 this.PaintSmallScatterplot(g, i, j, xm, ym);
             }
         }
@@ -163,22 +163,22 @@ namespace PluginBasic.ScatterMulti
     /// </summary>
     protected override void OnPaintRowHeaderView(IGraphics g, int y, int height)
     {
-        int num1 = 0;
+        int bottomOffset = 0;
         if (TotalHeight < height)
-            num1 = height - TotalHeight;
-        int num2 = Math.Max((y - num1 - Result.plotSize) / Result.plotSize, 0);
-        int num3 = Math.Min((height + y - num1) / Result.plotSize + 1, Result.rows.Length);
+            bottomOffset = height - TotalHeight;
+        int firstRow = Math.Max((y - bottomOffset - Result.plotSize) / Result.plotSize, 0);
+        int endRow = Math.Min((height + y - bottomOffset) / Result.plotSize + 1, Result.rows.Length);
 
-        for (int irow = num2; irow < num3; ++irow)
-            PaintSmallRowAxis(g, irow, -y + num1);
+        for (int irow = firstRow; irow < endRow; ++irow)
+            PaintSmallRowAxis(g, irow, -y + bottomOffset);
     }
 
     protected override void OnPaintColumnFooterView(IGraphics g, int x, int width)
     {
-        int num1 = Math.Max((x - Result.plotSize) / Result.plotSize, 0);
-        int num2 = Math.Min((width + x) / Result.plotSize + 1, Result.cols.Length);
+        int firstCol = Math.Max((x - Result.plotSize) / Result.plotSize, 0);
+        int endCol = Math.Min((width + x) / Result.plotSize + 1, Result.cols.Length);
 
-        for (int icol = num1; icol < num2; ++icol)
+        for (int icol = firstCol; icol < endCol; ++icol)
             PaintSmallColumnAxis(g, icol, -x);
     }
 
@@ -247,7 +247,7 @@ namespace PluginBasic.ScatterMulti
             if (correlationString != null)
             {
                 using (SolidBrush brush = new SolidBrush(correlationStringColor))
-                    g.DrawString(correlationString, font, brush, (float)(xm), (float)(ym));
+                    g.DrawString(correlationString, font, brush, (float)xm, (float)ym);
             }
 
 
@@ -486,17 +486,17 @@ namespace PluginBasic.ScatterMulti
 
     protected override void OnMouseClickMainView(BasicMouseEventArgs e)
     {
-      int num1 = 0;
+      int bottomOffset = 0;
       if (this.TotalHeight < e.Height)
-        num1 = e.Height - this.TotalHeight;
+        bottomOffset = e.Height - this.TotalHeight;
       // Uses the same bottom offset as painting so the clicked pixel maps to the cell drawn there.
-      int num2 = (this.VisibleX + e.X) / this.Result.plotSize;
-      int num3 = (this.VisibleY + e.Y - num1) / this.Result.plotSize;
+      int col = (this.VisibleX + e.X) / this.Result.plotSize;
+      int row = (this.VisibleY + e.Y - bottomOffset) / this.Result.plotSize;
       // A click in the empty band above a short grid lies before row 0, though the division
       // rounds it to 0.
-      if (this.VisibleY + e.Y < num1 || num3 < 0 || num2 < 0 || (num3 >= this.Result.rows.Length || num2 >= this.Result.cols.Length))
+      if (this.VisibleY + e.Y < bottomOffset || row < 0 || col < 0 || row >= this.Result.rows.Length || col >= this.Result.cols.Length)
         return;
-      Tuple<int, int> tuple = new Tuple<int, int>(num3, num2);
+      Tuple<int, int> tuple = new Tuple<int, int>(row, col);
       // Cells without a table row, such as the diagonal, clear the selection instead.
       if (!this.Result.rectToTable.ContainsKey(tuple))
       {
@@ -505,11 +505,11 @@ namespace PluginBasic.ScatterMulti
       }
       else
       {
-        int num4 = this.Result.rectToTable[tuple];
+        int tableRow = this.Result.rectToTable[tuple];
         // Holding Ctrl adds the plot to the current selection instead of replacing it.
-        this.MultiScatterControl.PlotsTableView.SetSelectedRows((IList<int>) new int[1]
+        this.MultiScatterControl.PlotsTableView.SetSelectedRows(new int[1]
         {
-          num4
+          tableRow
         }, (Control.ModifierKeys & Keys.Control) == Keys.Control, true);
         this.MultiScatterControl.SelectPlot();
       }
@@ -524,24 +524,24 @@ namespace PluginBasic.ScatterMulti
       int[] selectedRows = this.MultiScatterControl.PlotsTableView.GetSelectedRows();
       if (selectedRows.Length != 1)
         return;
-      int num1 = selectedRows[0];
-      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(num1);
-      int row1 = (int) row["Row index"] - 1;
+      int selectedIndex = selectedRows[0];
+      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(selectedIndex);
+      int currentRow = (int) row["Row index"] - 1;
       int col = (int) row["Column index"] - 1;
-      int num2 = row1 + 1;
-      if (num2 >= this.Result.rows.Length)
+      int newRow = currentRow + 1;
+      if (newRow >= this.Result.rows.Length)
         return;
       // The diagonal cell has no plot, so the move goes one step further. The lookup below throws
       // KeyNotFoundException if the target cell has no table row.
-      if (this.Result.rows[num2] == this.Result.cols[col])
+      if (this.Result.rows[newRow] == this.Result.cols[col])
       {
-        ++num2;
-        if (num2 >= this.Result.rows.Length)
+        ++newRow;
+        if (newRow >= this.Result.rows.Length)
           return;
       }
-      int num3 = this.Result.rectToTable[new Tuple<int, int>(num2, col)];
+      int newIndex = this.Result.rectToTable[new Tuple<int, int>(newRow, col)];
       this.MultiScatterControl.PlotsTableView.ClearSelection();
-      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(num3);
+      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(newIndex);
       this.MultiScatterControl.SelectPlot();
     }
 
@@ -553,22 +553,22 @@ namespace PluginBasic.ScatterMulti
       int[] selectedRows = this.MultiScatterControl.PlotsTableView.GetSelectedRows();
       if (selectedRows.Length != 1)
         return;
-      int num1 = selectedRows[0];
-      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(num1);
-      int row1 = (int) row["Row index"] - 1;
+      int selectedIndex = selectedRows[0];
+      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(selectedIndex);
+      int currentRow = (int) row["Row index"] - 1;
       int col = (int) row["Column index"] - 1;
-      int num2 = row1 - 1;
-      if (num2 < 0)
+      int newRow = currentRow - 1;
+      if (newRow < 0)
         return;
-      if (this.Result.rows[num2] == this.Result.cols[col])
+      if (this.Result.rows[newRow] == this.Result.cols[col])
       {
-        --num2;
-        if (num2 < 0)
+        --newRow;
+        if (newRow < 0)
           return;
       }
-      int num3 = this.Result.rectToTable[new Tuple<int, int>(num2, col)];
+      int newIndex = this.Result.rectToTable[new Tuple<int, int>(newRow, col)];
       this.MultiScatterControl.PlotsTableView.ClearSelection();
-      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(num3);
+      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(newIndex);
       this.MultiScatterControl.SelectPlot();
     }
 
@@ -580,22 +580,22 @@ namespace PluginBasic.ScatterMulti
       int[] selectedRows = this.MultiScatterControl.PlotsTableView.GetSelectedRows();
       if (selectedRows.Length != 1)
         return;
-      int num1 = selectedRows[0];
-      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(num1);
-      int row1 = (int) row["Row index"] - 1;
-      int num2 = (int) row["Column index"] - 1;
-      int col = num2 - 1;
-      if (col < 0)
+      int selectedIndex = selectedRows[0];
+      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(selectedIndex);
+      int currentRow = (int) row["Row index"] - 1;
+      int currentCol = (int) row["Column index"] - 1;
+      int newCol = currentCol - 1;
+      if (newCol < 0)
         return;
-      if (this.Result.rows[row1] == this.Result.cols[col])
+      if (this.Result.rows[currentRow] == this.Result.cols[newCol])
       {
-        --col;
-        if (col < 0)
+        --newCol;
+        if (newCol < 0)
           return;
       }
-      int num3 = this.Result.rectToTable[new Tuple<int, int>(row1, col)];
+      int newIndex = this.Result.rectToTable[new Tuple<int, int>(currentRow, newCol)];
       this.MultiScatterControl.PlotsTableView.ClearSelection();
-      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(num3);
+      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(newIndex);
       this.MultiScatterControl.SelectPlot();
     }
 
@@ -607,22 +607,22 @@ namespace PluginBasic.ScatterMulti
       int[] selectedRows = this.MultiScatterControl.PlotsTableView.GetSelectedRows();
       if (selectedRows.Length != 1)
         return;
-      int num1 = selectedRows[0];
-      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(num1);
-      int row1 = (int) row["Row index"] - 1;
-      int num2 = (int) row["Column index"] - 1;
-      int col = num2 + 1;
-      if (col >= this.Result.cols.Length)
+      int selectedIndex = selectedRows[0];
+      BaseLib.Forms.Table.DataRow2 row = this.Result.plotsTable.GetRow(selectedIndex);
+      int currentRow = (int) row["Row index"] - 1;
+      int currentCol = (int) row["Column index"] - 1;
+      int newCol = currentCol + 1;
+      if (newCol >= this.Result.cols.Length)
         return;
-      if (this.Result.rows[row1] == this.Result.cols[col])
+      if (this.Result.rows[currentRow] == this.Result.cols[newCol])
       {
-        ++col;
-        if (col >= this.Result.cols.Length)
+        ++newCol;
+        if (newCol >= this.Result.cols.Length)
           return;
       }
-      int num3 = this.Result.rectToTable[new Tuple<int, int>(row1, col)];
+      int newIndex = this.Result.rectToTable[new Tuple<int, int>(currentRow, newCol)];
       this.MultiScatterControl.PlotsTableView.ClearSelection();
-      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(num3);
+      this.MultiScatterControl.PlotsTableView.SetSetectedIndex(newIndex);
       this.MultiScatterControl.SelectPlot();
     }
   }

@@ -109,15 +109,15 @@ namespace PluginBasic.ScatterMulti {
 			int[] counts;
 			for (int i = 0; i < mdata.CategoryColumnCount; i++) {
 				var col = mdata.GetCategoryColumnAt(i);
-				var sets = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), out counts);
-				for (int j = 0; j < sets.Length; j++) {
+				var values = ArrayUtils.UniqueValuesAndCounts(ArrayUtils.Concat(col), out counts);
+				for (int j = 0; j < values.Length; j++) {
 					// Values with no occurrences are left out of the summary.
 					if (counts[j] < 1) {
 						continue;
 					}
 					var row = catTable.NewRow();
 					row["Type"] = mdata.CategoryColumnNames[i];
-					row["Name"] = sets[j];
+					row["Name"] = values[j];
 					row["Size"] = counts[j];
 					catTable.AddRow(row);
 				}
@@ -146,7 +146,7 @@ namespace PluginBasic.ScatterMulti {
 			foreach (var corrType in CorrelationFormula.allTypes) {
 				table.AddColumn(corrType.Name, 70, ColumnType.Numeric);
 			}
-			int c = 0;
+			int tableRow = 0;
 			for (int i = 0; i < rows.Length; i++) {
 				for (int j = 0; j < cols.Length; j++) {
 					// Diagonal cells get no entry in rectToTable, so GetCorrelation returns NaN
@@ -157,7 +157,7 @@ namespace PluginBasic.ScatterMulti {
 					// The key is the cell position in rows and cols, not the data column index.
 					// The value is the dense row number in plotsTable, which stays gapless because
 					// skipped diagonal cells take no number.
-					rectToTable.Add(new Tuple<int, int>(i, j), c++);
+					rectToTable.Add(new Tuple<int, int>(i, j), tableRow++);
 					var row = table.NewRow();
 					// Stored 1-based for display, unlike the 0-based rectToTable key.
 					row["Row index"] = i + 1;
@@ -197,16 +197,13 @@ namespace PluginBasic.ScatterMulti {
 				pointsTable.AddColumn(col, 70, ColumnType.Text);
 			}
 			foreach (var col in mdata.NumericColumnNames) {
-				string col1 = col;
-				pointsTable.AddColumn(col1, 70, ColumnType.Numeric);
+				pointsTable.AddColumn(col, 70, ColumnType.Numeric);
 			}
 			foreach (var col in mdata.ExpressionColumnNames) {
-				string col1 = col;
-				pointsTable.AddColumn(col1, 70, ColumnType.Numeric);
+				pointsTable.AddColumn(col, 70, ColumnType.Numeric);
 			}
 			foreach (var col in mdata.CategoryColumnNames) {
-				string col1 = col;
-				pointsTable.AddColumn(col1, 70, ColumnType.Text);
+				pointsTable.AddColumn(col, 70, ColumnType.Text);
 			}
 			colorIndex = pointsTable.GetColumnIndex("Symbol color");
 			sizeIndex = pointsTable.GetColumnIndex("Symbol size");
@@ -257,7 +254,7 @@ namespace PluginBasic.ScatterMulti {
 
 
 		public UIElement CreateUiElement(Action<string> updateStatusLabel, Action<IData> newMatrix) {
-			return (new WindowsFormsHost { Child = new MultiScatterControlWf(this) });
+			return new WindowsFormsHost { Child = new MultiScatterControlWf(this) };
 		}
 
 		public string Heading {
