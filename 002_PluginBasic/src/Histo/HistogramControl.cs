@@ -124,9 +124,9 @@ namespace PluginBasic.Histo {
 					indSet.Add(i);
 				}
 			}
-			var inds2 = indSet.ToArray();
-			Array.Sort(inds2);
-			return inds2;
+			var sortedInds = indSet.ToArray();
+			Array.Sort(sortedInds);
+			return sortedInds;
 		}
 
 		private DataTable2 InitTable() {
@@ -163,15 +163,15 @@ namespace PluginBasic.Histo {
 			if (dialog.ShowDialog(this) == DialogResult.OK) {
 				histogramPanel.PlotWidth = dialog.HistogramWidth;
 				histogramPanel.PlotHeight = dialog.HistogramHeight;
-				var min1 = dialog.Min;
-				var max1 = dialog.Max;
-				var nbins1 = dialog.Nbins;
+				var newMin = dialog.Min;
+				var newMax = dialog.Max;
+				var newNbins = dialog.Nbins;
 				// Width and height are always applied. Bin count and range change only when both
 				// limits are numbers, so a NaN limit keeps the current binning.
-				if (!double.IsNaN(min1) && !double.IsNaN(max1)) {
-					histogramPanel.nbins = nbins1;
-					histogramPanel.minVal = min1;
-					histogramPanel.maxVal = max1;
+				if (!double.IsNaN(newMin) && !double.IsNaN(newMax)) {
+					histogramPanel.nbins = newNbins;
+					histogramPanel.minVal = newMin;
+					histogramPanel.maxVal = newMax;
 					histogramPanel.ResetMinMax();
 					histogramPanel.Invalidate(true);
 				}
@@ -280,7 +280,7 @@ namespace PluginBasic.Histo {
 			// matched, or -1 if it matched none. Points sharing a position get the same predefined
 			// colour. The index i is used directly as a points-table row, so points-table rows
 			// must line up with matrix rows.
-			var indices = GetPointIndices2(rows);
+			var indices = GetSelectionIndexPerPoint(rows);
 			for (var i = 0; i < indices.Length; i++) {
 				if (indices[i] < 0) {
 					continue;
@@ -295,7 +295,7 @@ namespace PluginBasic.Histo {
 			histogramPanel.Invalidate(true);
 		}
 
-		private int[] GetPointIndices2(IList<int> rows) {
+		private int[] GetSelectionIndexPerPoint(IList<int> rows) {
 			var nrow = result.pointsTable.RowCount;
 			if (rows.Count == 0) {
 				return ArrayUtils.FillArray(-1, nrow);
@@ -310,8 +310,7 @@ namespace PluginBasic.Histo {
 				types[i] = (string) tableModel.GetEntry(rowInd, typeInd);
 				values[i] = (string) tableModel.GetEntry(rowInd, nameInd);
 			}
-			var ret = GetIndicesOf(result.matrixData, types, values);
-			return ret;
+			return GetIndicesOf(result.matrixData, types, values);
 		}
 
 		/// <summary>
@@ -323,9 +322,9 @@ namespace PluginBasic.Histo {
 			var map = CreateMap(categoryNames, values);
 			int n = result.pointsTable.RowCount;
 			var ret = ArrayUtils.FillArray(-1, n);
-			foreach (var s in map.Keys) {
-				var categoryInd = PerseusPluginUtils.GetIndexOf(data, s);
-				var dict = map[s];
+			foreach (var categoryName in map.Keys) {
+				var categoryInd = PerseusPluginUtils.GetIndexOf(data, categoryName);
+				var dict = map[categoryName];
 				for (var i = 0; i < data.RowCount; i++) {
 					var vals = data.GetCategoryColumnEntryAt(categoryInd, i);
 					foreach (var value in vals) {

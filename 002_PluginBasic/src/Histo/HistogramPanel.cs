@@ -36,8 +36,8 @@ namespace PluginBasic.Histo {
 			set { histogramControl = value; }
 		}
 
-		public void Init(HistogramResult result1) {
-			result = result1;
+		public void Init(HistogramResult result) {
+			this.result = result;
 			nbins = result.nbins;
 			minVal = result.minVal;
 			maxVal = result.maxVal;

@@ -88,12 +88,12 @@ namespace PluginBasic.NumVenn {
             // in the Venn diagram of identifier lists: sets 0 and 2 give 5.
             var countCol = new double[nrows];
             var combinations = new List<int>[1 << n];
-            var occurences = new List<int>[n + 1];
+            var occurrences = new List<int>[n + 1];
             for (int c = 0; c < combinations.Length; c++) {
                 combinations[c] = new List<int>();
             }
             for (int k = 0; k <= n; k++) {
-                occurences[k] = new List<int>();
+                occurrences[k] = new List<int>();
             }
             for (int row = 0; row < nrows; row++) {
                 int mask = 0;
@@ -106,7 +106,7 @@ namespace PluginBasic.NumVenn {
                 }
                 countCol[row] = count;
                 combinations[mask].Add(row);
-                occurences[count].Add(row);
+                occurrences[count].Add(row);
             }
             var totalsInds = new int[n][];
             var exclusiveInds = new int[n][];
@@ -115,13 +115,13 @@ namespace PluginBasic.NumVenn {
                 totalsInds[i] = Enumerable.Range(0, nrows).Where(row => member[row]).ToArray();
                 exclusiveInds[i] = combinations[1 << i].ToArray();
             }
-            int[][] occurenceInds = occurences.Select(l => l.ToArray()).ToArray();
+            int[][] occurrenceInds = occurrences.Select(l => l.ToArray()).ToArray();
             int[][] combinationsInds = combinations.Select(l => l.ToArray()).ToArray();
             int[] totalCounts = totalsInds.Select(x => x.Length).ToArray();
             int[] exclusiveCounts = exclusiveInds.Select(x => x.Length).ToArray();
-            int[] countStat = occurenceInds.Select(x => x.Length).ToArray();
+            int[] countStat = occurrenceInds.Select(x => x.Length).ToArray();
             return new VennResult(colNames, catCols, countCol, totalCounts, exclusiveCounts, countStat, mdata, totalsInds,
-                exclusiveInds, occurenceInds, combinationsInds);
+                exclusiveInds, occurrenceInds, combinationsInds);
         }
 
         /// <summary>

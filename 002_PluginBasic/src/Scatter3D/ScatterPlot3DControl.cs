@@ -38,12 +38,12 @@ namespace PluginBasic.Scatter3D
             // The axis lists run expression, then numeric, then multi-numeric columns.
             // GetNumColName and GetNumCol decode a list index in the same order, so the two must
             // change together.
-            var numericAndCategoryItems =
+            var numericColumnNames =
                 ArrayUtils.Concat(ArrayUtils.Concat(plotResult.matrixData.ExpressionColumnNames,
                     plotResult.matrixData.NumericColumnNames), plotResult.matrixData.MultiNumericColumnNames);
-            xDataComboBox.Items.AddRange(numericAndCategoryItems);
-            yDataComboBox.Items.AddRange(numericAndCategoryItems);
-            zDataComboBox.Items.AddRange(numericAndCategoryItems);
+            xDataComboBox.Items.AddRange(numericColumnNames);
+            yDataComboBox.Items.AddRange(numericColumnNames);
+            zDataComboBox.Items.AddRange(numericColumnNames);
             // The colour list starts with "None" and leaves out multi-numeric columns. Its handler
             // subtracts one, so its entries still decode through GetNumColName and GetNumCol.
             colorDataComboBox.Items.AddRange(ArrayUtils.Concat(
@@ -157,8 +157,8 @@ namespace PluginBasic.Scatter3D
                 ITableModel table = categoriesTableView.TableModel;
                 string type = (string)table.GetEntry(row, table.GetColumnIndex("Type"));
                 string name =                    (string)table.GetEntry(row, table.GetColumnIndex("Name"));
-                int[] u = PerseusPluginUtils.GetIndicesOf(plotResult.matrixData, type, name);
-                foreach (int index in u)
+                int[] matchingPoints = PerseusPluginUtils.GetIndicesOf(plotResult.matrixData, type, name);
+                foreach (int index in matchingPoints)
                 {
                     inds.Add(index);
                 }
@@ -463,12 +463,12 @@ namespace PluginBasic.Scatter3D
             }
             // If the categories table has no rows selected, nothing is recoloured and a message is
             // shown instead.
-            int[][] indices = GetPointIndices2(rows);
-            for (int j=0;j<indices.Length;j++)
+            int[][] groups = GetPointIndexGroups(rows);
+            for (int j=0;j<groups.Length;j++)
             {
-                int[] index = indices[j];
+                int[] group = groups[j];
                 var color = FormUtil.GetPredefinedColor(j);
-                foreach (var row in index)
+                foreach (var row in group)
                 {
                     plotResult.pointsTable.SetEntry(row, plotResult.colorIndex, color);
                 }
@@ -483,7 +483,7 @@ namespace PluginBasic.Scatter3D
         /// Returns one index group per selected category row, ordered by group size from largest to
         /// smallest.
         /// </summary>
-        private int[][] GetPointIndices2(IList<int> rows)
+        private int[][] GetPointIndexGroups(IList<int> rows)
         {
             if (rows.Count == 0)
             {
@@ -501,26 +501,25 @@ namespace PluginBasic.Scatter3D
                         PerseusPluginUtils.GetIndicesOf(plotResult.matrixData, type, name)
                     };
             }
-            var indices2 = new int[rows.Count][];
+            var groups = new int[rows.Count][];
             for (int j=0;j<rows.Count;j++ )
             {
                 int row = rows[j];
                 var table = categoriesTableView.TableModel;
                 string type = (string)table.GetEntry(row, table.GetColumnIndex("Type"));
                 string name =                    (string)table.GetEntry(row, table.GetColumnIndex("Name"));
-                var indices = PerseusPluginUtils.GetIndicesOf(plotResult.matrixData, type, name);
-                indices2[j] = indices;
+                groups[j] = PerseusPluginUtils.GetIndicesOf(plotResult.matrixData, type, name);
             }
-            var orderkeys = new int[indices2.Length];
+            var orderkeys = new int[groups.Length];
             for (int j=0;j<orderkeys.Length;j++ )
             {
                 // Sizes are negated so an ascending order gives largest first. For example, sizes
                 // 2, 7 and 4 give keys −2, −7 and −4, order 1, 2, 0, and groups of size 7, 4 and
                 // 2.
-                orderkeys[j] = -indices2[j].Length;
+                orderkeys[j] = -groups[j].Length;
             }
-            var o = ArrayUtils.Order(orderkeys);
-            return ArrayUtils.SubArray(indices2, o);
+            var order = ArrayUtils.Order(orderkeys);
+            return ArrayUtils.SubArray(groups, order);
         }
 
         protected override void Dispose(bool disposing)

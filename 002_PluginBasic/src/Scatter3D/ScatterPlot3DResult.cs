@@ -72,21 +72,21 @@ namespace PluginBasic.Scatter3D
         internal IMatrixData ExportSelection(Func<int, bool> isSelected)
         {
             IMatrixData data = (IMatrixData)matrixData.Clone();
-            var c = new string[data.RowCount][];
-            for (int i = 0; i < c.Length; i++)
+            var selection = new string[data.RowCount][];
+            for (int i = 0; i < selection.Length; i++)
             {
                 // Every row needs a non-null entry. Unselected rows get an empty value list and
                 // selected rows get "+".
-                c[i] = new string[0];
+                selection[i] = new string[0];
             }
-            for (int i = 0; i < c.Length; i++)
+            for (int i = 0; i < selection.Length; i++)
             {
                 if (isSelected(i))
                 {
-                    c[i] = new[] {"+"};
+                    selection[i] = new[] {"+"};
                 }
             }
-            data.AddCategoryColumn("Selection", "This column indicates which data points were selcted in the scatter plot.", c);
+            data.AddCategoryColumn("Selection", "This column indicates which data points were selcted in the scatter plot.", selection);
             return data;
         }
 

@@ -167,19 +167,19 @@ namespace PluginBasic.SeqLogo
             {
                 int row = GetRow(i);
                 int col = GetColumn(i);
-                var b = CreatePlot();
-                plots[row, col] = b;
+                var plot = CreatePlot();
+                plots[row, col] = plot;
                 // -1 is passed as the sum when no sums are given.
-                b.SetData(plotNames[i], plotDatas[i], scaleFactors != null ? scaleFactors[i] : null,
+                plot.SetData(plotNames[i], plotDatas[i], scaleFactors != null ? scaleFactors[i] : null,
                     sums != null ? sums[i] : -1);
-                tablePanel.Controls.Add(b, col, row);
+                tablePanel.Controls.Add(plot, col, row);
             }
             tablePanel.ResumeLayout(false);
         }
 
         private SiteClusterPanel CreatePlot()
         {
-            var plot1 = new SiteClusterPanel
+            return new SiteClusterPanel
             {
                 BackColor = Color.White,
                 Dock = DockStyle.Fill,
@@ -188,7 +188,6 @@ namespace PluginBasic.SeqLogo
                 Text = "plot",
                 MainControl = this
             };
-            return plot1;
         }
 
         private int GetColumn(int i)
@@ -366,14 +365,14 @@ namespace PluginBasic.SeqLogo
 
         private void ExportButtonClick(object sender, EventArgs e)
         {
-            var saveFileDialog1 = new SaveFileDialog();
-            if (saveFileDialog1.ShowDialog() == DialogResult.OK)
+            var saveFileDialog = new SaveFileDialog();
+            if (saveFileDialog.ShowDialog() == DialogResult.OK)
             {
                 // The PDF page is the size of the whole grid, and DoPaint places each plot at its
                 // cell location.
-                var plot = new PdfGraphicsExposed(saveFileDialog1.FileName, tablePanel.Width, tablePanel.Height);
-                DoPaint(plot);
-                plot.Dispose();
+                var pdf = new PdfGraphicsExposed(saveFileDialog.FileName, tablePanel.Width, tablePanel.Height);
+                DoPaint(pdf);
+                pdf.Dispose();
             }
         }
 
@@ -381,7 +380,7 @@ namespace PluginBasic.SeqLogo
         /// Exports p-values as a new matrix with one row per (motif, amino acid) and one column per
         /// position. Every pValues entry is assumed to have the shape of pValues[0].
         /// </summary>
-        private void toolStripButton1_Click(object sender, EventArgs e)
+        private void ExportPvaluesButtonClick(object sender, EventArgs e)
         {
             var mat = (IMatrixData) mdata.CreateNewInstance();
             mat.ExpressionColumnNames = new List<string>();
@@ -414,22 +413,22 @@ namespace PluginBasic.SeqLogo
                 }
                 offset += pv.GetLength(0);
             }
-            string[][] ca1 = new string[pValues.Length*pValues[0].GetLength(0)][];
-            string[][] ca2 = new string[pValues.Length*pValues[0].GetLength(0)][];
+            string[][] aminoAcidColumn = new string[pValues.Length*pValues[0].GetLength(0)][];
+            string[][] motifNameColumn = new string[pValues.Length*pValues[0].GetLength(0)][];
             int len = catvals.Length;
             // p starts at one block length and grows by one block after each block ends, so p/len
             // - 1 is the motif index. With len 20, rows 0..19 map to motif 0 and rows 20..39 to
             // motif 1.
             int p = len;
-            for (int i = 0; i < ca1.Length; i++)
+            for (int i = 0; i < aminoAcidColumn.Length; i++)
             {
-                ca1[i] = new[] {catvals[i%len]};
-                ca2[i] = new[] {plotNames[p/catvals.Length - 1]};
+                aminoAcidColumn[i] = new[] {catvals[i%len]};
+                motifNameColumn[i] = new[] {plotNames[p/catvals.Length - 1]};
                 if ((i + 1)%catvals.Length == 0)
                     p += catvals.Length;
             }
-            mat.AddCategoryColumn("Amino acid", "", ca1);
-            mat.AddCategoryColumn("Motif name", "", ca2);
+            mat.AddCategoryColumn("Amino acid", "", aminoAcidColumn);
+            mat.AddCategoryColumn("Motif name", "", motifNameColumn);
             // Hands the finished matrix to the host as a new data item.
             createNewMatrix(mat);
         }
@@ -608,7 +607,7 @@ namespace PluginBasic.SeqLogo
             this.ExportAAPvals.Name = "ExportAAPvals";
             this.ExportAAPvals.Size = new Size(23, 22);
             this.ExportAAPvals.Text = "Export aa pvalues";
-            this.ExportAAPvals.Click += new EventHandler(this.toolStripButton1_Click);
+            this.ExportAAPvals.Click += new EventHandler(this.ExportPvaluesButtonClick);
             // exportButton
             this.exportButton.DisplayStyle = ToolStripItemDisplayStyle.Image;
             this.exportButton.Image = (System.Drawing.Image) resources.GetObject("exportButton.Image");

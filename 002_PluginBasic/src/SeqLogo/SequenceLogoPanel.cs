@@ -55,12 +55,12 @@ namespace PluginBasic.SeqLogo
                     return colors;
                 }
             }
-            var colors2 = new Color[20];
+            var defaultColors = new Color[20];
             for (int i = 0; i < 20; i++)
             {
-                colors2[i] = Color.RoyalBlue;
+                defaultColors[i] = Color.RoyalBlue;
             }
-            return colors2;
+            return defaultColors;
         }
 
         /// <summary>
@@ -75,15 +75,14 @@ namespace PluginBasic.SeqLogo
             for (int i = 0; i < 20; i++)
             {
                 // A weight of 0.25 at Height 150 gives a 37.5 px letter.
-                float nheight = w[order[i]]*Height;
+                float letterHeight = w[order[i]]*Height;
                 char c = SequenceLogo.aas[order[i]];
 
-                var im = Chars.GetImage(c, ix2 - ix1, (int) Math.Round(nheight), colors[order[i]],
+                var im = Chars.GetImage(c, ix2 - ix1, (int) Math.Round(letterHeight), colors[order[i]],
                     bgColor);
-                if (im == null) {}
-                else
+                if (im != null)
                 {
-                    posy -= nheight;
+                    posy -= letterHeight;
                     graphics.DrawImageUnscaled(im, ix1, (int) Math.Round(posy));
                 }
             }
@@ -119,10 +118,9 @@ namespace PluginBasic.SeqLogo
                 {
                     fractions[j] = ProfileData[j, i];
                 }
-                int[] order = new int[fractions.Length];
                 // Order is computed before scaling; scaling is uniform across letters, so it
                 // cannot change the order.
-                order = doOrder ? ArrayUtils.Order(fractions) : ArrayUtils.ConsecutiveInts(0, fractions.Length);
+                int[] order = doOrder ? ArrayUtils.Order(fractions) : ArrayUtils.ConsecutiveInts(0, fractions.Length);
                 float scaleFactor = 1;
                 // Scaling applies only when factors exist and the entropy button is checked.
                 if (ScaleFactors != null && scaleByEntropy)

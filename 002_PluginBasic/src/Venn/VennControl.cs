@@ -38,7 +38,7 @@ namespace PluginBasic.Venn {
 
         public VennControl(string[] colNames, bool[][] catCols, double[] countCol, int[] totalCounts,
             int[] exclusiveCounts, int[] countStat, IMatrixData data, int[][] totalsInds, int[][] exclusiveInds,
-            int[][] occurenceInds, int[][] combinationsInds, Action<IData> newMatrix) {
+            int[][] occurrenceInds, int[][] combinationsInds, Action<IData> newMatrix) {
             this.colNames = colNames;
             this.catCols = catCols;
             this.countCol = countCol;
@@ -62,7 +62,7 @@ namespace PluginBasic.Venn {
             for (int k = 0; k < countStat.Length; k++) {
                 int count = k;
                 AddRegion(table, "Occurrence", "In exactly " + k + (k == 1 ? " set" : " sets"), countStat[k],
-                    occurenceInds[k], Enumerable.Range(1, combinationsInds.Length - 1).Where(m => BitCount(m) == count));
+                    occurrenceInds[k], Enumerable.Range(1, combinationsInds.Length - 1).Where(m => BitCount(m) == count));
             }
             // With more than three sets the diagram is not drawn, and only combinations that hold
             // rows are listed.

@@ -115,22 +115,22 @@ namespace PluginBasic.Venn {
             for (int i = 0; i < cols.Length; i++) {
                 cols[i] = param.GetSingleChoiceParam(GetInputName(i)).Value;
             }
-            IMatrixData output1, output2;
-            VennData(inputData, cols, out output1, out output2);
+            IMatrixData summaryData, itemData;
+            VennData(inputData, cols, out summaryData, out itemData);
             outputTables = new IMatrixData[] {
-                output2
+                itemData
             };
-            return output1;
+            return summaryData;
         }
 
-        private void VennData(IList<IMatrixData> data, IList<int> cols2, out IMatrixData dataOut1,
-            out IMatrixData dataOut2) {
+        private void VennData(IList<IMatrixData> data, IList<int> cols, out IMatrixData summaryData,
+            out IMatrixData itemData) {
             int[] counts;
             string[][] newIdsOut;
             string[] newLeadingIdsOut;
             bool[][] patternOut;
-            VennDiagImpl(cols2, data, out counts, out newIdsOut, out newLeadingIdsOut, out patternOut, out dataOut1,
-                out dataOut2);
+            VennDiagImpl(cols, data, out counts, out newIdsOut, out newLeadingIdsOut, out patternOut, out summaryData,
+                out itemData);
         }
 
         private void VennDiagImpl(IList<int> cols, IList<IMatrixData> data, out int[] counts,
@@ -165,14 +165,14 @@ namespace PluginBasic.Venn {
             // unavailable to narrower ones.
             for (int nInc = nExp; nInc >= 2; nInc--) {
                 string[] allIds = GetAllIds(ids, taken, usedIds);
-                allIds = GetIdsOfProperLength(allIds, nInc, ids, taken, out int[][] sd, out int[][][] rd, out int[] total);
+                allIds = GetIdsOfProperLength(allIds, nInc, ids, taken, out int[][] idSampleInds, out int[][][] idRowInds, out int[] total);
                 for (int k = 0; k < allIds.Length; k++) {
                     string id = allIds[k];
-                    int[] sampleInds = sd[k];
-                    int[][] rowinds = rd[k];
-                    // sd and rd were computed before this pass took any rows, so rows taken by
-                    // earlier ids in the same pass are dropped here. If any dataset has none left,
-                    // the id is skipped.
+                    int[] sampleInds = idSampleInds[k];
+                    int[][] rowinds = idRowInds[k];
+                    // idSampleInds and idRowInds were computed before this pass took any
+                    // rows, so rows taken by earlier ids in the same pass are dropped here. If any
+                    // dataset has none left, the id is skipped.
                     rowinds = FilterTaken(sampleInds, rowinds, taken);
                     if (HasZeroLengthEntry(rowinds)) {
                         continue;
@@ -180,16 +180,16 @@ namespace PluginBasic.Venn {
                     // One row per dataset. The group's ids are the union of those rows, and the
                     // rows become taken.
                     int[] rowind = GetBestRowInds(sampleInds, rowinds, ids, usedIds);
-                    var newIds1 = new HashSet<string>();
+                    var groupIds = new HashSet<string>();
                     var pat = new bool[nExp];
                     for (int l = 0; l < sampleInds.Length; l++) {
                         pat[sampleInds[l]] = true;
-                        foreach (string s in ids[sampleInds[l]][rowind[l]].Where(s => !newIds1.Contains(s))) {
-                            newIds1.Add(s);
+                        foreach (string s in ids[sampleInds[l]][rowind[l]].Where(s => !groupIds.Contains(s))) {
+                            groupIds.Add(s);
                         }
                         taken[sampleInds[l]][rowind[l]] = true;
                     }
-                    newIds.Add(newIds1.ToArray());
+                    newIds.Add(groupIds.ToArray());
                     newPattern.Add(pat);
                     newLeadingIds.Add(id);
                     usedIds.Add(id);
@@ -237,11 +237,11 @@ namespace PluginBasic.Venn {
             patternOut = newPattern.ToArray();
 
             //output
-            summaryData = CreateSummaryData(data.Count, counts, (IMatrixData) ((IData) data[0]).CreateNewInstance());
+            summaryData = CreateSummaryData(data.Count, counts, (IMatrixData) data[0].CreateNewInstance());
             // Each output table starts as a new instance created from the first input and is
             // cleared before filling.
             itemData = CreateItemData(newIdsOut, newLeadingIdsOut, patternOut, data.Count,
-                (IMatrixData) ((IData) data[0]).CreateNewInstance());
+                (IMatrixData) data[0].CreateNewInstance());
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace PluginBasic.Venn {
             int i = 0;
             for (int k = 0; k < x.Length; k++) {
                 if (x[k]) {
-                    i += (1 << k);
+                    i += 1 << k;
                 }
             }
             return i;
@@ -281,7 +281,7 @@ namespace PluginBasic.Venn {
         /// <summary>
         /// Number of ids not yet consumed by an earlier group.
         /// </summary>
-        private static int Count2(IEnumerable<string> ids, ICollection<string> usedIds) {
+        private static int CountUnused(IEnumerable<string> ids, ICollection<string> usedIds) {
             int n = 0;
             foreach (string id in ids) {
                 if (!usedIds.Contains(id)) {
@@ -295,48 +295,48 @@ namespace PluginBasic.Venn {
         /// Scores each candidate row of one dataset by its count of unused ids and picks one via
         /// ArrayUtils.MinInd.
         /// </summary>
-        private static int GetBestRowInd(IList<int> rowInds1, IList<string[]> ids, ICollection<string> usedIds) {
-            if (rowInds1.Count == 1) {
-                return rowInds1[0];
+        private static int GetBestRowInd(IList<int> rowInds, IList<string[]> ids, ICollection<string> usedIds) {
+            if (rowInds.Count == 1) {
+                return rowInds[0];
             }
-            var count = new int[rowInds1.Count];
+            var count = new int[rowInds.Count];
             for (int i = 0; i < count.Length; i++) {
-                count[i] = Count2(ids[rowInds1[i]], usedIds);
+                count[i] = CountUnused(ids[rowInds[i]], usedIds);
             }
             int ind = ArrayUtils.MinInd(count);
-            return rowInds1[ind];
+            return rowInds[ind];
         }
 
         /// <summary>
-        /// rowInds1[i] holds the candidate rows in dataset sampleInds1[i]. The result is aligned
+        /// rowInds[i] holds the candidate rows in dataset sampleInds[i]. The result is aligned
         /// the same way, one chosen row per dataset.
         /// </summary>
         private static int[] GetBestRowInds(
-            IList<int> sampleInds1, IList<int[]> rowInds1, IList<string[][]> ids, ICollection<string> usedIds) {
-            var r = new int[sampleInds1.Count];
+            IList<int> sampleInds, IList<int[]> rowInds, IList<string[][]> ids, ICollection<string> usedIds) {
+            var r = new int[sampleInds.Count];
             for (int i = 0; i < r.Length; i++) {
-                r[i] = GetBestRowInd(rowInds1[i], ids[sampleInds1[i]], usedIds);
+                r[i] = GetBestRowInd(rowInds[i], ids[sampleInds[i]], usedIds);
             }
             return r;
         }
 
-        private static bool HasZeroLengthEntry(IEnumerable<int[]> w) {
-            return w.Any(ww => ww.Length == 0);
+        private static bool HasZeroLengthEntry(IEnumerable<int[]> lists) {
+            return lists.Any(list => list.Length == 0);
         }
 
         /// <summary>
         /// Keeps only untaken rows. A list may become empty, which the caller checks.
         /// </summary>
-        private static int[][] FilterTaken(IList<int> sampleInds1, IList<int[]> rowInds1, IList<bool[]> taken) {
-            var newRowInds = new int[rowInds1.Count][];
+        private static int[][] FilterTaken(IList<int> sampleInds, IList<int[]> rowInds, IList<bool[]> taken) {
+            var newRowInds = new int[rowInds.Count][];
             for (int i = 0; i < newRowInds.Length; i++) {
-                var l = new List<int>();
-                for (int j = 0; j < rowInds1[i].Length; j++) {
-                    if (!taken[sampleInds1[i]][rowInds1[i][j]]) {
-                        l.Add(rowInds1[i][j]);
+                var untaken = new List<int>();
+                for (int j = 0; j < rowInds[i].Length; j++) {
+                    if (!taken[sampleInds[i]][rowInds[i][j]]) {
+                        untaken.Add(rowInds[i][j]);
                     }
                 }
-                newRowInds[i] = l.ToArray();
+                newRowInds[i] = untaken.ToArray();
             }
             return newRowInds;
         }
@@ -351,17 +351,17 @@ namespace PluginBasic.Venn {
             var sinds = new List<int>();
             var rinds = new List<int[]>();
             for (int i = 0; i < ids.Count; i++) {
-                var tmp = new List<int>();
+                var rows = new List<int>();
                 for (int j = 0; j < ids[i].Length; j++) {
                     if (!taken[i][j]) {
                         if (Array.BinarySearch(ids[i][j], id) >= 0) {
-                            tmp.Add(j);
+                            rows.Add(j);
                         }
                     }
                 }
-                if (tmp.Count > 0) {
+                if (rows.Count > 0) {
                     sinds.Add(i);
-                    rinds.Add(tmp.ToArray());
+                    rinds.Add(rows.ToArray());
                 }
             }
             sampleInds = sinds.ToArray();
@@ -379,24 +379,24 @@ namespace PluginBasic.Venn {
         /// </summary>
         private static string[] GetIdsOfProperLength(IEnumerable<string> allIds, int len, IList<string[][]> ids, IList<bool[]> taken,
             out int[][] sampleInds, out int[][][] rowInds, out int[] total) {
-            var ids1 = new List<string>();
-            var sampleInds1 = new List<int[]>();
-            var rowInds1 = new List<int[][]>();
-            var total1 = new List<int>();
+            var idList = new List<string>();
+            var sampleIndList = new List<int[]>();
+            var rowIndList = new List<int[][]>();
+            var totalList = new List<int>();
             foreach (string id in allIds) {
                 Count(id, ids, taken, out int[] si, out int[][] ri, out int n);
                 if (si.Length != len) {
                     continue;
                 }
-                ids1.Add(id);
-                sampleInds1.Add(si);
-                rowInds1.Add(ri);
-                total1.Add(n);
+                idList.Add(id);
+                sampleIndList.Add(si);
+                rowIndList.Add(ri);
+                totalList.Add(n);
             }
-            string[] retIds = ids1.ToArray();
-            sampleInds = sampleInds1.ToArray();
-            rowInds = rowInds1.ToArray();
-            total = total1.ToArray();
+            string[] retIds = idList.ToArray();
+            sampleInds = sampleIndList.ToArray();
+            rowInds = rowIndList.ToArray();
+            total = totalList.ToArray();
             int[] ind = ArrayUtils.Order(total);
             retIds = ArrayUtils.SubArray(retIds, ind);
             sampleInds = ArrayUtils.SubArray(sampleInds, ind);
@@ -436,18 +436,18 @@ namespace PluginBasic.Venn {
             mdata.Clear();
             int nr = ids.Count;
             mdata.ExpressionValues = new float[nr, 0];
-            var s = new string[nr];
+            var joinedIds = new string[nr];
             for (int j = 0; j < nr; j++) {
-                s[j] = StringUtils.Concat(";", ids[j]);
+                joinedIds[j] = StringUtils.Concat(";", ids[j]);
             }
-            mdata.AddStringColumn("ids", "", s);
+            mdata.AddStringColumn("ids", "", joinedIds);
             mdata.AddStringColumn("Leading id", "", leadingIds);
             for (int i = 0; i < ndata; i++) {
-                var t = new string[nr];
+                var marks = new string[nr];
                 for (int j = 0; j < nr; j++) {
-                    t[j] = pattern[j][i] ? "+" : "";
+                    marks[j] = pattern[j][i] ? "+" : "";
                 }
-                mdata.AddStringColumn(GetInputName(i), "", t);
+                mdata.AddStringColumn(GetInputName(i), "", marks);
             }
             return mdata;
         }
@@ -468,7 +468,7 @@ namespace PluginBasic.Venn {
             mdata.Clear();
             int nr = counts.Count - 1;
             mdata.ExpressionValues = new float[nr, 0];
-            var s = new string[nr];
+            var names = new string[nr];
             var total = new double[nr];
             for (int i = 1; i <= nr; i++) {
                 bool[] x = Int2BoolArray(i, ndata);
@@ -478,10 +478,10 @@ namespace PluginBasic.Venn {
                         comb.Add(GetInputName(j));
                     }
                 }
-                s[i - 1] = StringUtils.Concat(";", comb.ToArray());
+                names[i - 1] = StringUtils.Concat(";", comb.ToArray());
                 total[i - 1] = counts[i];
             }
-            mdata.AddStringColumn("Datasets", "", s);
+            mdata.AddStringColumn("Datasets", "", names);
             mdata.AddNumericColumn("Count", "", total);
             return mdata;
         }

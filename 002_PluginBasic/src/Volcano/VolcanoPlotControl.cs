@@ -113,18 +113,17 @@ namespace PluginBasic.Volcano {
             } else {
                 var ret = new HashSet<int>();
                 foreach (int row in rows) {
-                    int r = row;
                     ITableModel tableModel = categoriesTableView.TableModel;
-                    string type = (string) tableModel.GetEntry(r, tableModel.GetColumnIndex("Type"));
-                    string name = (string) tableModel.GetEntry(r, tableModel.GetColumnIndex("Name"));
-                    int[] matchingPeptides = PerseusPluginUtils.GetIndicesOf(result.matrixData, type, name);
-                    foreach (int i in matchingPeptides) {
+                    string type = (string) tableModel.GetEntry(row, tableModel.GetColumnIndex("Type"));
+                    string name = (string) tableModel.GetEntry(row, tableModel.GetColumnIndex("Name"));
+                    int[] matchingPoints = PerseusPluginUtils.GetIndicesOf(result.matrixData, type, name);
+                    foreach (int i in matchingPoints) {
                         ret.Add(i);
                     }
                 }
-                int[] ret1 = ArrayUtils.ToArray(ret);
-                Array.Sort(ret1);
-                return ret1;
+                int[] indices = ArrayUtils.ToArray(ret);
+                Array.Sort(indices);
+                return indices;
             }
         }
 
@@ -145,11 +144,11 @@ namespace PluginBasic.Volcano {
                     if (count[j] < 1) {
                         continue;
                     }
-                    DataRow2 dataRow2 = categoriesTable.NewRow();
-                    dataRow2["Type"] = result.matrixData.CategoryColumnNames[i];
-                    dataRow2["Name"] = v[j];
-                    dataRow2["Size"] = count[j];
-                    categoriesTable.AddRow(dataRow2);
+                    DataRow2 row = categoriesTable.NewRow();
+                    row["Type"] = result.matrixData.CategoryColumnNames[i];
+                    row["Name"] = v[j];
+                    row["Size"] = count[j];
+                    categoriesTable.AddRow(row);
                 }   
             }
             return categoriesTable;
@@ -180,7 +179,7 @@ namespace PluginBasic.Volcano {
         private void ExportSignificantButtonClick(object sender, EventArgs e) {
             // The new columns go onto a clone, so result.matrixData gets no "Significant" or "Test
             // statistic" column.
-            IMatrixData exportMatrix = (IMatrixData)((ICloneable) result.matrixData).Clone();
+            IMatrixData exportMatrix = (IMatrixData)result.matrixData.Clone();
             var symbol = new string[exportMatrix.RowCount][];
             // Every row starts with an empty category array rather than null. Only significant
             // rows get "+".
@@ -259,9 +258,9 @@ namespace PluginBasic.Volcano {
                 System.Windows.MessageBox.Show("Please select some rows.");
                 return;
             }
-            var d = new IntQueryWindow(4, 0, 100);
-            if (d.ShowDialog() == true) {
-                int size = d.Value;
+            var query = new IntQueryWindow(4, 0, 100);
+            if (query.ShowDialog() == true) {
+                int size = query.Value;
                 foreach (int index in indices) {
                     result.pointsTable.SetEntry(index, result.sizeIndex, size);
                 }
@@ -326,9 +325,9 @@ namespace PluginBasic.Volcano {
                 System.Windows.MessageBox.Show("Please select some rows.");
                 return;
             }
-            var d = new IntQueryWindow(4, 1, 100);
-            if (d.ShowDialog() == true) {
-                int size = d.Value;
+            var query = new IntQueryWindow(4, 1, 100);
+            if (query.ShowDialog() == true) {
+                int size = query.Value;
                 int[] indices = GetPointIndices(tableSelection);
                 foreach (int i in indices) {
                     result.pointsTable.SetEntry(i, result.sizeIndex, size);
